@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIO_SubModeTile : MGBaseObject
+{
+    public GAMETYPE gameType;
+}
