@@ -1,4 +1,3 @@
-using UnitySheets;
 using UnityEngine;
 
 public class GE_TriggeredMover : GE_BaseLevelObject

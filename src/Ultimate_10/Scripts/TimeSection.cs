@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TimeSection {
+public partial class MGUIScreenBase { public struct TimeSection {
 
 	public float duration;
 	public string label = string.Empty;
@@ -8,4 +8,4 @@ public class TimeSection {
 	public TimeSection () {
 	}
 
-}
+} }

@@ -54,7 +54,7 @@ public class GE_HoloCube : GE_BaseLevelObject {
 		MGBaseObject[] found = _finalGeo.gameObject.GetComponentsInChildren<MGBaseObject>();
 		foreach(MGBaseObject t in found) {
 			if(t!=this && t!=_finalGeo) {
-				t.setMeshColor( _holoColor*0.5f, false, false );
+				MGMeshUtil.setMeshColor( t, _holoColor*0.5f, false, false );
 				_sides.Add(t);
 				_rotations.Add(t.transform.rotation);
 			}
@@ -73,7 +73,7 @@ public class GE_HoloCube : GE_BaseLevelObject {
 			_introP = Mathf.Clamp( (t>_introDelay && _introDuration>0.0f) ? (t-_introDelay)/(_introDuration) : 0.0f, 0.0f, 1.0f );
 			foreach(MGBaseObject side in _sides) {
 				side.transform.localPosition = side.transform.forward * (50.0f*(1.0f-DSAssets.DSCurves.easeOutLong.Evaluate(_introP)) - 0.01f);
-				side.setMeshColor( _holoColor*_introP*0.5f, false, false );
+				MGMeshUtil.setMeshColor( side, _holoColor*_introP*0.5f, false, false );
 			}
 		}
 	}
@@ -96,7 +96,7 @@ public class GE_HoloCube : GE_BaseLevelObject {
 			float timeU = _topGlowTimer*(1.0f+ind*0.05f);
 			if(side.transform.forward.y > 0.8) {
 				float modTimeU = Mathf.Clamp( timeU-1.0f, 0.0f, 1.0f );
-				side.setMeshColor(_holoColor * (1.2f+Random.value*0.3f) * modTimeU, false, false);
+				MGMeshUtil.setMeshColor(side, _holoColor * (1.2f+Random.value*0.3f) * modTimeU, false, false);
 			}
 			side.transform.localScale = Vector3.one * (0.95f + Mathf.Sin( (timeU*0.25f + x*0.4f)*3.0f )*0.02f * (Random.value*0.25f+0.75f));
 			side.transform.localRotation = _rotations[ind];

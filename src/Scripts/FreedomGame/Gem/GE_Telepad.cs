@@ -23,7 +23,7 @@ public class GE_Telepad : GE_BaseLevelObject {
 			foreach(Transform ring in rings) {
 				MGBaseObject ringObj = ring.GetComponent<MGBaseObject>();
 				if(ringObj!=null) {
-					ringObj.multiplyMeshColor( colorRef );
+					MGMeshUtil.multiplyMeshColor( ringObj, colorRef );
 					_teleRings.Add( ringObj );
 				}
 			}

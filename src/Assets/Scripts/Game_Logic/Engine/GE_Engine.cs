@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Rewired;
-using Alrirex;
 
 public class GE_Engine : MGCoreSystem{
 
@@ -121,7 +120,7 @@ public class GE_Engine : MGCoreSystem{
 		_roomNum = startingRoomOffset;
 
         System.Collections.Generic.Dictionary<int, string> paramDict = new System.Collections.Generic.Dictionary<int, string>();
-        paramDict.Add((int)Galnomex.Analytics.eDimension.DIMENSION_2, instance.currentGameType.ToString());
+        paramDict.Add((int)MGAnalytics.DIMENSIONS.GAMETYPE, instance.currentGameType.ToString());
 
         MGAnalytics.trackEvent("Game", "Start", "Session", paramDict);
 
@@ -463,7 +462,7 @@ public class GE_Engine : MGCoreSystem{
         // analytics
 		System.Collections.Generic.Dictionary<int, string> paramDict = 
 			new System.Collections.Generic.Dictionary<int, string>();
-		paramDict.Add((int)Galnomex.Analytics.eDimension.DIMENSION_2, instance.currentGameType.ToString());
+		paramDict.Add((int)MGAnalytics.DIMENSIONS.GAMETYPE, instance.currentGameType.ToString());
 
 		string[] brokenString = _currentRoom.name.Split(new char[] {'_'});
 
@@ -604,10 +603,10 @@ public class GE_Engine : MGCoreSystem{
             System.Collections.Generic.Dictionary<int, string> paramDict = new System.Collections.Generic.Dictionary<int, string>();
             System.Collections.Generic.Dictionary<int, float> paramDict2 = new System.Collections.Generic.Dictionary<int, float>();
 
-            paramDict2.Add((int)Galnomex.Analytics.eDimension.METRIC_1, numFailsPerRoom);
-            paramDict2.Add((int)Galnomex.Analytics.eDimension.METRIC_2, _roomTime);
+            paramDict2.Add((int)MGAnalytics.METRICS.DEATHS, numFailsPerRoom);
+            paramDict2.Add((int)MGAnalytics.METRICS.TIME, _roomTime);
 
-            paramDict.Add((int)Galnomex.Analytics.eDimension.DIMENSION_2, instance.currentGameType.ToString());
+            paramDict.Add((int)MGAnalytics.DIMENSIONS.GAMETYPE, instance.currentGameType.ToString());
 
 			string[] brokenString = _currentRoom.name.Split(new char[] {'_'});
 
@@ -647,10 +646,10 @@ public class GE_Engine : MGCoreSystem{
             paramDict = new System.Collections.Generic.Dictionary<int, string>();
             paramDict2 = new System.Collections.Generic.Dictionary<int, float>();
 
-            paramDict2.Add((int)Galnomex.Analytics.eDimension.METRIC_1, numFailsPerRoom);
-            paramDict2.Add((int)Galnomex.Analytics.eDimension.METRIC_2, _roomTime);
+            paramDict2.Add((int)MGAnalytics.METRICS.DEATHS, numFailsPerRoom);
+            paramDict2.Add((int)MGAnalytics.METRICS.TIME, _roomTime);
 
-            paramDict.Add((int)Galnomex.Analytics.eDimension.DIMENSION_2, instance.currentGameType.ToString());
+            paramDict.Add((int)MGAnalytics.DIMENSIONS.GAMETYPE, instance.currentGameType.ToString());
 
 			brokenString = _currentRoom.name.Split(new char[] {'_'});
 

@@ -647,7 +647,7 @@ public class GE_DeathRoom : MGObjectContainer {
 					}
 
 					if (numDancingPlayers == 4) {
-						SMG_ScoresAndAchievements.UnlockAchievement(UnitySheetsData.Achievement.danceparty);
+						CALVAVEX_ScoresAndAchievements.UnlockAchievement(UnitySheetsData.Achievement.danceparty);
 						hasDanced = true;
 					}
 				}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GhostEngine;
 
 // manages the instantiation and destruction of any dynamic fx
 public class GE_FXManager : MGCoreSystem

@@ -582,7 +582,7 @@ public class GE_PlayerBase : GE_BaseLevelObject
 	private void cycleDecal(int direction)
 	{
 		int userDecalChoice = GE_Settings.getDecalChoice(interactionColor);
-		SMG_ScoresAndAchievements.UnlockAchievement(UnitySheetsData.Achievement.skinbot);
+		CALVAVEX_ScoresAndAchievements.UnlockAchievement(UnitySheetsData.Achievement.skinbot);
 		userDecalChoice += direction;
 
 		if(userDecalChoice >= DSAssets.instance.botDecalsLink.Count(userId, interactionColor))
@@ -774,7 +774,7 @@ public class GE_PlayerBase : GE_BaseLevelObject
 				localControl = false;	
 			}
 			
-			if(GE_Engine.instance.CurrentState != ENGINESTATE.playState)
+			if(GE_Engine.instance.CurrentState != ENGINESTATE.gameplay)
 			{
 				localControl = false;
 			}

@@ -1,11 +1,10 @@
 using UnityEngine;
-using GarvaDex.ui;
 
 public class UI_Screen_Settings : UI_Screen_DeathSquared_Base
 {
 	public static string prevScreenCustomInputVal = "";
 	private MGTextField _mainTitle;
-	private UI.UIO_SelectorStack _options;
+	private UIO_SelectorStack _options;
 
 	public static UI_Screen_DeathSquared_Base previousScreen;
 
@@ -37,21 +36,21 @@ public class UI_Screen_Settings : UI_Screen_DeathSquared_Base
 			bg.setColor(Color.white);
 		}
 		
-		_options = createObj<UI.UIO_SelectorStack>("options stack");
+		_options = createObj<UIO_SelectorStack>("options stack");
 		_options.yAnchor = topBorder - headerHeight - lineHeight / 2f;
 
-		_options.addToSelectionList("MUSIC VOLUME", "musicVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UI.UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("musicVol", 5));
-		_options.addToSelectionList("SFX VOLUME", "sfxVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UI.UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("sfxVol", 5));
-		_options.addToSelectionList("DIALOGUE VOLUME", "narrationVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UI.UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("narrationVol", 5));
+		_options.addToSelectionList("MUSIC VOLUME", "musicVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("musicVol", 5));
+		_options.addToSelectionList("SFX VOLUME", "sfxVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("sfxVol", 5));
+		_options.addToSelectionList("DIALOGUE VOLUME", "narrationVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("narrationVol", 5));
 		_options.getItemByName("DIALOGUE VOLUME").cycleVoiceID = "DS_sound_check";
 
 		int vib = 0;
 		if (GE_Settings.controllerVibration) vib = 1;
-		_options.addToSelectionList("CONTROLLER VIBRATION", "controllerVibration", new string[]{"OFF", "ON"}, UI.UIO_SelectorStackItem.StackItemType.Toggle,null,0,-1,-1,vib);
+		_options.addToSelectionList("CONTROLLER VIBRATION", "controllerVibration", new string[]{"OFF", "ON"}, UIO_SelectorStackItem.StackItemType.Toggle,null,0,-1,-1,vib);
 		
-		_options.addToSelectionList("VIDEO AND GRAPHICS", "graphicsLevel", new string[]{""}, UI.UIO_SelectorStackItem.StackItemType.Button,handleGraphics);
+		_options.addToSelectionList("VIDEO AND GRAPHICS", "graphicsLevel", new string[]{""}, UIO_SelectorStackItem.StackItemType.Button,handleGraphics);
 		if (UI_MenuSystem.instance.UIRoomExists)
-			_options.addToSelectionList("CREDITS", "credits", new string[]{""}, UI.UIO_SelectorStackItem.StackItemType.Button, handleCredits);
+			_options.addToSelectionList("CREDITS", "credits", new string[]{""}, UIO_SelectorStackItem.StackItemType.Button, handleCredits);
 		_options.selectionID = "MUSIC VOLUME";
 
 		_options.addPositionOffsetAnimation(new Vector3(DSAssets.DSAnimationValues.G_HorizontalOffset_B, 0, 0),
@@ -112,8 +111,10 @@ public class UI_Screen_Settings : UI_Screen_DeathSquared_Base
 		UserDataManager.PrimaryUser.SetInt("musicVol", _options.getItemByName("MUSIC VOLUME").currentCycleIndex);
 		UserDataManager.PrimaryUser.SetInt("sfxVol", _options.getItemByName("SFX VOLUME").currentCycleIndex);
 		UserDataManager.PrimaryUser.SetInt("narrationVol", _options.getItemByName("DIALOGUE VOLUME").currentCycleIndex);
+		MGSoundManager.instance.musicVol = _options.getItemByName("MUSIC VOLUME").currentCycleIndex / 10f;
+		MGSoundManager.instance.sfxVol = _options.getItemByName("SFX VOLUME").currentCycleIndex / 10f;
 		
-		if(_screenState == eState.Focused && Input.GetKeyDown(KeyCode.LeftControl)) RestoreDefaultSettings();
+		if(_screenState == SCREEN_STATE.open && Input.GetKeyDown(KeyCode.LeftControl)) RestoreDefaultSettings();
 	}
 
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Rewired;
-using GarvaDex.ui;
 
 public class UI_Screen_VaultSelect : UI_Screen_DeathSquared_Base
 {

@@ -396,7 +396,7 @@ public class ConvertedClass{
 				}
 				buildInput = removeDataTypeKeywordsFromString(buildInput);
 				
-				string[] strs = buildInput.Split(',');
+				string[] strs = buildInput.Replace(";",string.Empty).Replace(" ",string.Empty).Split(',');
 				foreach(string var in strs){
 					if(privateVariables.ContainsKey(var)){
 						data_Variable tempVal = privateVariables[var];

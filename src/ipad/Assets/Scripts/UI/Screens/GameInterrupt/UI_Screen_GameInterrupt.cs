@@ -135,8 +135,9 @@ public class UI_Screen_GameInterrupt : UI_Screen_DeathSquared_Base
 		{
 
 			int controllerCount = ReInput.controllers.GetControllerCount(Rewired.ControllerType.Joystick);
-
+			success = controllerCount > 0;
 		}
+		else success = UserDataManager.GetActiveUserIds().Count > 0;
 
 		if (success == true)
 		{
