@@ -7,13 +7,20 @@ using TMPro;
 // does Unity's part: the scene root with AppMain, frames of 1/60 s, controller and key input read from stdin
 public static class Program
 {
-	static GameObject root;
+	public static GameObject root;
 	static bool roomsRegistered;
+
+	// the scene's root object, as the engine would load it
+	public static void boot()
+	{
+		roomsRegistered = false;
+		root = new GameObject("AppMain");
+		root.AddComponent<AppMain>();
+	}
 
 	public static void Main()
 	{
-		root = new GameObject("AppMain");
-		root.AddComponent<AppMain>();
+		boot();
 		string line;
 		while (!StandIn.quitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -68,7 +75,7 @@ public static class Program
 		return string.Join(" ", a, 2, end - 2);
 	}
 
-	static void runFrames(int n)
+	public static void runFrames(int n)
 	{
 		for (int i = 0; i < n && !StandIn.quitRequested; i++)
 		{
