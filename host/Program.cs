@@ -48,6 +48,8 @@ public static class Program
 				Input.SetKey(key, false);
 				break;
 			case "joysticks": ReInput.controllers.joystickCount = int.Parse(a[1]); break;
+			// a system opening a screen: open SCREENCLASS [customInput]
+			case "open": UI_MenuSystem.instance.openUIScreen(typeof(AppMain).Assembly.GetType(a[1]), a.Length > 2 ? a[2] : ""); break;
 			case "look":
 				if (a.Length > 1)
 				{
