@@ -113,6 +113,8 @@ public class UI_Screen_Settings : UI_Screen_DeathSquared_Base
 		UserDataManager.PrimaryUser.SetInt("narrationVol", _options.getItemByName("DIALOGUE VOLUME").currentCycleIndex);
 		MGSoundManager.instance.musicVol = _options.getItemByName("MUSIC VOLUME").currentCycleIndex / 10f;
 		MGSoundManager.instance.sfxVol = _options.getItemByName("SFX VOLUME").currentCycleIndex / 10f;
+		UserDataManager.PrimaryUser.SetFloat("musicVol", MGSoundManager.instance.musicVol);
+		UserDataManager.PrimaryUser.SetFloat("sfxVol", MGSoundManager.instance.sfxVol);
 		GE_Settings.narrationVol = _options.getItemByName("DIALOGUE VOLUME").currentCycleIndex / 10f;
 		
 		if(_screenState == SCREEN_STATE.open && Input.GetKeyDown(KeyCode.LeftControl)) RestoreDefaultSettings();
