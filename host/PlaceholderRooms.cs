@@ -4,7 +4,7 @@ using UnitySheetsDataTypes;
 
 // The room prefabs are engine scenes: each level's prefab name gets this one small placeholder room instead, built from the
 // game's own components as a room prefab holds them. The room sits at the world origin; its floor squares are at y 0 on a
-// 5x5 grid (x and z from -2 to 2), their blocks' top (the floor surface) at y -0.5, so robots hover at about y 0.
+// 5x5 grid (x and z from -2 to 2), their blocks' top (the floor surface) at y -0.5; robots hover just above it (at about y -0.35).
 // Seen from above (x to the right, z away from the camera):
 //
 //   z  2   Y . . . G        R/B/Y/G  spawn point of red/blue/yellow/green (floor square)
@@ -18,6 +18,8 @@ using UnitySheetsDataTypes;
 public static class PlaceholderRooms
 {
 	static readonly string[] layout = { "Y...G", "y...g", "..X..", "rP..b", "R...B" };
+	// the music the screens set by name, loaded untyped from the project's Resources/music folder: blank clips here
+	static readonly string[] music = { "DS_HighIntensity_Menu", "ds_1600712_MixOfBoth", "ds_CreditsGood", "ds_CreditsBad" };
 
 	public static void Register()
 	{
@@ -30,6 +32,10 @@ public static class PlaceholderRooms
 			{
 				Resources.Register(level.prefabName, buildRoom(level, holder.transform));
 			}
+		}
+		foreach (string track in music)
+		{
+			Resources.Register("music/" + track, Resources.Load<AudioClip>("music/" + track));
 		}
 	}
 

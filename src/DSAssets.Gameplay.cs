@@ -100,6 +100,8 @@ public partial class DSAssets
 		GE_SecretPickup pickup = buildTrigger<GE_SecretPickup>("faceRandomizer", prefabHolder);
 		pickup.dispenserModel = buildPrefab<MGBaseObject>("dispenserModel", pickup.transform);
 		pickup.hoverObj = buildPrefab<MGBaseObject>("hoverObj", pickup.transform);
+		// the pickup floats 0.1 above its floor square's centre: its trigger reaches down to the hovering robot
+		pickup.GetComponent<BoxCollider>().center = Vector3.zero;
 		lo.faceRandomizer = pickup.transform;
 		GE_DecalSelector selector = buildTrigger<GE_DecalSelector>("decalSelector", prefabHolder);
 		selector.previewPlaneMR = buildPrefab<MeshRenderer>("previewPlane", selector.transform);

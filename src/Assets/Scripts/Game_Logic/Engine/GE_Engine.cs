@@ -120,7 +120,7 @@ public class GE_Engine : MGCoreSystem{
 		_roomNum = startingRoomOffset;
 
         System.Collections.Generic.Dictionary<int, string> paramDict = new System.Collections.Generic.Dictionary<int, string>();
-        paramDict.Add((int)MGAnalytics.DIMENSIONS.GAMETYPE, instance.currentGameType.ToString());
+        paramDict.Add((int)MGAnalytics.DIMENSIONS.GAMETYPE, inMode.ToString());
 
         MGAnalytics.trackEvent("Game", "Start", "Session", paramDict);
 
