@@ -1,3 +1,4 @@
+// Achievements: the platform's achievement service is not here; an unlock is recorded once in the primary user's save data and logged.
 using UnityEngine;
 
 public static class CALVAVEX_ScoresAndAchievements

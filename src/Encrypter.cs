@@ -1,3 +1,4 @@
+// The save file's encryption: AES with a key derived from the given key string, a random IV before the data, Base64 text.
 using System;
 using System.Security.Cryptography;
 using System.Text;
