@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine (not the real engine): Input as state set by the host between frames
-// (keys, mouse buttons/position, axes, touches) with Unity's per-frame Down/Up semantics; KeyCode, Touch, TouchPhase.
-using System;
+// (keys, mouse buttons/position, axes) with Unity's per-frame Down/Up semantics; KeyCode, Touch, TouchPhase.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,19 +27,13 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-	public enum TouchType { Direct, Indirect, Stylus }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 rawPosition { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
-		public TouchType type { get; set; }
-		public float pressure { get; set; }
 	}
 
 	public static class Input
@@ -48,10 +41,8 @@ namespace UnityEngine
 		class State { public bool down; public int downFrame = -1, upFrame = -1; }
 		static readonly Dictionary<KeyCode, State> s_Keys = new Dictionary<KeyCode, State>();
 		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
-		static readonly Dictionary<string, State> s_Buttons = new Dictionary<string, State>();
 		static Touch[] s_Touches = new Touch[0];
 		static Vector3 s_Mouse;
-		static int s_AnyDownFrame = -1;
 
 		// ---- host side: call between frames; a press shows as Down during the next RunFrame ----
 		public static void SetKey(KeyCode key, bool down)
@@ -61,59 +52,28 @@ namespace UnityEngine
 		}
 		public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
 		public static void SetAxis(string axisName, float value) { if (axisName != null) s_Axes[axisName] = value; }
-		public static void SetButton(string buttonName, bool down)
-		{
-			if (!s_Buttons.TryGetValue(buttonName, out var s)) s_Buttons[buttonName] = s = new State();
-			Apply(s, down);
-		}
 		public static void SetMousePosition(Vector3 position) { s_Mouse = position; }
-		public static void SetTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; }
 		static void Apply(State s, bool down)
 		{
 			if (s.down == down) return;
 			s.down = down;
-			if (down) { s.downFrame = Time.frameCount + 1; s_AnyDownFrame = s.downFrame; }
+			if (down) s.downFrame = Time.frameCount + 1;
 			else s.upFrame = Time.frameCount + 1;
 		}
-		internal static void ResetState() { s_Keys.Clear(); s_Axes.Clear(); s_Buttons.Clear(); s_Touches = new Touch[0]; s_Mouse = Vector3.zero; s_AnyDownFrame = -1; }
+		internal static void ResetState() { s_Keys.Clear(); s_Axes.Clear(); s_Touches = new Touch[0]; s_Mouse = Vector3.zero; }
 
 		// ---- game side ----
 		static State Get(KeyCode k) => s_Keys.TryGetValue(k, out var s) ? s : null;
 		public static bool GetKey(KeyCode key) => Get(key)?.down ?? false;
 		public static bool GetKeyDown(KeyCode key) { var s = Get(key); return s != null && s.downFrame == Time.frameCount; }
 		public static bool GetKeyUp(KeyCode key) { var s = Get(key); return s != null && s.upFrame == Time.frameCount; }
-		public static bool GetKey(string name) => TryKey(name, out var k) && GetKey(k);
-		public static bool GetKeyDown(string name) => TryKey(name, out var k) && GetKeyDown(k);
-		public static bool GetKeyUp(string name) => TryKey(name, out var k) && GetKeyUp(k);
-		static bool TryKey(string name, out KeyCode k)
-		{
-			k = KeyCode.None; if (string.IsNullOrEmpty(name)) return false;
-			string n = name.Replace(" ", "");
-			if (n.Length == 1 && char.IsDigit(n[0])) { k = KeyCode.Alpha0 + (n[0] - '0'); return true; }
-			if (n.EndsWith("arrow", StringComparison.OrdinalIgnoreCase) == false && (n == "up" || n == "down" || n == "left" || n == "right")) n += "arrow";
-			if (n.Equals("enter", StringComparison.OrdinalIgnoreCase)) n = "Return";
-			return Enum.TryParse(n, true, out k);
-		}
 		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 		public static Vector3 mousePosition { get => s_Mouse; set => s_Mouse = value; }
-		public static Vector2 mouseScrollDelta => new Vector2(0f, GetAxis("Mouse ScrollWheel"));
-		public static bool mousePresent => true;
 		public static float GetAxis(string axisName) => axisName != null && s_Axes.TryGetValue(axisName, out var v) ? v : 0f;
-		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-		public static bool GetButton(string buttonName) => buttonName != null && s_Buttons.TryGetValue(buttonName, out var s) && s.down;
-		public static bool GetButtonDown(string buttonName) => buttonName != null && s_Buttons.TryGetValue(buttonName, out var s) && s.downFrame == Time.frameCount;
-		public static bool GetButtonUp(string buttonName) => buttonName != null && s_Buttons.TryGetValue(buttonName, out var s) && s.upFrame == Time.frameCount;
-		public static bool anyKey { get { foreach (var s in s_Keys.Values) if (s.down) return true; foreach (var s in s_Buttons.Values) if (s.down) return true; return false; } }
-		public static bool anyKeyDown => s_AnyDownFrame == Time.frameCount;
 		public static int touchCount => s_Touches.Length;
 		public static Touch[] touches => (Touch[])s_Touches.Clone();
 		public static Touch GetTouch(int index) => s_Touches[index];
-		public static bool touchSupported => false;
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static string inputString => "";
-		public static string[] GetJoystickNames() => new string[0];
-		public static void ResetInputAxes() { s_Axes.Clear(); }
 	}
 }

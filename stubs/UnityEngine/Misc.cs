@@ -11,30 +11,24 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float s_DeltaTime, s_Time, s_UnscaledDelta, s_UnscaledTime, s_FixedTime, s_Accum, s_Realtime;
+		static float s_DeltaTime, s_Time, s_UnscaledDelta, s_UnscaledTime, s_FixedTime, s_Accum;
 		static bool s_InFixed;
 		static int s_FrameCount;
 		static float s_TimeScale = 1f, s_FixedDelta = 0.02f;
 		public static float deltaTime => s_InFixed ? s_FixedDelta : s_DeltaTime;
 		public static float time => s_InFixed ? s_FixedTime : s_Time;
-		public static float fixedTime => s_FixedTime;
 		public static float unscaledDeltaTime => s_InFixed ? s_FixedDelta : s_UnscaledDelta;
 		public static float unscaledTime => s_UnscaledTime;
-		public static float smoothDeltaTime => s_DeltaTime;
-		public static float timeSinceLevelLoad => s_Time;
-		public static float realtimeSinceStartup => s_Realtime;
 		public static int frameCount => s_FrameCount;
-		public static bool inFixedTimeStep => s_InFixed;
 		public static float timeScale { get => s_TimeScale; set => s_TimeScale = Math.Max(0f, value); }
 		public static float fixedDeltaTime { get => s_FixedDelta; set => s_FixedDelta = Math.Max(0.0001f, value); }
-		public static float fixedUnscaledDeltaTime => s_FixedDelta;
 		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 
 		internal static void BeginFrame(float dt)
 		{
 			if (dt < 0f) dt = 0f;
 			s_FrameCount++;
-			s_UnscaledDelta = dt; s_UnscaledTime += dt; s_Realtime += dt;
+			s_UnscaledDelta = dt; s_UnscaledTime += dt;
 			s_DeltaTime = Math.Min(dt, maximumDeltaTime) * s_TimeScale;
 			s_Time += s_DeltaTime;
 			s_Accum += s_DeltaTime;
@@ -51,7 +45,7 @@ namespace UnityEngine
 		internal static void EndFixed() { s_InFixed = false; }
 		internal static void ResetState()
 		{
-			s_DeltaTime = s_Time = s_UnscaledDelta = s_UnscaledTime = s_FixedTime = s_Accum = s_Realtime = 0f;
+			s_DeltaTime = s_Time = s_UnscaledDelta = s_UnscaledTime = s_FixedTime = s_Accum = 0f;
 			s_InFixed = false; s_FrameCount = 0; s_TimeScale = 1f; s_FixedDelta = 0.02f; maximumDeltaTime = 1f / 3f;
 		}
 	}
@@ -62,7 +56,6 @@ namespace UnityEngine
 		LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20,
 		PS4 = 25, PSP2 = 26, XboxOne = 27, tvOS = 31, Switch = 32
 	}
-	public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Spanish = 34, Unknown = 42 }
 
 	public static class Application
 	{
@@ -76,24 +69,10 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
-		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-		public static string temporaryCachePath => Path.GetTempPath();
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static bool isMobilePlatform => false;
-		public static bool isConsolePlatform => false;
-		public static bool isEditor => false;
-		public static bool isPlaying => true;
-		public static bool isFocused => true;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string version => "1.0";
-		public static string unityVersion => "5.6.0f3";
-		public static string productName => "Death Squared";
-		public static string companyName => "SMG Studio";
-		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static void Quit() { StandIn.quitRequested = true; }
-		public static void OpenURL(string url) { }
 	}
 
 	public struct Resolution
@@ -104,7 +83,6 @@ namespace UnityEngine
 		public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
 	}
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-	public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
 
 	public static class Screen
 	{
@@ -113,15 +91,11 @@ namespace UnityEngine
 		public static int width => s_W;
 		public static int height => s_H;
 		public static bool fullScreen { get => s_Full; set => s_Full = value; }
-		public static float dpi => 96f;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout { get; set; }
-		public static Resolution currentResolution => new Resolution { width = s_W, height = s_H, refreshRate = 60 };
 		public static Resolution[] resolutions => new[] {
 			new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1600, height = 900, refreshRate = 60 },
 			new Resolution { width = 1920, height = 1080, refreshRate = 60 } };
 		public static void SetResolution(int w, int h, bool full) { s_W = Math.Max(1, w); s_H = Math.Max(1, h); s_Full = full; }
-		public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full);
 		internal static void ResetState() { s_W = 1920; s_H = 1080; s_Full = true; orientation = ScreenOrientation.LandscapeLeft; }
 	}
 
@@ -150,7 +124,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static Logger unityLogger { get; } = new Logger();
-		public static bool isDebugBuild => false;
 		static void Write(LogType t, object message)
 		{
 			if (!unityLogger.logEnabled) return;
@@ -159,23 +132,9 @@ namespace UnityEngine
 			Console.WriteLine(prefix + (message == null ? "Null" : message.ToString()));
 		}
 		public static void Log(object message) => Write(LogType.Log, message);
-		public static void Log(object message, Object context) => Write(LogType.Log, message);
-		public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
 		public static void LogWarning(object message) => Write(LogType.Warning, message);
-		public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-		public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
 		public static void LogError(object message) => Write(LogType.Error, message);
-		public static void LogError(object message, Object context) => Write(LogType.Error, message);
-		public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-		public static void LogException(Exception e) => Write(LogType.Exception, e);
-		public static void LogException(Exception e, Object context) => Write(LogType.Exception, e);
-		public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
-		public static void Break() { }
 	}
 
 	public static class Gizmos
@@ -188,12 +147,9 @@ namespace UnityEngine
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawRay(Ray r) { }
-		public static void DrawIcon(Vector3 center, string name) { }
 	}
 
 	// ---- PlayerPrefs: in memory, written to <persistentDataPath>/PlayerPrefs.txt as "key<TAB>type<TAB>value" lines ----
-	public class PlayerPrefsException : Exception { public PlayerPrefsException(string error) : base(error) { } }
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> s_Values;
@@ -246,7 +202,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => key != null && Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => key != null && Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => key != null && Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => key != null && Values.ContainsKey(key);
 		public static void DeleteKey(string key) { if (key != null && Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
@@ -282,11 +237,8 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(b, start, b.Length - start);
 			}
 		}
-		public byte[] bytes => m_Bytes;
 		public override string ToString() => text;
 	}
-
-	public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
 
 	public static class Resources
 	{
@@ -297,14 +249,11 @@ namespace UnityEngine
 		public static Func<string, Type, Object> placeholderFactory;
 
 		public static void Register(string path, Object asset) { if (path != null) s_Registered[Norm(path)] = asset; }
-		public static void Unregister(string path) { if (path != null) s_Registered.Remove(Norm(path)); }
 		internal static void ResetState() { s_Registered.Clear(); s_Cache.Clear(); s_RootSearched = false; s_Root = null; }
 		static string Norm(string p) => p.Replace('\\', '/').Trim('/');
 
 		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-		public static ResourceRequest LoadAsync(string path) => new ResourceRequest { asset = Load(path) };
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object => new ResourceRequest { asset = Load(path, typeof(T)) };
 		public static Object Load(string path, Type type)
 		{
 			if (path == null) return null;
@@ -343,7 +292,6 @@ namespace UnityEngine
 			if (result != null) s_Cache[cacheKey] = result;
 			return result;
 		}
-		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
 		public static void UnloadAsset(Object assetToUnload)
 		{
 			if (ReferenceEquals(assetToUnload, null)) return;

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine (not the real engine): a plain physics stand-in – Collider/BoxCollider/SphereCollider/
-// CapsuleCollider/MeshCollider (all treated as boxes), Rigidbody (gravity, forces, drag, constraints, axis-by-axis
+// Stand-in for Unity's UnityEngine (not the real engine): a plain physics stand-in – Collider/BoxCollider/SphereCollider
+// (all treated as boxes), Rigidbody (gravity, forces, drag, constraints, axis-by-axis
 // movement against world AABBs so bodies rest on and are blocked by solids), trigger/collision messages, and
 // Physics queries (Raycast, RaycastAll, SphereCast) against oriented boxes.
 using System;
@@ -15,16 +15,10 @@ namespace UnityEngine
 		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
 	public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2, ContinuousSpeculative = 3 }
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-	public enum PhysicMaterialCombine { Average = 0, Minimum = 2, Multiply = 1, Maximum = 3 }
 
 	public class PhysicMaterial : Object
 	{
-		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
-		public PhysicMaterialCombine frictionCombine, bounceCombine;
-		public PhysicMaterial() { }
-		public PhysicMaterial(string name) { this.name = name; }
+		public float dynamicFriction = 0.6f;
 	}
 
 	public class Collider : Component
@@ -33,8 +27,6 @@ namespace UnityEngine
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 		public bool isTrigger { get; set; }
 		public PhysicMaterial sharedMaterial { get; set; }
-		public PhysicMaterial material { get => sharedMaterial; set => sharedMaterial = value; }
-		public float contactOffset { get; set; } = 0.01f;
 		public Rigidbody attachedRigidbody
 		{
 			get { for (var t = transform; t != null; t = t.m_Parent) { var rb = t.m_GameObject.GetComponent<Rigidbody>(); if (rb != null) return rb; } return null; }
@@ -57,9 +49,6 @@ namespace UnityEngine
 				return new Bounds(wc, e * 2f);
 			}
 		}
-		public Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
-		public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Physics.RayBox(this, ray.origin, ray.direction, maxDistance, 0f, out hitInfo);
 		internal static Vector3 MeshSize(GameObject go, out Vector3 center)
 		{
 			var mf = go?.GetComponent<MeshFilter>();
@@ -82,29 +71,6 @@ namespace UnityEngine
 		public SphereCollider() { Vector3 s = MeshSize(gameObject, out var c); center = c; radius = Math.Max(s.x, Math.Max(s.y, s.z)) * 0.5f; }
 		internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; float d = Math.Abs(radius) * 2f; s = new Vector3(d, d, d); }
 	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
-		internal override void LocalBox(out Vector3 c, out Vector3 s)
-		{
-			c = center; float d = Math.Abs(radius) * 2f, h = Math.Max(d, Math.Abs(height));
-			s = new Vector3(direction == 0 ? h : d, direction == 1 ? h : d, direction == 2 ? h : d);
-		}
-	}
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
-		public MeshCollider() { var mf = gameObject?.GetComponent<MeshFilter>(); if (mf != null) sharedMesh = mf.sharedMesh; }
-		internal override void LocalBox(out Vector3 c, out Vector3 s)
-		{
-			if (sharedMesh == null) { c = Vector3.zero; s = Vector3.zero; return; }
-			var b = sharedMesh.bounds; c = b.center; s = b.size;
-		}
-	}
 
 	public class Rigidbody : Component
 	{
@@ -117,18 +83,12 @@ namespace UnityEngine
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public bool detectCollisions { get; set; } = true;
-		public bool freezeRotation { get => (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; set => constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
 		public RigidbodyConstraints constraints { get; set; }
 		public float maxAngularVelocity { get; set; } = 7f;
-		public float maxDepenetrationVelocity { get; set; } = 1e10f;
-		public float sleepThreshold { get; set; } = 0.005f;
-		public RigidbodyInterpolation interpolation { get; set; }
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
 		public Vector3 centerOfMass { get; set; }
 		public Vector3 worldCenterOfMass => transform.TransformPoint(centerOfMass);
 		public Vector3 inertiaTensor { get => Physics.Inertia(this); set { } }
 		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
 		// per-step accumulators: linear acceleration, velocity change, angular acceleration (world torque), angular velocity change
 		[NonSerialized] internal Vector3 m_Accel, m_DeltaV, m_Torque, m_TorqueImpulse;
@@ -137,8 +97,6 @@ namespace UnityEngine
 		[NonSerialized] bool m_Sleeping;
 
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z), ForceMode.Force);
-		public void AddForce(float x, float y, float z, ForceMode mode) => AddForce(new Vector3(x, y, z), mode);
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			m_Sleeping = false;
@@ -150,7 +108,6 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: m_DeltaV += force; break;
 			}
 		}
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
 		public void AddTorque(Vector3 torque) => AddTorque(torque, ForceMode.Force);
 		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddTorque(new Vector3(x, y, z), mode);
 		public void AddTorque(Vector3 torque, ForceMode mode)
@@ -164,7 +121,6 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: m_TorqueImpulse += Vector3.Scale(torque, inertiaTensor); break;
 			}
 		}
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(torque), mode);
 		public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForceAtPosition(force, position, ForceMode.Force);
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
 		{
@@ -179,14 +135,9 @@ namespace UnityEngine
 			Vector3 dir = (d + Vector3.up * upwardsModifier).normalized;
 			AddForce(dir * force * scale, mode);
 		}
-		public Vector3 GetPointVelocity(Vector3 worldPoint) => velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass);
 		public void MovePosition(Vector3 position) { m_MovePos = position; }
 		public void MoveRotation(Quaternion rot) { m_MoveRot = rot; }
-		public void Sleep() { m_Sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { m_Sleeping = false; }
 		public bool IsSleeping() => m_Sleeping;
-		public void ResetCenterOfMass() { centerOfMass = Vector3.zero; }
-		public void ResetInertiaTensor() { }
 	}
 
 	public struct RaycastHit
@@ -196,46 +147,23 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider => m_Collider;
-		public Transform transform => m_Collider != null ? m_Collider.transform : null;
-		public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
-		public Vector2 textureCoord => Vector2.zero;
-		public int triangleIndex => -1;
 	}
 
-	public struct ContactPoint
-	{
-		internal Vector3 m_Point, m_Normal; internal Collider m_This, m_Other; internal float m_Separation;
-		public Vector3 point => m_Point;
-		public Vector3 normal => m_Normal;
-		public Collider thisCollider => m_This;
-		public Collider otherCollider => m_Other;
-		public float separation => m_Separation;
-	}
+	public struct ContactPoint { }
 
 	public class Collision
 	{
-		internal Collider m_Collider; internal ContactPoint[] m_Contacts; internal Vector3 m_RelVel;
-		public Collider collider => m_Collider;
+		internal Collider m_Collider; internal ContactPoint[] m_Contacts;
 		public GameObject gameObject => m_Collider != null ? m_Collider.gameObject : null;
-		public Transform transform => m_Collider != null ? m_Collider.transform : null;
-		public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
 		public ContactPoint[] contacts => m_Contacts;
-		public int contactCount => m_Contacts.Length;
-		public ContactPoint GetContact(int i) => m_Contacts[i];
-		public Vector3 relativeVelocity => m_RelVel;
-		public Vector3 impulse => Vector3.zero;
 	}
 
 	public static class Physics
 	{
 		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		public static bool queriesHitTriggers { get; set; } = true;
-		public static bool autoSimulation { get; set; } = true;
-		public static float bounceThreshold { get; set; } = 2f;
-		public static float defaultContactOffset { get; set; } = 0.01f;
 		const float Eps = 1e-3f, ContactEps = 0.01f;
 
 		static readonly List<Collider> s_Colliders = new List<Collider>();
@@ -255,7 +183,6 @@ namespace UnityEngine
 			foreach (var c in new[] { "Red", "Blue", "Yellow", "Green" })
 				IgnoreLayerCollision(LayerMask.NameToLayer("player" + c), LayerMask.NameToLayer(c.ToLowerInvariant() + "Only"), true);
 		}
-		public static void IgnoreLayerCollision(int a, int b) => IgnoreLayerCollision(a, b, true);
 		public static void IgnoreLayerCollision(int a, int b, bool ignore)
 		{
 			if (a < 0 || b < 0 || a > 31 || b > 31) return;
@@ -263,11 +190,8 @@ namespace UnityEngine
 			else { s_IgnoreMatrix[a] &= ~(1 << b); s_IgnoreMatrix[b] &= ~(1 << a); }
 		}
 		public static bool GetIgnoreLayerCollision(int a, int b) => a >= 0 && b >= 0 && a < 32 && b < 32 && (s_IgnoreMatrix[a] & (1 << b)) != 0;
-		static readonly HashSet<long> s_IgnoredPairs = new HashSet<long>();
 		static long PairKey(Collider a, Collider b) { int x = a.m_InstanceID, y = b.m_InstanceID; if (x > y) (x, y) = (y, x); return ((long)x << 32) | (uint)y; }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { if (a == null || b == null) return; if (ignore) s_IgnoredPairs.Add(PairKey(a, b)); else s_IgnoredPairs.Remove(PairKey(a, b)); }
-		public static bool GetIgnoreCollision(Collider a, Collider b) => a != null && b != null && s_IgnoredPairs.Contains(PairKey(a, b));
-		static bool Collides(Collider a, Collider b) => !GetIgnoreLayerCollision(a.m_GameObject.layer, b.m_GameObject.layer) && !s_IgnoredPairs.Contains(PairKey(a, b));
+		static bool Collides(Collider a, Collider b) => !GetIgnoreLayerCollision(a.m_GameObject.layer, b.m_GameObject.layer);
 
 		internal static void Register(Collider c) => s_Colliders.Add(c);
 		internal static void Register(Rigidbody r) => s_Bodies.Add(r);
@@ -275,7 +199,7 @@ namespace UnityEngine
 		internal static void Compact() { s_Colliders.RemoveAll(c => c.m_Destroyed); s_Bodies.RemoveAll(b => b.m_Destroyed); }
 		internal static void ResetState()
 		{
-			s_Colliders.Clear(); s_Bodies.Clear(); s_Contacts.Clear(); s_IgnoredPairs.Clear(); DefaultMatrix();
+			s_Colliders.Clear(); s_Bodies.Clear(); s_Contacts.Clear(); DefaultMatrix();
 			gravity = new Vector3(0f, -9.81f, 0f); queriesHitTriggers = true;
 		}
 
@@ -519,7 +443,7 @@ namespace UnityEngine
 			else
 			{
 				var msg = kind == 0 ? StandIn.Msg.OnCollisionEnter : kind == 1 ? StandIn.Msg.OnCollisionStay : StandIn.Msg.OnCollisionExit;
-				SendBoth(c.a, msg, MakeCollision(c.a, c.b)); SendBoth(c.b, msg, MakeCollision(c.b, c.a));
+				SendBoth(c.a, msg, MakeCollision(c.b)); SendBoth(c.b, msg, MakeCollision(c.a));
 			}
 		}
 		static void SendBoth(Collider receiver, StandIn.Msg msg, object arg)
@@ -530,21 +454,12 @@ namespace UnityEngine
 			var rb = receiver.attachedRigidbody;
 			if (rb != null && rb.m_GameObject != go) StandIn.SendPhysics(rb.m_GameObject, msg, arg);
 		}
-		static Collision MakeCollision(Collider self, Collider other)
+		static Collision MakeCollision(Collider other)
 		{
-			Bounds a = self.bounds, b = other.bounds;
-			Vector3 mn = Vector3.Max(a.min, b.min), mx = Vector3.Min(a.max, b.max);
-			Vector3 point = (mn + mx) * 0.5f;
-			// normal points from the other collider towards this one, along the axis of least overlap
-			Vector3 ov = mx - mn; int axis = 0;
-			for (int i = 1; i < 3; i++) if (ov[i] < ov[axis]) axis = i;
-			Vector3 n = Vector3.zero; n[axis] = a.center[axis] >= b.center[axis] ? 1f : -1f;
-			Rigidbody ra = self.attachedRigidbody, rbo = other.attachedRigidbody;
-			Vector3 rel = (ra != null ? ra.velocity : Vector3.zero) - (rbo != null ? rbo.velocity : Vector3.zero);
 			return new Collision
 			{
-				m_Collider = other, m_RelVel = rel,
-				m_Contacts = new[] { new ContactPoint { m_Point = point, m_Normal = n, m_This = self, m_Other = other, m_Separation = -Math.Max(0f, ov[axis]) } }
+				m_Collider = other,
+				m_Contacts = new[] { new ContactPoint() }
 			};
 		}
 
@@ -602,30 +517,11 @@ namespace UnityEngine
 		}
 		static bool First(List<RaycastHit> hits, out RaycastHit hit) { hit = hits.Count > 0 ? hits[0] : default(RaycastHit); return hits.Count > 0; }
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Cast(origin, direction, 0f, maxDistance, layerMask, q).Count > 0;
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => First(Cast(origin, direction, 0f, maxDistance, layerMask, q), out hitInfo);
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, maxDistance, layerMask, q);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, q);
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Cast(origin, direction, 0f, maxDistance, layerMask, q).ToArray();
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, q);
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => First(Cast(origin, direction, Math.Max(radius, 1e-6f), maxDistance, layerMask, q), out hitInfo);
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask, q);
-		public static bool SphereCast(Ray ray, float radius, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => SphereCast(ray.origin, radius, ray.direction, out _, maxDistance, layerMask, q);
-		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Cast(ray.origin, ray.direction, Math.Max(radius, 1e-6f), maxDistance, layerMask, q).ToArray();
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(start, end - start, (end - start).magnitude, layerMask, q);
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask, q);
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			var l = new List<Collider>();
-			foreach (var c in s_Colliders.ToArray()) if (Usable(c, layerMask, q) && c.bounds.SqrDistance(position) <= radius * radius) l.Add(c);
-			return l.ToArray();
-		}
-		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default(Quaternion), int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			var box = new Bounds(center, halfExtents * 2f); var l = new List<Collider>();
-			foreach (var c in s_Colliders.ToArray()) if (Usable(c, layerMask, q) && c.bounds.Intersects(box)) l.Add(c);
-			return l.ToArray();
-		}
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => OverlapSphere(position, radius, layerMask, q).Length > 0;
 	}
 }

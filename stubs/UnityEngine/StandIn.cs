@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine (not the real engine): the host-control API (StandIn.RunFrame/Reset/quitRequested)
 // and the engine loop behind it – object registry, Awake/OnEnable/Start/Update/FixedUpdate/LateUpdate/OnDisable/OnDestroy
-// dispatch by reflection, coroutines, Invoke, deferred Destroy and SendMessage.
+// dispatch by reflection, coroutines, Invoke and deferred Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -72,7 +72,6 @@ namespace UnityEngine
 			Resources.ResetState();
 			PlayerPrefs.ResetCache();
 			Screen.ResetState();
-			Camera.ResetState();
 			QualitySettings.ResetState();
 			Cursor.visible = true; Cursor.lockState = CursorLockMode.None;
 			quitRequested = false;
@@ -81,7 +80,6 @@ namespace UnityEngine
 
 		// ---------------- registry ----------------
 		internal static void RegisterGameObject(GameObject go) => s_GameObjects.Add(go);
-		internal static IEnumerable<GameObject> LiveGameObjects() { foreach (var go in s_GameObjects.ToArray()) if (!go.m_Destroyed) yield return go; }
 		internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
 		{
 			foreach (var go in s_GameObjects.ToArray())
@@ -91,7 +89,6 @@ namespace UnityEngine
 				foreach (var c in go.m_Components.ToArray()) if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
 			}
 		}
-		public static int liveGameObjectCount { get { int n = 0; foreach (var go in s_GameObjects) if (!go.m_Destroyed) n++; return n; } }
 
 		internal static Component CreateComponent(GameObject go, Type type, bool lifecycle)
 		{
@@ -104,7 +101,6 @@ namespace UnityEngine
 			go.m_Components.Add(c);
 			if (c is Collider col) Physics.Register(col);
 			if (c is Rigidbody rb) Physics.Register(rb);
-			if (c is Camera cam) Camera.Register(cam);
 			if (c is MonoBehaviour mb)
 			{
 				s_Behaviours.Add(mb);
@@ -172,15 +168,6 @@ namespace UnityEngine
 				return;
 			}
 			Call(mb, m, arg);
-		}
-		internal static void SendMessageTo(GameObject go, string name, object value)
-		{
-			foreach (var c in go.m_Components.ToArray())
-			{
-				if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
-				var m = FindMethod(mb.GetType(), name, value);
-				if (m != null) Call(mb, m, value);
-			}
 		}
 		internal static void SendPhysics(GameObject go, Msg msg, object arg)
 		{
@@ -331,7 +318,6 @@ namespace UnityEngine
 		// ---------------- Invoke ----------------
 		internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat) => s_Invokes.Add(new InvokeItem { mb = mb, name = name, time = Time.time + Math.Max(0f, time), repeat = repeat });
 		internal static void CancelInvoke(MonoBehaviour mb, string name) { foreach (var i in s_Invokes) if (i.mb == (object)mb && (name == null || i.name == name)) i.dead = true; s_Invokes.RemoveAll(i => i.dead); }
-		internal static bool IsInvoking(MonoBehaviour mb, string name) { foreach (var i in s_Invokes) if (!i.dead && i.mb == (object)mb && (name == null || i.name == name)) return true; return false; }
 		static void RunInvokes()
 		{
 			foreach (var it in s_Invokes.ToArray())
@@ -366,7 +352,6 @@ namespace UnityEngine
 			s_GameObjects.RemoveAll(g => g.m_Destroyed);
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
 			Physics.Compact();
-			Camera.Compact();
 		}
 		internal static void DestroyNow(Object obj)
 		{

@@ -56,54 +56,26 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale { get { Refresh(); return m_WorldScale; } }
 		public Matrix4x4 localToWorldMatrix { get { Refresh(); return m_L2W; } }
-		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 
 		public Vector3 TransformPoint(Vector3 p) { Refresh(); return m_L2W.MultiplyPoint3x4(p); }
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Refresh();
 			Vector3 v = Quaternion.Inverse(m_WorldRot) * (p - new Vector3(m_L2W.m03, m_L2W.m13, m_L2W.m23));
 			return new Vector3(Div(v.x, m_WorldScale.x), Div(v.y, m_WorldScale.y), Div(v.z, m_WorldScale.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 		static float Div(float a, float b) => b == 0f ? 0f : a / b;
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 TransformVector(Vector3 v) { Refresh(); return m_L2W.MultiplyVector(v); }
-		public Vector3 InverseTransformVector(Vector3 v) { Vector3 r = InverseTransformDirection(v); Vector3 s = lossyScale; return new Vector3(Div(r.x, s.x), Div(r.y, s.y), Div(r.z, s.z)); }
 
-		public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
-		public void Translate(Vector3 v) => Translate(v, Space.Self);
-		public void Translate(Vector3 v, Space relativeTo) { position += relativeTo == Space.World ? v : TransformDirection(v); }
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-		public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(v) : v; }
 		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
 			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-		public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
-		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 		public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
@@ -141,38 +113,12 @@ namespace UnityEngine
 			}
 			StandIn.RefreshActive(this);
 		}
-		public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index)
 		{
 			if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
 			return m_Children[index];
 		}
-		public Transform Find(string n)
-		{
-			if (n == null) return null;
-			Transform cur = this;
-			foreach (var part in n.Split('/'))
-			{
-				if (part.Length == 0) continue;
-				Transform next = null;
-				foreach (var c in cur.m_Children) if (c.m_GameObject.name == part) { next = c; break; }
-				if (next == null) return null;
-				cur = next;
-			}
-			return cur;
-		}
-		public Transform FindChild(string n) => Find(n);
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-		public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-		public void SetSiblingIndex(int i)
-		{
-			if (m_Parent == null) return;
-			var l = m_Parent.m_Children; l.Remove(this); l.Insert(Math.Max(0, Math.Min(i, l.Count)), this);
-		}
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.SetParent(null, true); }
 		public IEnumerator GetEnumerator() { for (int i = 0; i < m_Children.Count; i++) yield return m_Children[i]; }
 	}
 
@@ -183,13 +129,7 @@ namespace UnityEngine
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchoredPosition { get => new Vector2(localPosition.x, localPosition.y); set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-		public Vector2 offsetMin { get => anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
-		public Vector2 offsetMax { get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
-		public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-		public enum Axis { Horizontal = 0, Vertical = 1 }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size) { var s = sizeDelta; if (axis == Axis.Horizontal) s.x = size; else s.y = size; sizeDelta = s; }
 		internal static RectTransform Replace(GameObject go)
 		{
 			var old = go.m_Transform;
@@ -206,5 +146,5 @@ namespace UnityEngine
 		}
 	}
 
-	public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
+	public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 }
