@@ -1,4 +1,4 @@
-// Achievements: the platform's achievement service is not here; an unlock is recorded once in the primary user's save data and logged.
+// Achievements: the platform's achievement service is not here; an unlock is recorded once in the primary user's save data, saved at once and logged.
 using UnityEngine;
 
 public static class CALVAVEX_ScoresAndAchievements
@@ -8,6 +8,7 @@ public static class CALVAVEX_ScoresAndAchievements
 		if (UserDataManager.PrimaryUser.GetInt("achievement_" + inAchievement.id, 0) == 1) return;
 
 		UserDataManager.PrimaryUser.SetInt("achievement_" + inAchievement.id, 1);
+		UserDataManager.SaveUserData(UserDataManager.primaryUserId);
 		Debug.Log("ACHIEVEMENT UNLOCKED: " + inAchievement.id);
 	}
 

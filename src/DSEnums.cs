@@ -2,7 +2,7 @@
 
 public enum MAINSTATE { menu, game }
 
-public enum GAMETYPE { single, twoP, fourP }
+public enum GAMETYPE { twoP, fourP }
 
 public enum INTERACTION_COLOR { none, any, red, blue, yellow, green }
 

@@ -96,6 +96,10 @@ public class GameplayTests
 		// one pad: blue is on player 0's right stick
 		Walk(0, "Alt Vertical", 1f, 30);
 		Assert.True(blue.z > -1.5f);
+		// player 1's stick takes blue; either axis of pad 0's right stick takes it back
+		Walk(1, "Move Horizontal", -1f, 20);
+		Walk(0, "Alt Vertical", -1f, 30);
+		Assert.True(blue.z < -1.5f);
 		Assert.True(red.isOnGround && blue.isOnGround);
 		Assert.InRange(red.y, -0.45f, 0f);
 		// the pad's emotes go to the robot it moved last
@@ -174,12 +178,21 @@ public class GameplayTests
 	public void TheLastStoryRoomFadesOutToTheEndCredits()
 	{
 		Play(79);
+		// a death there gives the bad ending (after a longer fade delay) only for that game
+		RedIntoTheSpike();
+		GameFixture.Frames(100);
+		engine.startGame(GAMETYPE.twoP, 79, "twoP");
+		GameFixture.Frames(260);
 		WalkToGoals(2);
-		GameFixture.Frames(120);
+		GameFixture.Frames(1500);
 		Assert.True(UI_Screen_Gameplay.instance.isFadingOut);
 		GameFixture.Frames(600);
 		Assert.IsType<UI_Screen_EndCredits>(GameFixture.Screen);
 		Assert.Equal("good", GameFixture.Screen.customInputVal);
+		// the credits' achievement, 10 s in, is kept
+		GameFixture.Frames(620);
+		GameFixture.Restart();
+		Assert.True(Achieved("viewcredits"));
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -187,12 +200,15 @@ public class GameplayTests
 	public void TheLastPartyRoomEndsInGameOver()
 	{
 		Play(39, "fourP", GAMETYPE.fourP, 4);
+		string prefabName = room.level.prefabName;
 		WalkToGoals(4);
 		GameFixture.Frames(120);
 		Assert.IsType<UI_Screen_GameOver>(GameFixture.Screen);
 		Assert.Contains("TEST COMPLETE", Texts());
 		Assert.Contains("0", Texts());
 		Assert.Contains(Texts(), t => t.StartsWith("00:0"));
+		GameFixture.Restart();
+		Assert.InRange(GE_Settings.getLevelTime(prefabName, 0), 1, 10);
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -215,11 +231,15 @@ public class GameplayTests
 		GameFixture.Frames(10);
 		Assert.IsType<UI_Screen_Email>(GameFixture.Screen);
 		Assert.Equal("email_lunchTheft", GameFixture.Screen.customInputVal);
-		GameFixture.Frames(200);
+		// confirmed in the email's last second: its room is built once
+		GameFixture.Frames(18 * 60 + 20);
 		GameFixture.Key(KeyCode.Return);
 		GameFixture.Frames(10);
 		Assert.IsType<UI_Screen_Gameplay>(GameFixture.Screen);
 		Assert.Equal("twoPlayer_14_orbital", room.name);
+		GE_DeathRoom built = room;
+		GameFixture.Frames(90);
+		Assert.Same(built, room);
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -364,6 +384,38 @@ public class GameplayTests
 		Assert.Equal(270f, inverse.eulerAngles.x, 1);
 		GameFixture.Frames(60);
 		Assert.Equal(-1f, mover.position.y, 2);
+		Assert.Equal(0, StandIn.exceptionCount);
+	}
+
+	[Fact]
+	public void ARobotRidesTheMovingPlatformItStandsOnAndAutoMoversKeepTheirSpeed()
+	{
+		Play(1, dress: prefab => {
+			GE_TriggeredMover mover = Child<GE_TriggeredMover>(prefab, "blueMover", new Vector3(3f, 0f, -2f));
+			mover.interactionColor = INTERACTION_COLOR.blue;
+			mover.useLocal = true;
+			mover.activatedPosition = new Vector3(3f, 0f, 1f);
+			BoxCollider platform = Child<GE_MovingPlatform>(mover.transform, "platform", Vector3.zero).gameObject.AddComponent<BoxCollider>();
+			platform.center = new Vector3(0f, -1f, 0f);
+			GE_AutoMover auto = Child<GE_AutoMover>(prefab, "autoMover", new Vector3(-4f, -3f, 0f));
+			auto.moveBy = Vector3.right;
+			auto.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+		});
+		Transform auto = Live<GE_AutoMover>("autoMover").transform;
+		Walk(1, "Move Horizontal", 1f, 25);
+		GameFixture.Frames(20);
+		float autoX = auto.position.x;
+		for (int i = 0; i < 80; i++)
+		{
+			room.triggerByColor(INTERACTION_COLOR.blue);
+			GameFixture.Frames(1);
+			if (i == 59)
+			{
+				Assert.Equal(1f, auto.position.x - autoX, 2);
+			}
+		}
+		Assert.Equal(1f, Live<GE_MovingPlatform>("platform").transform.position.z, 2);
+		Assert.Equal(1f, Bot(INTERACTION_COLOR.blue).z, 1);
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 }

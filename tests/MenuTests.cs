@@ -128,9 +128,15 @@ public class MenuTests
 		Boot();
 		List<DLevel> levels = DLevel.GetLevelPlaylist("fourP");
 		GE_Settings.setLevelTime(levels[0], 42, GAMETYPE.fourP);
+		GE_Settings.setLevelTime(DLevel.GetLevelPlaylist("twoP")[0], 42, GAMETYPE.twoP);
 		UserDataManager.PrimaryUser.SetInt("levelTime_" + levels[0].prefabName + "_" + INTERACTION_COLOR.green, 3);
 		UserDataManager.PrimaryUser.SetString("lastLevel", levels[1].prefabName);
 		Key(KeyCode.Return);
+		// the two-robot list shows red and blue deaths only
+		Choose("STORY");
+		GameFixture.Frames(220);
+		Assert.Equal(new[] { "00", "00" }, Texts(GameFixture.Screen.GetComponentsInChildren<UIO_LevelSelectButton>().First(b => b.levelIndex == 0)).Where(t => t == "00"));
+		Key(KeyCode.Escape);
 		Choose("PARTY");
 		GameFixture.Key(KeyCode.Return);
 		GameFixture.Key(KeyCode.Escape);
@@ -194,14 +200,15 @@ public class MenuTests
 	public void SettingsVolumesReachTheSoundManagerAndGraphicsApply()
 	{
 		ToSettings();
+		Assert.Equal(1f, GE_Settings.narrationVol);
 		Key(KeyCode.RightArrow);
 		Choose("SFX VOLUME");
 		Key(KeyCode.LeftArrow);
 		Choose("DIALOGUE VOLUME");
-		Key(KeyCode.RightArrow);
+		Key(KeyCode.LeftArrow);
 		Assert.Equal(0.6f, MGSoundManager.instance.musicVol, 3);
 		Assert.Equal(0.4f, MGSoundManager.instance.sfxVol, 3);
-		Assert.Equal(0.6f, GE_Settings.narrationVol, 3);
+		Assert.Equal(0.9f, GE_Settings.narrationVol, 3);
 		Choose("CONTROLLER VIBRATION");
 		Assert.False(GE_Settings.controllerVibration);
 		Press(0, "ActionTriangle");

@@ -145,6 +145,7 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) => StandIn.StopCoroutines(this, c => c.m_MethodName == methodName);
 
 		public void Invoke(string methodName, float time) => StandIn.AddInvoke(this, methodName, time, -1f);
+		public void CancelInvoke(string methodName) => StandIn.CancelInvoke(this, methodName);
 	}
 
 	// ---- yield instructions ----

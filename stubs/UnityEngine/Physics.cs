@@ -135,7 +135,8 @@ namespace UnityEngine
 			Vector3 dir = (d + Vector3.up * upwardsModifier).normalized;
 			AddForce(dir * force * scale, mode);
 		}
-		public void MovePosition(Vector3 position) { m_MovePos = position; }
+		// moves asked for between two physics steps add up (each is taken from the body's position before the step)
+		public void MovePosition(Vector3 position) { m_MovePos = m_MovePos.HasValue ? m_MovePos.Value + (position - transform.position) : position; }
 		public void MoveRotation(Quaternion rot) { m_MoveRot = rot; }
 		public bool IsSleeping() => m_Sleeping;
 	}

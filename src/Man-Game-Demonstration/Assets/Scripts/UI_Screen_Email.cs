@@ -480,6 +480,7 @@ public class UI_Screen_Email : UI_Screen_DeathSquared_Base
 	private void Skip()
 	{
 		StopCoroutine("PlayVoiceRoutine");
+		CancelInvoke("FinishedOutro");
 		MGSoundManager.instance.StopVoice();
 		GE_Engine.instance.OnCutsceneFinished();
 	}

@@ -82,7 +82,7 @@ public class GE_BluePlayer : GE_PlayerBase
             {
                 _onePlayerKeyboardToggle = false;
 
-                if (ReInput.players.GetPlayer(1) != null && (Mathf.Abs(ReInput.players.GetPlayer(0).GetAxis("Alt Horizontal")) > 0.5f || Mathf.Abs(ReInput.players.GetPlayer(1).GetAxis("Alt Vertical")) > 0.5f))
+                if (ReInput.players.GetPlayer(1) != null && (Mathf.Abs(ReInput.players.GetPlayer(0).GetAxis("Alt Horizontal")) > 0.5f || Mathf.Abs(ReInput.players.GetPlayer(0).GetAxis("Alt Vertical")) > 0.5f))
                 {
 					setupController(1);
                 }

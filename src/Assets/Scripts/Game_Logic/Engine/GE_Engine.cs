@@ -125,6 +125,7 @@ public class GE_Engine : MGCoreSystem{
         MGAnalytics.trackEvent("Game", "Start", "Session", paramDict);
 
         numFailsPerRoom = 0;
+        finalGoodEnding = true;
 
         _currentGameType = inMode;
         _currentLevelList = listTag;
@@ -820,6 +821,7 @@ public class GE_Engine : MGCoreSystem{
                     {
                         UI_Screen_GameOver.instance.gameoverType = GAMEOVER_TYPE.win;
                     }
+                    UserDataManager.SaveUserData(GE_Settings.GetPlayingUsers(currentGameType).ToArray());
                     AppMain.instance.setState(MAINSTATE.menu, typeof(UI_Screen_GameOver));
                 }
             }

@@ -75,7 +75,7 @@ public class UIO_LevelSelectButton : MGUIObject
         }
         
         //All other stats
-        if(levelPlayerType == GAMETYPE.single)
+        if(levelPlayerType == GAMETYPE.twoP)
         {
             _timeField = _stripeObj2.createText(MGTools.buildFullTimeCodeFromSeconds(bestTime), DSAssets.FS_H4, MGTextField.hAlign.left, MGTextField.vAlign.center, DSColors.UIDarkerGrey, DSAssets.instance.fontLink.BlenderMedium);
             _timeField.lx = MGUIScreenBase.GetScaled(875);

@@ -41,7 +41,7 @@ public class UI_Screen_Settings : UI_Screen_DeathSquared_Base
 
 		_options.addToSelectionList("MUSIC VOLUME", "musicVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("musicVol", 5));
 		_options.addToSelectionList("SFX VOLUME", "sfxVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("sfxVol", 5));
-		_options.addToSelectionList("DIALOGUE VOLUME", "narrationVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("narrationVol", 5));
+		_options.addToSelectionList("DIALOGUE VOLUME", "narrationVol", new string[]{"0","0.1", "0.2", "0.3", "0.4", "0.5", "0.6", "0.7", "0.8", "0.9", "1"}, UIO_SelectorStackItem.StackItemType.Slider, null, 0, -1, -1, UserDataManager.PrimaryUser.GetInt("narrationVol", 10));
 		_options.getItemByName("DIALOGUE VOLUME").cycleVoiceID = "DS_sound_check";
 
 		int vib = 0;
