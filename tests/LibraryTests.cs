@@ -42,6 +42,20 @@ public class LibraryTests
 		Assert.Equal("red", MGLocalStorage.getString("name"));
 		MGLocalStorage.setSaveSlot(2);
 		Assert.Equal(9, MGLocalStorage.getInt("deaths"));
+		MGLocalStorage.saveAll();
+		UnityEngine.StandIn.Reset();
+		MGLocalStorage.setSaveSlot(2);
+		Assert.Equal(new List<string> { "deaths" }, MGLocalStorage.getIntKeys());
+		Assert.DoesNotContain("besttime", MGLocalStorage.getFloatKeys());
+		Assert.Equal(9, MGLocalStorage.getInt("deaths"));
+		MGLocalStorage.deleteCurrentSlot();
+		Assert.Equal(0, MGLocalStorage.getInt("deaths"));
+		MGLocalStorage.saveAll();
+		UnityEngine.StandIn.Reset();
+		MGLocalStorage.setSaveSlot(2);
+		Assert.Equal(0, MGLocalStorage.getInt("deaths"));
+		MGLocalStorage.setSaveSlot(1);
+		Assert.Equal(4, MGLocalStorage.getInt("deaths"));
 	}
 
 	[Fact]
@@ -64,6 +78,8 @@ public class LibraryTests
 		Assert.Contains(MGTools.getRandomElementFromList(items), items);
 		Assert.Equal("LEVEL SELECT SCREEN", MGTools.ToUpperFromCamelCase("levelSelectScreen"));
 		Assert.Equal("The Red  Robot", MGTools.ToCapitalCase("the red  robot"));
+		Assert.Equal("The Complex", MGTools.ToSpaceSeparatedStringFromCamelCase("theComplex"));
+		Assert.Equal("Hello. World", MGTools.ToSentenceCase("hello. world"));
 		GameObject root = new GameObject("root");
 		MeshFilter rootFilter = root.AddComponent<MeshFilter>();
 		GameObject mid2 = new GameObject("mid");
@@ -187,8 +203,8 @@ public class LibraryTests
 	{
 		UnityEngine.StandIn.Reset();
 		ConvertedClass cc = new ConvertedClass();
-		cc.parseHeader("#import \"BaseObject2D.h\"\n@interface Monster : BaseObject2D\n{\n\tint health, speed;\n\tNSString *label;\n\tGE_Thing *target;\n}\n@property (nonatomic) int health;\n-(void)hitWithDamage:(int)amount;\n-(float)getSpeed;\n@end".Split('\n').ToList());
-		cc.parseBody("@implementation Monster\n-(void)hitWithDamage:(int)amount\n{\n\thealth = health - amount;\n\t[self flashWithColor:1];\n\tNSLog(@\"hit\");\n}\n-(float)getSpeed\n{\n\treturn self.speed * 0.5;\n}\n@end".Split('\n').ToList());
+		cc.parseHeader("#import \"BaseObject2D.h\"\n@interface Monster : BaseObject2D\n{\n\tint health, speed;\n\tNSString *label;\n\tGE_Thing *target;\n}\n@property (nonatomic) int health;\n-(void)hitWithDamage:(int)amount;\n-(float)getSpeed;\n-(void)fireAtAngle:(float)angle speed:(float)speed;\n@end".Split('\n').ToList());
+		cc.parseBody("@implementation Monster\n-(void)hitWithDamage:(int)amount\n{\n\thealth = health - amount;\n\t[self flashWithColor:1];\n\tNSLog(@\"hit\");\n}\n-(float)getSpeed\n{\n\treturn self.speed * 0.5;\n}\n-(void)fireAtAngle:(float)angle speed:(float)speed\n{\n\tif(maybe) angle = DEGREES_TO_RADIANS(RADIANS_TO_DEGREES(angle));\n\tspeed = VECTORMAG(speed, VECTORDIFFMAG_NOSQUARE(0, 0, angle, speed));\n\t[self spawnBulletAt:angle speed:speed];\n}\n@end".Split('\n').ToList());
 
 		Assert.Equal("Monster", cc.className.Trim());
 		Assert.Equal("BaseObject2D", cc.baseClassName.Trim());
@@ -199,6 +215,7 @@ public class LibraryTests
 		Assert.Equal(ENUM_DataType.dt_void, cc.publicMethods["hitWithDamage"].returnType);
 		data_Method getSpeed = cc.publicMethods["getSpeed"];
 		Assert.Equal(ENUM_DataType.dt_float, getSpeed.returnType);
+		Assert.Equal(new[] { "angle dt_float", "speed dt_float" }, cc.publicMethods["fireAtAngle"].methodParameters.Select(p => p.variableName + " " + p.dataType));
 
 		foreach (data_Method method in cc.publicMethods.Values) {
 			cc.addLine("public " + cc.getStringFromDataType(method.returnType) + " " + method.methodName + "() {");
@@ -209,5 +226,8 @@ public class LibraryTests
 		Assert.Contains("\t\tflashWithColor(1);\n", cc.classString);
 		Assert.Contains("\t\tDebug.Log(\"hit\");\n", cc.classString);
 		Assert.Contains("\t\treturn this.speed * 0.5f;\n}\n", cc.classString);
+		Assert.Contains("\t\tif(MathLib.maybe) angle = MathLib.degreesToRadians(MathLib.radiansToDegrees(angle));\n", cc.classString);
+		Assert.Contains("\t\tspeed = MathLib.vecgorMag(speed, MathLib.sqrDist(0, 0, angle, speed));\n", cc.classString);
+		Assert.Contains("\t\tspawnBulletAt(angle,speed);\n", cc.classString);
 	}
 }

@@ -98,7 +98,7 @@ public class MGTools {
 		int charCount = 0;
 		foreach (char c in inString) {                
 			// if we already have more than one letter and this letter is lowercase
-			if (returnString.Length > 1 && Char.IsLower(c)) {
+			if (returnString.Length > 0 && Char.IsLower(c)) {
 
 				// if this is the first character in the string
 				if (charCount==0) {
@@ -170,12 +170,13 @@ public class MGTools {
 		bool isFirstCharacter = true;
 		foreach (char c in inString) {                
 			// if the current letter is NOT a whitespace character
-			if (!Char.IsWhiteSpace(c)) { isFirstCharacter = false;}
+			if (!Char.IsWhiteSpace(c) && !Char.IsLetter(c)) { isFirstCharacter = false;}
 
 			// if this is the start of a sentence and this is a letter
 			if (isFirstCharacter && Char.IsLetter(c)) {
 				// append c as uppercase
 				returnString += c.ToString().ToUpper();
+				isFirstCharacter = false;
 			}
 			else {
 				

@@ -31,6 +31,9 @@ public class MGLocalStorage {
 		_localStringCache.Clear();
 		_localFloatCache.Clear();
 		_localIntCache.Clear();
+		_floatEntries.Clear();
+		_intEntries.Clear();
+		_stringEntries.Clear();
 	}
 
 	public static int getCurrentSaveSlot() {
@@ -40,13 +43,14 @@ public class MGLocalStorage {
 	public static void deleteCurrentSlot() {
 		if (_saveSlot == -1) Debug.LogError("> no save slot set");
 
-		string inEntries = getString("slotEntryKeys");
+		string inEntries = getString("floatKeys") + "," + getString("intKeys") + "," + getString("stringKeys");
 		string[] entries = inEntries.Split(new char[]{','});
 		for (int i = 0; i < entries.Length; i++) {
 			if (entries[i] != "slotEntryKeys") {
 				PlayerPrefs.DeleteKey(_saveSlot.ToString() + entries[i]);
 			}
 		}
+		setSaveSlot(_saveSlot);
 		
 		MGLocalStorage.setString("floatKeys", string.Empty);
 		MGLocalStorage.setString("intKeys", string.Empty);

@@ -65,7 +65,7 @@ public class ConvertedClass{
 	}
 	public data_Method parseMethod(string accessibility, string inLine, bool isStatic){
 		data_Method method = new data_Method();
-		string[] temp = inLine.Split(')');
+		string[] temp = inLine.Split(new char[]{')'}, 2);
 		method.returnType = evalDataTypeFromString(temp[0].Trim());
 		if(method.returnType == ENUM_DataType.dt_custom){
 			method.customReturnTypeName = temp[0].Replace("*",string.Empty);
@@ -89,7 +89,7 @@ public class ConvertedClass{
 					var = new data_Variable();
 					
 					var.dataType = evalDataTypeFromString(type[0]);
-					var.variableName = type[0].Trim();
+					var.variableName = type[1].Trim().Split(' ')[0];
 					if(var.dataType == ENUM_DataType.dt_custom){
 						string[] temp2 = type[0].Split('*');
 						if(temp2.Length > 1){
@@ -259,12 +259,12 @@ public class ConvertedClass{
 		inString = inString.Replace("R45","MathLib.R45");		
 		inString = inString.Replace("R22","MathLib.R22");		
 		inString = inString.Replace("R11","MathLib.R11");		
-		inString = inString.Replace("DEGREES_TO_RADIANS","MathLib.radiansToDegrees");		
-		inString = inString.Replace("RADIANS_TO_DEGREES","MathLib.degreesToRadians");		
+		inString = inString.Replace("DEGREES_TO_RADIANS","MathLib.degreesToRadians");		
+		inString = inString.Replace("RADIANS_TO_DEGREES","MathLib.radiansToDegrees");		
 		inString = inString.Replace("MODFLOAT","MathLib.modFloat");		
-		inString = inString.Replace("VECTORMAG","MathLib.vectorMag");		
+		inString = inString.Replace("VECTORMAG","MathLib.vecgorMag");		
+		inString = inString.Replace("VECTORDIFFMAG_NOSQUARE","MathLib.sqrDist");		
 		inString = inString.Replace("VECTORDIFFMAG","MathLib.getDistance");		
-		inString = inString.Replace("VECTORDIFFMAG_NOSQUARE","MathLib.getDistance_nosquare");		
 		inString = inString.Replace("SHORTESTANGLEDIFF","MathLib.getShortestAngleDiff");		
 		inString = inString.Replace("CIRCLEINTERSECT","MathLib.circleWithinCircle");		
 		inString = inString.Replace("DOTPROD","MathLib.dotprod");		
@@ -653,7 +653,7 @@ public class ConvertedClass{
 			//-- get the method name and use params to get params
 			string methodName = pieces2[1];
 			
-			string[] pieces3 = methodName.Split(':');
+			string[] pieces3 = inMethod.Substring(inMethod.IndexOf(' ') + 1).Split(':');
 			if(pieces3.Length > 1){
 				methodName = pieces3[0];
 			}
@@ -670,7 +670,7 @@ public class ConvertedClass{
 				string param = pieces3[i];
 				string[] createBreaks = param.Split(' ');
 				if(createBreaks.Length > 1){
-					parameters.Add (createBreaks[1]);
+					parameters.Add (createBreaks[0]);
 				}else{
 					parameters.Add (createBreaks[0]);
 				}
@@ -765,7 +765,7 @@ public class ConvertedClass{
 		inLine = inLine.Replace(".count()",".Count()");
 		inLine = inLine.Replace("self","this");
 		inLine = inLine.Replace("CGO_","GE_");
-		inLine = inLine.Replace("MathLib.Mathlib.","MathLib.");
+		inLine = inLine.Replace("MathLib.MathLib.","MathLib.");
 		inLine = inLine.Replace("frameRate","framerate");		
 		inLine = inLine.Replace(".instance()",".instance");
 		inLine = inLine.Replace(".loop =",".loopAnimation =");
