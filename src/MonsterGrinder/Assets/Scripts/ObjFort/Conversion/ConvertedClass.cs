@@ -669,11 +669,7 @@ public class ConvertedClass{
 			for(int i = 1; i < pieces3.Length; i++){
 				string param = pieces3[i];
 				string[] createBreaks = param.Split(' ');
-				if(createBreaks.Length > 1){
-					parameters.Add (createBreaks[0]);
-				}else{
-					parameters.Add (createBreaks[0]);
-				}
+				parameters.Add (createBreaks[0]);
 				
 			}
 			
