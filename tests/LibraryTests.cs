@@ -203,11 +203,11 @@ public class LibraryTests
 	{
 		UnityEngine.StandIn.Reset();
 		ConvertedClass cc = new ConvertedClass();
-		cc.parseHeader("#import \"BaseObject2D.h\"\n@interface Monster : BaseObject2D\n{\n\tint health, speed;\n\tNSString *label;\n\tGE_Thing *target;\n}\n@property (nonatomic) int health;\n-(void)hitWithDamage:(int)amount;\n-(float)getSpeed;\n-(void)fireAtAngle:(float)angle speed:(float)speed;\n@end".Split('\n').ToList());
-		cc.parseBody("@implementation Monster\n-(void)hitWithDamage:(int)amount\n{\n\thealth = health - amount;\n\t[self flashWithColor:1];\n\tNSLog(@\"hit\");\n}\n-(float)getSpeed\n{\n\treturn self.speed * 0.5;\n}\n-(void)fireAtAngle:(float)angle speed:(float)speed\n{\n\tif(maybe) angle = DEGREES_TO_RADIANS(RADIANS_TO_DEGREES(angle));\n\tspeed = VECTORMAG(speed, VECTORDIFFMAG_NOSQUARE(0, 0, angle, speed));\n\t[self spawnBulletAt:angle speed:speed];\n}\n@end".Split('\n').ToList());
+		cc.parseHeader("#import \"BaseObject2D.h\"\n  @interface Monster : BaseObject2D {\n\tint health, speed;\n\tNSString *label;\n\tGE_Thing *target;\n}\n@property (nonatomic) int health;\n-(void)hitWithDamage:(int)amount;\n-(float)getSpeed;\n-(NSArray *)getSpeeds:(NSMutableDictionary *)table;\n-(void)fireAtAngle:(float)angle speed:(float)speed;\n@end".Split('\n').ToList());
+		cc.parseBody("@implementation Monster\n-(void)hitWithDamage:(int)amount\n{\n\thealth = health - amount;\n\t[self flashWithColor:1];\n\t[target release];\n\tNSLog(@\"hit\");\n}\n-(NSArray *)getSpeeds:(NSMutableDictionary *)table {\n\treturn table.allValues;\n}\n-(float)getSpeed {\n\treturn self.speed * 0.5;\n}\n-(void)fireAtAngle:(float)angle speed:(float)speed\n{\n\tif(maybe) angle = DEGREES_TO_RADIANS(RADIANS_TO_DEGREES(angle));\n\tspeed = VECTORMAG(speed, VECTORDIFFMAG_NOSQUARE(0, 0, angle, speed));\n\t[self spawnBulletAt:angle speed:speed];\n}\n-(void)spawnRock{\n\trock = [[GELevelManager instance] createObjectWithSpriteName:@\"rock\" OnLayer:2 ofClass:[Rock class]];\n\trock = [self createObjectWithSpriteName:@\"rock\" OnLayer:2 ofClass:[Rock class]];\n}\n@end".Split('\n').ToList());
 
-		Assert.Equal("Monster", cc.className.Trim());
-		Assert.Equal("BaseObject2D", cc.baseClassName.Trim());
+		Assert.Equal("Monster", cc.className);
+		Assert.Equal("MGBaseObject", cc.baseClassName);
 		Assert.Equal(ENUM_DataType.dt_int, cc.publicVariables["health"].dataType);
 		Assert.Equal(ENUM_DataType.dt_int, cc.privateVariables["speed"].dataType);
 		Assert.Equal(ENUM_DataType.dt_string, cc.privateVariables["label"].dataType);
@@ -216,6 +216,10 @@ public class LibraryTests
 		data_Method getSpeed = cc.publicMethods["getSpeed"];
 		Assert.Equal(ENUM_DataType.dt_float, getSpeed.returnType);
 		Assert.Equal(new[] { "angle dt_float", "speed dt_float" }, cc.publicMethods["fireAtAngle"].methodParameters.Select(p => p.variableName + " " + p.dataType));
+		Assert.Equal(ENUM_DataType.dt_list, cc.publicMethods["getSpeeds"].returnType);
+		Assert.Equal(ENUM_DataType.dt_dictionary, cc.publicMethods["getSpeeds"].methodParameters[0].dataType);
+		List<string> spawnRock = cc.publicMethods["spawnRock"].bodyLines;
+		Assert.Equal(spawnRock[2], spawnRock[1]);
 
 		foreach (data_Method method in cc.publicMethods.Values) {
 			cc.addLine("public " + cc.getStringFromDataType(method.returnType) + " " + method.methodName + "() {");
@@ -225,7 +229,8 @@ public class LibraryTests
 		Assert.Contains("public void hitWithDamage() {\n", cc.classString);
 		Assert.Contains("\t\tflashWithColor(1);\n", cc.classString);
 		Assert.Contains("\t\tDebug.Log(\"hit\");\n", cc.classString);
-		Assert.Contains("\t\treturn this.speed * 0.5f;\n}\n", cc.classString);
+		Assert.Contains("public float getSpeed() {\n\t\t\n\t\treturn this.speed * 0.5f;\n}\n", cc.classString);
+		Assert.DoesNotContain("release", cc.classString);
 		Assert.Contains("\t\tif(MathLib.maybe) angle = MathLib.degreesToRadians(MathLib.radiansToDegrees(angle));\n", cc.classString);
 		Assert.Contains("\t\tspeed = MathLib.vecgorMag(speed, MathLib.sqrDist(0, 0, angle, speed));\n", cc.classString);
 		Assert.Contains("\t\tspawnBulletAt(angle,speed);\n", cc.classString);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public class ConvertedClass{
@@ -73,11 +74,11 @@ public class ConvertedClass{
 		
 		if(temp.Length > 1){
 			string buildStr = temp[1];
-			buildStr = buildStr.Replace(";",string.Empty);
+			buildStr = buildStr.Replace(";",string.Empty).Replace("{",string.Empty);
 			
 			string[] pieces2 = buildStr.Split(':');
 			
-			method.methodName = pieces2[0];
+			method.methodName = pieces2[0].Trim();
 			
 			for(int j = 1; j < pieces2.Length; j++){
 				string srt = pieces2[j];
@@ -160,10 +161,10 @@ public class ConvertedClass{
 				return dtype;
 			}
 		}
-		if(stringStartsWith(inString,"List<DT_UNKNOWN> ")){
+		if(stringStartsWith(inString,"List<DT_UNKNOWN>")){
 			return ENUM_DataType.dt_list;
 		}
-		if(stringStartsWith(inString,"Dictionary<string,DT_UNKNOWN> ")){
+		if(stringStartsWith(inString,"Dictionary<string,DT_UNKNOWN>")){
 			return ENUM_DataType.dt_dictionary;
 		}
 		if(inString.Contains("*")){
@@ -322,7 +323,7 @@ public class ConvertedClass{
 			
 			input = doGlobalReplacements(input);
 			
-			if(input == "{"){
+			if(input == "{" || (input.StartsWith("@interface") && input.EndsWith("{"))){
 				_readingTabLevel++;
 			}
 			if(input == "}"){
@@ -330,12 +331,12 @@ public class ConvertedClass{
 			}
 			// does this line contain interface?
 			if(input.Contains("@interface")){
-				string buildStr = removeFromStartOfLine("@interface",line);
-				buildStr = buildStr.Trim();
+				string buildStr = removeFromStartOfLine("@interface",input);
+				buildStr = buildStr.Replace("{",string.Empty).Trim();
 				string[] pieces = buildStr.Split(':');
 				if(pieces.Length > 1){
-					className = pieces[0];
-					baseClassName = pieces[1];
+					className = pieces[0].Trim();
+					baseClassName = pieces[1].Trim();
 				}else{
 					className = buildStr;
 				}
@@ -436,7 +437,7 @@ public class ConvertedClass{
 				// does this line match with a method we stored?
 				foreach(KeyValuePair<string, data_Method> kp in publicMethods){
 					data_Method md = kp.Value;
-					if(input.Contains(md.methodName)){
+					if(Regex.IsMatch(input, @"^[-+]\([^)]*\)\s*" + Regex.Escape(md.methodName) + @"\b")){
 						curMethod = md;
 						published = true;
 						break;
@@ -444,7 +445,7 @@ public class ConvertedClass{
 				}
 				foreach(KeyValuePair<string, data_Method> kp in staticMethods){
 					data_Method md = kp.Value;
-					if(input.Contains(md.methodName)){
+					if(Regex.IsMatch(input, @"^[-+]\([^)]*\)\s*" + Regex.Escape(md.methodName) + @"\b")){
 						curMethod = md;
 						published = true;
 						break;
@@ -472,9 +473,10 @@ public class ConvertedClass{
 						curMethod.overrideInfo = " override";
 					}
 				}
+				input = input.Contains("{") ? input.Substring(input.IndexOf('{')) : string.Empty;
 			}
 			
-			if(published == true){
+			if(published == true && input == string.Empty){
 				continue;
 			}
 			
@@ -515,12 +517,12 @@ public class ConvertedClass{
 				}
 				
 				//-- remove memory management related lines with retain
-				if(input.Contains(".retain();")){
+				if(input.Contains(" retain];")){
 					continue;				
 				}
 				
 				//-- remove memory management related lines with release
-				if(input.Contains(".release();")){
+				if(input.Contains(" release];")){
 					continue;
 				}
 				
@@ -535,7 +537,7 @@ public class ConvertedClass{
 				//-- convert object creation lines
 				if(input.Contains(" create")){
 					input = getObjectCreateLineFromReplacementPattern("[self createCustomMGBaseObject","createCustomSprite<","WithSpriteName:",input,true);					
-					input = getObjectCreateLineFromReplacementPattern("[[GELevelManager instance] createObjectWithSpriteName","createSprite","createObjectWithSpriteName:",input,false);
+					input = getObjectCreateLineFromReplacementPattern("[[GE_SubSys_GameMap instance] createObjectWithSpriteName","createSprite","createObjectWithSpriteName:",input,false);
 					input = getObjectCreateLineFromReplacementPattern("[self createObjectWithSpriteName","createSprite","createObjectWithSpriteName:",input,false);
 					input = getObjectCreateLineFromReplacementPattern("[parentScreen createObjectWithSpriteName","createSprite","createObjectWithSpriteName:",input,false);
 					input = getObjectCreateLineFromReplacementPattern("[levelManager createObjectWithSpriteName","createSprite","createObjectWithSpriteName:",input,false);
