@@ -117,9 +117,9 @@ public class UserData
 
 	public string GetDataString()
 	{
-		string stringArray = string.Join(";", stringDictionary.Select (x => x.Key + "=" + x.Value).ToArray());
-		string intArray = string.Join(";", intDictionary.Select (x => x.Key + "=" + x.Value).ToArray());
-		string floatArray = string.Join(";", floatDictionary.Select (x => x.Key + "=" + x.Value).ToArray());
+		string stringArray = string.Join(";", stringDictionary.Select (x => System.Uri.EscapeDataString(x.Key) + "=" + System.Uri.EscapeDataString(x.Value ?? string.Empty)).ToArray());
+		string intArray = string.Join(";", intDictionary.Select (x => System.Uri.EscapeDataString(x.Key) + "=" + x.Value).ToArray());
+		string floatArray = string.Join(";", floatDictionary.Select (x => System.Uri.EscapeDataString(x.Key) + "=" + x.Value).ToArray());
 		string result = string.Join(":", new string[] { userId.ToString(), platformId, stringArray, intArray, floatArray });
 		return result;
 	}
@@ -149,7 +149,7 @@ public class UserData
 			if (stringSplit[i].Length > 0)
 			{
 				string[] keyValue = stringSplit[i].Split('=');
-				strings.Add(keyValue[0], keyValue[1]);
+				strings.Add(System.Uri.UnescapeDataString(keyValue[0]), System.Uri.UnescapeDataString(keyValue[1]));
 			}
 		}
 		string[] intSplit = substrings[3].Split(';');
@@ -158,7 +158,7 @@ public class UserData
 			if (intSplit[i].Length > 0)
 			{
 				string[] keyValue = intSplit[i].Split('=');
-				ints.Add(keyValue[0], int.Parse(keyValue[1]));
+				ints.Add(System.Uri.UnescapeDataString(keyValue[0]), int.Parse(keyValue[1]));
 			}
 		}
 		string[] floatSplit = substrings[4].Split(';');
@@ -167,7 +167,7 @@ public class UserData
 			if (floatSplit[i].Length > 0)
 			{
 				string[] keyValue = floatSplit[i].Split('=');
-				floats.Add(keyValue[0], float.Parse(keyValue[1]));
+				floats.Add(System.Uri.UnescapeDataString(keyValue[0]), float.Parse(keyValue[1]));
 			}
 		}
 
@@ -203,7 +203,7 @@ public class UserData
 	public void SaveToPlayerPrefs()
 	{
 		//Add userid to the user id list if needed.
-		string data = GetDataString();
+		string data = Encrypter.EncryptToString(GetDataString(), string.Empty);
 		List<int> ids = GetUserIdsInPlayerPrefs();
 		if (!ids.Contains(userId))
 		{

@@ -18,8 +18,11 @@ public class SaveTests
 	{
 		GameFixture.Boot();
 		UserDataManager.PrimaryUser.SetInt("levelsCompleteStory", 7);
+		UserDataManager.PrimaryUser.SetString("note:1", "a;b=c");
 		UserDataManager.SaveUserData(0);
 		GameFixture.Restart();
 		Assert.Equal(7, UserDataManager.PrimaryUser.GetInt("levelsCompleteStory"));
+		Assert.Equal("a;b=c", UserDataManager.PrimaryUser.GetString("note:1"));
+		Assert.Equal(7, UserData.LoadFromPlayerPrefs(0).GetInt("levelsCompleteStory"));
 	}
 }
