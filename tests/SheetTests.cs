@@ -37,6 +37,12 @@ public class SheetTests
 	}
 
 	[Fact]
+	public void CutscenesFindTheirVoiceovers()
+	{
+		foreach (DCutscene cutscene in UnitySheetsData.Cutscene) Assert.NotNull(UnitySheetsData.Sound[cutscene.voiceoverSoundId]);
+	}
+
+	[Fact]
 	public void UnknownIdGivesNull()
 	{
 		Assert.Null(UnitySheetsData.Sound["nope"]);
