@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -13,7 +14,10 @@ public class LibraryTests
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml("<room w=\"12.5\" n=\"7\" name=\"lab\"/>");
 		XmlNode node = doc.DocumentElement;
-		Assert.Equal(12.5f, MGXML.getFloatAttribute(node, "w"));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Assert.Equal(12.5f, MGXML.getFloatAttribute(node, "w")); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(7, MGXML.getIntAttribute(node, "n"));
 		Assert.Equal("lab", MGXML.getStringAttribute(node, "name"));
 		Assert.Equal(3f, MGXML.getFloatAttribute(node, "h", 3f, true));
@@ -76,6 +80,7 @@ public class LibraryTests
 		Assert.Equal("a", MGTools.getRandomElementFromList(items, seeds));
 		Assert.Equal("c", MGTools.getRandomElementFromList(items, seeds));
 		Assert.Contains(MGTools.getRandomElementFromList(items), items);
+		Assert.Equal(5, MathLib.randomIntFromArray(new[] { 5, 5 }));
 		Assert.Equal("LEVEL SELECT SCREEN", MGTools.ToUpperFromCamelCase("levelSelectScreen"));
 		Assert.Equal("The Red  Robot", MGTools.ToCapitalCase("the red  robot"));
 		Assert.Equal("The Complex", MGTools.ToSpaceSeparatedStringFromCamelCase("theComplex"));
@@ -89,6 +94,11 @@ public class LibraryTests
 		leaf.AddComponent<MeshFilter>();
 		Assert.Same(rootFilter, MGTools.findComponentInParentHeirarchy<MeshFilter>(leaf));
 		Assert.Null(MGTools.findComponentInParentHeirarchy<MeshFilter>(leaf, mid2));
+		GameObject model = new GameObject("model");
+		model.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { new Vector3(-2, 0, -1), new Vector3(2, 1, 1) } };
+		model.AddComponent<MeshRenderer>();
+		MGTools.Fit3DModelToFrame(model.transform, 2, 10);
+		Assert.Equal(0.5f, model.transform.localScale.x, 4);
 	}
 
 	[Fact]

@@ -226,7 +226,7 @@ public class MGTools {
 		// if the size of the target object is larger than our popup frame OR scaleIfSmaller==true
 		if (scaleIfSmaller || modelBounds.size.x > inWidth || modelBounds.size.y > inHeight) {
 			// scale popupVisuals down so it fits nicely
-			inModel.transform.localScale = Vector3.one * inWidth / modelBounds.size.z;
+			inModel.transform.localScale = Vector3.one * inWidth / modelBounds.size.x;
 
 			// find it's bounds again because they depend on the scale
 			modelBounds = new Bounds();			

@@ -7,7 +7,7 @@ public class MGXML {
 	public static float getFloatAttribute(XmlNode node, string attributeName, float defaultVal = -1, bool ignoreWarning = false) {
 
 		if (node.Attributes.GetNamedItem(attributeName) != null) {
-			return float.Parse(node.Attributes.GetNamedItem(attributeName).Value);
+			return float.Parse(node.Attributes.GetNamedItem(attributeName).Value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else {
 			if (!ignoreWarning) { Debug.LogWarning("getFloatAttribute > could not find attribute: "+attributeName+" on "+node.Name);}

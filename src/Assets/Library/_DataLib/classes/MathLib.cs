@@ -9,7 +9,7 @@ static public float rsplit { get { return Random.value - .5f;}}
 
 	static public int randomIntFromArray(int[] inArray) {
 		var thisVal = Random.value * (inArray.Length-.0001f);
-		return (int)Mathf.Floor(thisVal);
+		return inArray[(int)Mathf.Floor(thisVal)];
 	}
 
 	static public float vecgorMag(float x, float y) {
