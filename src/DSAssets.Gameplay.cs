@@ -185,7 +185,8 @@ public partial class DSAssets
 	{
 		GameObject GO = new GameObject(inName);
 		GO.transform.SetParent(parent, false);
-		return GO.GetComponent<T>() ?? GO.AddComponent<T>();
+		T found = GO.GetComponent<T>();
+		return found != null ? found : GO.AddComponent<T>();
 	}
 
 	// a ground level object (goal circle, plate, pad ...) sits 0.45 below its floor square's centre: its trigger reaches up through the hovering robot

@@ -37,6 +37,7 @@ public class GE_FinalLevelTrigger : MonoBehaviour {
 		if (_redContact && _blueContact) {
 			GE_Engine.instance.currentRoom.triggerByTag("endOfGame", false);
 		}
+		_redContact = _blueContact = false;
 
 		
 	}

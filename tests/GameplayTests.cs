@@ -52,6 +52,17 @@ public class GameplayTests
 		}
 	}
 
+	// a story room started, won and its lab report confirmed
+	static void WinAndConfirm(int roomIndex)
+	{
+		engine.startGame(GAMETYPE.twoP, roomIndex, "twoP");
+		GameFixture.Frames(260);
+		WalkToGoals(2);
+		GameFixture.Frames(120);
+		GameFixture.Press(0, "ActionX");
+		GameFixture.Frames(10);
+	}
+
 	static void RedOnThePlate()
 	{
 		Walk(0, "Move Horizontal", 1f, 25);
@@ -223,12 +234,7 @@ public class GameplayTests
 		Assert.IsType<UI_Screen_Gameplay>(GameFixture.Screen);
 		Assert.Equal("twoPlayer_01_circles", room.name);
 		// the room before an email, won: the lab report's confirm opens the email, then its room
-		engine.startGame(GAMETYPE.twoP, 13, "twoP");
-		GameFixture.Frames(260);
-		WalkToGoals(2);
-		GameFixture.Frames(120);
-		GameFixture.Press(0, "ActionX");
-		GameFixture.Frames(10);
+		WinAndConfirm(13);
 		Assert.IsType<UI_Screen_Email>(GameFixture.Screen);
 		Assert.Equal("email_lunchTheft", GameFixture.Screen.customInputVal);
 		// confirmed in the email's last second: its room is built once
@@ -240,6 +246,20 @@ public class GameplayTests
 		GE_DeathRoom built = room;
 		GameFixture.Frames(90);
 		Assert.Same(built, room);
+		// the next room's email is for another build: the lab report's confirm starts that room
+		DLevel next = DLevel.GetLevelPlaylist("twoP")[2];
+		string cutsceneId = next.cutsceneId;
+		next.cutsceneId = "email_kindaFunny";
+		try
+		{
+			WinAndConfirm(1);
+			Assert.Equal(next.prefabName, room.name);
+			Assert.Equal(ENGINESTATE.gameplay, engine.CurrentState);
+		}
+		finally
+		{
+			next.cutsceneId = cutsceneId;
+		}
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -265,6 +285,22 @@ public class GameplayTests
 		AudioSource music = AppMain.instance.GetComponents<AudioSource>().First(s => s.clip != null && s.clip.name == "ds_CreditsGood");
 		Assert.True(music.isPlaying);
 		Assert.Equal(0.4f, music.volume, 3);
+		// a loop attached to an object, stopped by name or faded out, starts again from that object
+		MGSoundManager sounds = MGSoundManager.instance;
+		MGBaseObject source = new GameObject("loopSource").AddComponent<MGBaseObject>();
+		string loop = UnitySheetsData.Sound.hydraulicOn.files[0];
+		MGSoundObj hum = sounds.startAttachedLoop(source, loop, 1f);
+		sounds.stopLoopByName(loop);
+		Assert.False(hum.aSource.isPlaying);
+		sounds.startAttachedLoop(source, loop, 1f);
+		Assert.True(hum.aSource.isPlaying);
+		// a fade to silence that the frames overrun
+		sounds.fadeSoundToTargetVol(hum, 0f, 0.11f);
+		GameFixture.Frames(12);
+		Assert.Equal(0f, hum.volume);
+		Assert.False(hum.aSource.isPlaying);
+		sounds.startAttachedLoop(source, loop, 1f);
+		Assert.True(hum.aSource.isPlaying);
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -416,6 +452,44 @@ public class GameplayTests
 		}
 		Assert.Equal(1f, Live<GE_MovingPlatform>("platform").transform.position.z, 2);
 		Assert.Equal(1f, Bot(INTERACTION_COLOR.blue).z, 1);
+		Assert.Equal(0, StandIn.exceptionCount);
+	}
+
+	[Fact]
+	public void TheFinalLevelTriggerEndsTheGameOnlyWithBothRobotsOnIt()
+	{
+		Play(1, dress: prefab => {
+			BoxCollider trigger = Child<GE_FinalLevelTrigger>(prefab, "finalTrigger", new Vector3(0f, 0f, -2f)).gameObject.AddComponent<BoxCollider>();
+			trigger.gameObject.layer = 0;
+			trigger.isTrigger = true;
+			trigger.size = new Vector3(2f, 1f, 0.5f);
+		});
+		// red touches it and leaves before blue comes
+		Walk(0, "Move Horizontal", 1f, 30);
+		Walk(0, "Move Horizontal", -1f, 30);
+		Walk(1, "Move Horizontal", -1f, 30);
+		GameFixture.Frames(10);
+		Assert.False(room.tagIsTriggered("endOfGame"));
+		// both on it
+		Walk(0, "Move Horizontal", 1f, 30);
+		GameFixture.Frames(10);
+		Assert.True(room.tagIsTriggered("endOfGame"));
+		Assert.Equal(0, StandIn.exceptionCount);
+	}
+
+	[Fact]
+	public void LevelObjectsKeepTheirPlaceTurnedOrUnderAMovedGroup()
+	{
+		Play(1, dress: prefab => {
+			Child<GE_HoloCube>(prefab, "holo", new Vector3(-3f, 0f, 2f)).transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
+			Transform group = Child<Transform>(prefab, "group", new Vector3(0f, 0f, 3f));
+			Child<MeshRenderer>(group, "groupFloor", Vector3.zero).gameObject.AddComponent<GE_FloorSquare>();
+		});
+		// the holo cube's sides face as the cube is turned
+		Transform holo = Live<GE_HoloCube>("holo").transform;
+		Assert.True(Vector3.Dot(holo.GetChild(0).GetChild(0).forward, holo.forward) > 0.99f);
+		// a floor square is found at its world position
+		Assert.Same(Live<GE_FloorSquare>("groupFloor"), room.getWorldBlockAt(0f, 0f, 3f));
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 }

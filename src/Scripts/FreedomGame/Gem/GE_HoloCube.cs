@@ -56,7 +56,7 @@ public class GE_HoloCube : GE_BaseLevelObject {
 			if(t!=this && t!=_finalGeo) {
 				MGMeshUtil.setMeshColor( t, _holoColor*0.5f, false, false );
 				_sides.Add(t);
-				_rotations.Add(t.transform.rotation);
+				_rotations.Add(t.transform.localRotation);
 			}
 		}
 

@@ -697,7 +697,6 @@ public class GE_Engine : MGCoreSystem{
                         return;
                     }
                 }
-                return;
             }
         }
 

@@ -251,9 +251,6 @@ public class GE_DeathRoom : MGObjectContainer {
 			}
 			
 			Vector3 squarePosition = square.transform.position;
-			if (square.transform.parent != null) {
-				squarePosition = squarePosition + square.transform.parent.position;
-			}
 			
 			string key = squarePosition.x.ToString("0.0")+","+squarePosition.y.ToString("0.0")+","+squarePosition.z.ToString("0.0");
 			if (!_solidBlockNeighorLookup.ContainsKey(key)) {

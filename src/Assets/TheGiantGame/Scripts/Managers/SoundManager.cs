@@ -236,6 +236,7 @@ public class MGSoundManager : MonoBehaviour
 		if (_activeLoops.Contains(inSound))
 		{
 			_activeLoops.Remove(inSound);
+			inSound.loopAttachments.Clear();
 		}
 
 		inSound.aSource.Stop();
@@ -671,7 +672,7 @@ public class MGSoundObj
 
 			if (fadeCurrent > 0)
 			{
-				volume = fromVolume + (targetVolume - fromVolume)*(fadeCurrent/fadeLength);
+				volume = fromVolume + (targetVolume - fromVolume)*Mathf.Clamp01(fadeCurrent/fadeLength);
 			}
 			else
 			{

@@ -640,7 +640,8 @@ public class GE_PlayerBase : GE_BaseLevelObject
 			if(isStandingOnCircle)
 			{
 				PlaySound(UnitySheetsData.Sound.lightOff, 0.95f + UnityEngine.Random.value * 0.1f);
-				currentGoalCircle.PlayerLeft(this);
+				if(currentGoalCircle != null)
+					currentGoalCircle.PlayerLeft(this);
 				currentGoalCircle = null;
 			}
 			isStandingOnCircle = false;
