@@ -51,6 +51,8 @@ public class MenuTests
 		Boot();
 		Press(3, "ActionX");
 		Is<UI_Screen_ModeSelect>();
+		// the roster shows a slot for each active user only
+		Assert.Single(Texts(UIO_PlayerRoster.Instance), t => t == UserDataManager.GetUserDisplayName(UserDataManager.primaryUserId));
 		Key(KeyCode.Escape);
 		Is<UI_Screen_Landing>();
 		Key(KeyCode.Escape);
@@ -119,6 +121,10 @@ public class MenuTests
 		ReInput.controllers.joystickCount = 1;
 		Choose("4 PLAYER EXPERIMENTS");
 		Assert.Equal("4pExperiments", GameFixture.Screen.customInputVal);
+		// a vault level's button, which has no level number, can still show it locked
+		UIO_LevelSelectButton locked = GameFixture.Screen.createObj<UIO_LevelSelectButton>("locked");
+		locked.setLevelData(1, "01", "VAULT", DLevel.GetLevelPlaylist("2pExperiments")[0], GAMETYPE.twoP, false);
+		Assert.Contains("LOCKED", Texts(locked));
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -229,6 +235,20 @@ public class MenuTests
 		Assert.Equal(1600, Screen.width);
 		Assert.Equal(quality - 1, QualitySettings.GetQualityLevel());
 		Assert.Equal(2, QualitySettings.antiAliasing);
+		Assert.Equal(0, StandIn.exceptionCount);
+	}
+
+	[Fact]
+	public void GraphicsRestoresAndAppliesASavedResolutionTheDisplayLacks()
+	{
+		ToSettings();
+		UserDataManager.SettingsData.SetInt("gfxRes", Screen.resolutions.Length + 2);
+		Choose("VIDEO AND GRAPHICS");
+		MoveTo("RESOLUTION");
+		Key(KeyCode.LeftArrow);
+		Key(KeyCode.LeftControl);
+		Choose("APPLY");
+		Assert.Equal(1920, Screen.width);
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 

@@ -57,6 +57,7 @@ public partial class MGUIScreenBase : MGCoreSystem
 				if (!this._useScreenOutro)
 				{
 					this.setState(SCREEN_STATE.closed);
+					return;
 				}
 				break;
 			default:

@@ -28,11 +28,12 @@ public class UIO_LevelSelectButton : MGUIObject
     {
         removeLockedBar();
         _lockedBar = createObj<MGUIObject>(DSAssets.UIPrefabs.GeoSquare,new Vector3());
+        MGTextField leftField = _levelNumberField != null ? _levelNumberField : _titleField;
         _lockedBar.setColor(DSColors.UILightGrey);
-        _lockedBar.sx =  _deathsField.x - (_levelNumberField.x - leftPadding/2);
+        _lockedBar.sx =  _deathsField.x - (leftField.x - leftPadding/2);
         _lockedBar.sy = 10;
         _lockedBar.sz = 1;
-        _lockedBar.lx = (_deathsField.lx - _levelNumberField.lx)/2;
+        _lockedBar.lx = (_deathsField.lx - leftField.lx)/2;
         _lockedBar.y = _deathsField.y;
         _lockedBar.lz = -5;
     }

@@ -54,8 +54,16 @@ public class UIO_PlayerRoster : MGObjectContainer {
         int itemCount = 0;
 		for (int i=0; i < items.Count; i++)
         {
-            items[i].SetState(RosterItemState.Joined, gameMode);
-            itemCount++;
+            if (i < userIds.Count)
+            {
+                items[i].SetUser(userIds[i]);
+                items[i].SetState(RosterItemState.Joined, currentGameMode);
+                itemCount++;
+            }
+            else
+            {
+                items[i].SetState(RosterItemState.Disconnected, currentGameMode);
+            }
         }
 
         // set roster positions.

@@ -142,7 +142,7 @@ public class UIO_PlayerRosterItem : MGObjectContainer
 
     public void SetupPlayerColours(int gameMode = 0)
     {
-        if (state == RosterItemState.None || state == RosterItemState.Connected || state == RosterItemState.SignedIn)
+        if (state == RosterItemState.None || state == RosterItemState.Disconnected || state == RosterItemState.Connected || state == RosterItemState.SignedIn)
         {
             foreach (MGUIObject sprite in colourSprites)
             {

@@ -29,7 +29,7 @@ public class UI_Screen_Graphics : UI_Screen_DeathSquared_Base
             UserDataManager.SettingsData.SetInt ("gfxFullScreen", Screen.fullScreen == true ? 0 : 1);
         }
 
-        if (UserDataManager.SettingsData.GetInt ("gfxRes", -1) == -1)
+        if (UserDataManager.SettingsData.GetInt ("gfxRes", -1) == -1 || UserDataManager.SettingsData.GetInt ("gfxRes", -1) >= Screen.resolutions.Length)
         {
             UserDataManager.SettingsData.SetInt ("gfxRes", GetCurrentResolutionIndex ());
         }
@@ -103,6 +103,11 @@ public class UI_Screen_Graphics : UI_Screen_DeathSquared_Base
         _options.getItemByName ("RESOLUTION", false).SetCycleIndex (UserDataManager.SettingsData.GetInt ("gfxRes", 0));
         _options.getItemByName ("QUALITY", false).SetCycleIndex (UserDataManager.SettingsData.GetInt ("gfxQuality", 0));
         _options.getItemByName ("ANTI-ALIASING", false).SetCycleIndex (UserDataManager.SettingsData.GetInt ("gfxAA", 0));
+
+        UserDataManager.SettingsData.SetInt ("TEMP_gfxFullScreen", UserDataManager.SettingsData.GetInt ("gfxFullScreen", 0));
+        UserDataManager.SettingsData.SetInt ("TEMP_gfxRes", UserDataManager.SettingsData.GetInt ("gfxRes", 0));
+        UserDataManager.SettingsData.SetInt ("TEMP_gfxQuality", UserDataManager.SettingsData.GetInt ("gfxQuality", 0));
+        UserDataManager.SettingsData.SetInt ("TEMP_gfxAA", UserDataManager.SettingsData.GetInt ("gfxAA", 0));
     }
 
     protected void ApplySettings (MGUIInteraction uii)

@@ -13,6 +13,7 @@ public class UI_Screen_CommandPrompt_Standby : UI_Screen_DeathSquared_Base
     MGUIObject _bottomBar;
     MGUIObject _logoSprite;
     bool _playIntroLogoAnimation = false;
+    IEnumerator _screenAnimation;
 
     // ------------------------------------
 
@@ -76,7 +77,7 @@ public class UI_Screen_CommandPrompt_Standby : UI_Screen_DeathSquared_Base
         _logoSprite.y = MGUIScreenBase.GetScaled(-60);
         _logoSprite.gameObject.SetActive(false);
 
-        StartCoroutine(ScreenAnimation());
+        StartCoroutine(_screenAnimation = ScreenAnimation());
     }
 
     IEnumerator ScreenAnimation()
@@ -205,7 +206,7 @@ public class UI_Screen_CommandPrompt_Standby : UI_Screen_DeathSquared_Base
 
     protected override void handleCircle()
     {
-        StopCoroutine(ScreenAnimation());
+        StopCoroutine(_screenAnimation);
 
         UI_MenuSystem.instance.openUIScreen<UI_Screen_MainMenu>("");
     }
