@@ -220,7 +220,7 @@ public class MenuTests
 		Press(0, "ActionTriangle");
 		Assert.Equal(0.5f, MGSoundManager.instance.musicVol, 3);
 		Assert.Equal(0.5f, MGSoundManager.instance.sfxVol, 3);
-		Assert.Equal(0.5f, GE_Settings.narrationVol, 3);
+		Assert.Equal(1f, GE_Settings.narrationVol, 3);
 		Assert.Equal(0.5f, UserDataManager.PrimaryUser.GetFloat("musicVol"), 3);
 		Choose("VIDEO AND GRAPHICS");
 		int quality = QualitySettings.GetQualityLevel();

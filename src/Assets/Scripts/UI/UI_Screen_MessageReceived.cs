@@ -70,7 +70,7 @@ public class UI_Screen_MessageReceived : UI_Screen_DeathSquared_Base
 				line.y = fields[i-1].y -fields[i-1].h  -fields[i-1].h2 - spacingY;
 			}
 			else {
-				line.y = creditsY;
+				line.y = topY;
 			}
 			fields[i] = line;
 		}

@@ -428,22 +428,22 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 
 		foreach (Player p in ReInput.players.AllPlayers)
 		{
-			if(p.GetButtonDown("dpadLeft") || Input.GetKeyDown(KeyCode.LeftArrow))
+			if(p.GetButtonDown("dpadLeft") || (p.id == 0 && Input.GetKeyDown(KeyCode.LeftArrow)))
 			{
 				progressUnlockSequence(new Vector2(-1,0));
 			}
 
-			if(p.GetButtonDown("dpadRight") || Input.GetKeyDown(KeyCode.RightArrow))
+			if(p.GetButtonDown("dpadRight") || (p.id == 0 && Input.GetKeyDown(KeyCode.RightArrow)))
 			{
 				progressUnlockSequence(new Vector2(1,0));
 			}
 
-			if(p.GetButtonDown("dpadUp") || Input.GetKeyDown(KeyCode.UpArrow))
+			if(p.GetButtonDown("dpadUp") || (p.id == 0 && Input.GetKeyDown(KeyCode.UpArrow)))
 			{
 				progressUnlockSequence(new Vector2(0,1));
 			}
 
-			if(p.GetButtonDown("dpadDown") || Input.GetKeyDown(KeyCode.DownArrow))
+			if(p.GetButtonDown("dpadDown") || (p.id == 0 && Input.GetKeyDown(KeyCode.DownArrow)))
 			{
 				progressUnlockSequence(new Vector2(0,-1));
 			}

@@ -101,7 +101,7 @@ public class UI_Screen_Settings : UI_Screen_DeathSquared_Base
 	private void RestoreDefaultSettings(){
 		_options.getItemByName("MUSIC VOLUME").SetCycleIndex(5);
 		_options.getItemByName("SFX VOLUME").SetCycleIndex(5);
-		_options.getItemByName("DIALOGUE VOLUME").SetCycleIndex(5);
+		_options.getItemByName("DIALOGUE VOLUME").SetCycleIndex(10);
 	}
 
 	public override void Update()

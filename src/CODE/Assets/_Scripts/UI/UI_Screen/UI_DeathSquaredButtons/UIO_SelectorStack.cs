@@ -301,5 +301,7 @@ public class UIO_SelectorStack : MGUIObject
         }
 
         inItem.Select();
+        _selectedItem = inItem;
+        _currentListIndex = _listItems.IndexOf(inItem);
     }
 }

@@ -81,7 +81,7 @@ public class UI_Screen_EndCredits : UI_Screen_DeathSquared_Base
 
 		timeOnScreen = 0;
 		scrollSpeed = 0;
-		stripeWaitTime = 0;
+		stripeWaitTime = 1.0f;
 		timeFinished = 0;
 		
 		UI_MenuSystem.instance.hideVignette();
