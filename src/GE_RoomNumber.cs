@@ -17,7 +17,8 @@ public class GE_RoomNumber : MonoBehaviour {
 		Gizmos.DrawWireCube(Vector3.zero, new Vector3(1f,1f,0.1f));
 
 		if (transform.childCount > 0) {
-			foreach (Transform child in transform) {
+			for (int i = transform.childCount - 1; i >= 0; i--) {
+				Transform child = transform.GetChild(i);
 				if (child != digitA && child != digitB) DestroyImmediate(child.gameObject);
 			}
 		}

@@ -61,7 +61,7 @@ public class GE_AxisMapped : GE_BaseLevelObject
 		{
 			_startPosition = base.transform.position;
 		}
-		_startRotation = base.transform.rotation;
+		_startRotation = base.transform.localRotation;
 	}
 
 	public override void linkPlayer()
@@ -84,7 +84,7 @@ public class GE_AxisMapped : GE_BaseLevelObject
 		{
 			_startPosition = base.transform.position;
 		}
-		_startRotation = base.transform.rotation;
+		_startRotation = base.transform.localRotation;
 		if (_linkedPlayer != null)
 		{
 			_initialDriverPosition = _linkedPlayer.transform.position;

@@ -267,7 +267,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 		{
 			base.transform.rotation = Quaternion.Lerp(Quaternion.Euler(_startingRotation), Quaternion.Euler(activatedRotation), num);
 		}
-		if (sendMessageOnFinish && _movementTimer == movementDuration)
+		if (sendMessageOnFinish && _activated && _movementTimer == movementDuration)
 		{
 			UnityEngine.Debug.Log(base.name + " FINISHED!");
 			parentRoom.TriggerFinished(triggerFinishedMessage);

@@ -72,7 +72,7 @@ public class GE_HoloCube : GE_BaseLevelObject {
 		if(_finalGeo!=null) {
 			_introP = Mathf.Clamp( (t>_introDelay && _introDuration>0.0f) ? (t-_introDelay)/(_introDuration) : 0.0f, 0.0f, 1.0f );
 			foreach(MGBaseObject side in _sides) {
-				side.transform.localPosition = side.transform.forward * (50.0f*(1.0f-DSAssets.DSCurves.easeOutLong.Evaluate(_introP)) - 0.01f);
+				side.transform.localPosition = side.transform.localRotation * Vector3.forward * (50.0f*(1.0f-DSAssets.DSCurves.easeOutLong.Evaluate(_introP)) - 0.01f);
 				MGMeshUtil.setMeshColor( side, _holoColor*_introP*0.5f, false, false );
 			}
 		}
@@ -108,7 +108,7 @@ public class GE_HoloCube : GE_BaseLevelObject {
 					Mathf.Sin( (timeU*1.2f + y*0.25f) )*0.05f,
 					Mathf.Sin( (timeU*1.1f + z*0.25f) )*0.05f
 				)*0.25f;
-				side.transform.localPosition += side.transform.forward * Mathf.Sin( timeU*1.33f + ((x + (y+100) + (z+1000))*0.25f) )*0.01f;
+				side.transform.localPosition += side.transform.localRotation * Vector3.forward * Mathf.Sin( timeU*1.33f + ((x + (y+100) + (z+1000))*0.25f) )*0.01f;
 			}
 			ind++;
 		}

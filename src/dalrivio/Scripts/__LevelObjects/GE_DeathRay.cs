@@ -325,7 +325,7 @@ public class GE_DeathRay : GE_BaseLevelObject
 		if (directionalTargetOverride != null)
 		{
 			target = directionalTargetOverride.transform.position;
-			if (beamerType == BEAMER_TYPE.horizontal)
+			if (rayExit != null && beamerType == BEAMER_TYPE.horizontal)
 				target.y = rayExit.transform.position.y;
 		}
 			

@@ -535,7 +535,7 @@ public class GE_DeathRoom : MGObjectContainer {
 			}
 			
 			
-			if (_megaSpawnNum > 25) {
+			if (_megaSpawnNum >= 25) {
 				// make them warp out
 				megaSpawnWaitTime+=MGTime.deltaTime;
 				if (megaSpawnWaitTime >= 12f) {

@@ -491,8 +491,9 @@ public class GE_PlayerBase : GE_BaseLevelObject
 
 				_downwardHitObject = level;
 				_transferMotionFromCurrentObject = true;
-				GE_PinnedAxis headParentAxis = (_downwardHitObject.gameObject.GetComponent<GE_PinnedAxis>() ??
-				                                _downwardHitObject.transform.parent.gameObject.GetComponent<GE_PinnedAxis> ());
+				GE_PinnedAxis headParentAxis = _downwardHitObject.gameObject.GetComponent<GE_PinnedAxis>();
+				if(headParentAxis == null && _downwardHitObject.transform.parent != null)
+					headParentAxis = _downwardHitObject.transform.parent.gameObject.GetComponent<GE_PinnedAxis> ();
 				if(headParentAxis != null && headParentAxis.interactionColor == interactionColor)
 					_transferMotionFromCurrentObject = false;
 
@@ -911,9 +912,8 @@ public class GE_PlayerBase : GE_BaseLevelObject
 						_tFlip = true;
 						rb.AddTorque(new Vector3(0f, 10f * _tDir, 0f));
 						buttonPress1 = true;
+						activityDetected = true;
 					}
-					
-					activityDetected = true;
 				}
 
 				bool dPadDetected = false;
