@@ -202,6 +202,7 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => key != null && Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => key != null && Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => key != null && Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+		public static bool HasKey(string key) => key != null && Values.ContainsKey(key);
 		public static void DeleteKey(string key) { if (key != null && Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()

@@ -16,7 +16,7 @@ public class MGAnalytics {
 			builder.SetEventLabel(inLabel);
 			builder.SetEventValue(inValue);
 			if (dimensions!=null) { foreach (var dimension in dimensions) { builder.SetCustomDimension(dimension.Key, dimension.Value); } }
-			if (metrics!=null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString()); } }
+			if (metrics!=null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)); } }
 
 			GoogleAnalyticsV4.instance.LogEvent(builder);
 		}
@@ -30,7 +30,7 @@ public class MGAnalytics {
 			builder.SetEventAction(inAction);
 			builder.SetEventLabel(inLabel);
 			if (dimensions!=null) { foreach (var dimension in dimensions) { builder.SetCustomDimension(dimension.Key, dimension.Value); } }
-			if (metrics!=null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString());	} }
+			if (metrics!=null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));	} }
 
 			GoogleAnalyticsV4.instance.LogEvent(builder);
 		}
@@ -42,7 +42,7 @@ public class MGAnalytics {
 			AppViewHitBuilder builder=new AppViewHitBuilder();
 			builder.SetScreenName(screenName);
 			if (dimensions !=null) { foreach(var dimension in dimensions) { builder.SetCustomDimension(dimension.Key, dimension.Value); } }
-			if (metrics != null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString()); } }
+			if (metrics != null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)); } }
 
 			GoogleAnalyticsV4.instance.LogScreen(builder);
 		}
@@ -57,7 +57,7 @@ public class MGAnalytics {
 			builder.SetTimingLabel(inTimingLabel);
 			builder.SetTimingInterval(inTimingInterval);
 			if (dimensions!=null) { foreach (var dimension in dimensions) { builder.SetCustomDimension(dimension.Key, dimension.Value); } }
-			if (metrics != null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString()); } }
+			if (metrics != null) { foreach (var metric in metrics) { builder.SetCustomMetric(metric.Key, metric.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)); } }
 
 			GoogleAnalyticsV4.instance.LogTiming(builder);
 		}

@@ -215,7 +215,7 @@ public class MGTools {
 		Bounds modelBounds = new Bounds();
 		Renderer[] modelRenderers = inModel.GetComponentsInChildren<Renderer>(false);
 		foreach (Renderer modelRenderer in modelRenderers) {
-			if (modelBounds.size.z == 0) {
+			if (modelBounds.size == Vector3.zero) {
 				modelBounds = modelRenderer.bounds;
 			}
 			else {
@@ -232,7 +232,7 @@ public class MGTools {
 			modelBounds = new Bounds();			
 			MeshRenderer[] modelMeshRenderers = inModel.GetComponentsInChildren<MeshRenderer>(false);
 			foreach (MeshRenderer modelMeshRenderer in modelMeshRenderers) {
-				if (modelBounds.size.z == 0) {
+				if (modelBounds.size == Vector3.zero) {
 					modelBounds = modelMeshRenderer.bounds;
 				}
 				else {
@@ -241,7 +241,7 @@ public class MGTools {
 			}
 			SkinnedMeshRenderer[] modelSkinnedMeshRenderers = inModel.GetComponentsInChildren<SkinnedMeshRenderer>(false);
 			foreach (SkinnedMeshRenderer skinnedMeshRenderer in modelSkinnedMeshRenderers) {
-				if (modelBounds.size.z == 0) {
+				if (modelBounds.size == Vector3.zero) {
 					modelBounds = skinnedMeshRenderer.bounds;
 				}
 				else {
@@ -258,7 +258,7 @@ public class MGTools {
 				modelBounds = new Bounds();			
 				MeshRenderer[] modelMeshRendererUpdated = inModel.GetComponentsInChildren<MeshRenderer>(false);
 				foreach (MeshRenderer item in modelMeshRendererUpdated) {
-					if (modelBounds.size.z == 0) {
+					if (modelBounds.size == Vector3.zero) {
 						modelBounds = item.bounds;
 					}
 					else {
@@ -267,7 +267,7 @@ public class MGTools {
 				}
 				SkinnedMeshRenderer[] skinnedMeshRendererUpdated = inModel.GetComponentsInChildren<SkinnedMeshRenderer>(false);
 				foreach (SkinnedMeshRenderer item in skinnedMeshRendererUpdated) {
-					if (modelBounds.size.z == 0) {
+					if (modelBounds.size == Vector3.zero) {
 						modelBounds = item.bounds;
 					}
 					else {

@@ -28,8 +28,8 @@ public class MGXML {
 
 	public static string getStringAttribute(XmlNode node, string attributeName, bool ignoreWarning = false) {
 
-		if (node==null) {Debug.Log("node null while getting string attribute: "+attributeName);}
-		if (node.Attributes==null) {Debug.Log("node.Attributes null while getting string attribute: "+attributeName);}
+		if (node==null) {Debug.Log("node null while getting string attribute: "+attributeName); return string.Empty;}
+		if (node.Attributes==null) {Debug.Log("node.Attributes null while getting string attribute: "+attributeName); return string.Empty;}
 
 		if (node.Attributes.GetNamedItem(attributeName) != null) {
 			return node.Attributes.GetNamedItem(attributeName).Value;

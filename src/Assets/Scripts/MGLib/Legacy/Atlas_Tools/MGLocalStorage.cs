@@ -63,19 +63,19 @@ public class MGLocalStorage {
 
 	public static void precacheValueKeys() {
 		string inEntries = MGLocalStorage.getString("floatKeys");
-		string[] entries = inEntries.Split(new char[]{','});
+		string[] entries = inEntries.Split(new char[]{','}, System.StringSplitOptions.RemoveEmptyEntries);
 		foreach (string entry in entries){
 			if (!_floatEntries.Contains(entry)) _floatEntries.Add(entry);
         }
 		
 		string inEntries_I = MGLocalStorage.getString("intKeys");
-		string[] entries_I = inEntries_I.Split(new char[]{','});
+		string[] entries_I = inEntries_I.Split(new char[]{','}, System.StringSplitOptions.RemoveEmptyEntries);
 		foreach (string entry in entries_I){
 			if (!_intEntries.Contains(entry)) _intEntries.Add(entry);
         }
 		
 		string inEntries_S = MGLocalStorage.getString("stringKeys");
-		string[] entries_S = inEntries_S.Split(new char[]{','});
+		string[] entries_S = inEntries_S.Split(new char[]{','}, System.StringSplitOptions.RemoveEmptyEntries);
 		foreach (string entry in entries_S){
 			if (!_stringEntries.Contains(entry)) _stringEntries.Add(entry);
         }
@@ -85,7 +85,7 @@ public class MGLocalStorage {
 		if (_saveSlot == -1) Debug.LogError("> no save slot set");
 
 		string inEntries = MGLocalStorage.getString("floatKeys");
-		string[] entries = inEntries.Split(new char[]{','});
+		string[] entries = inEntries.Split(new char[]{','}, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < entries.Length; i++) {
 			if (entries[i] != "floatKeys" && !_floatEntries.Contains(entries[i])) _floatEntries.Add(entries[i]);
 		}
@@ -97,7 +97,7 @@ public class MGLocalStorage {
 		if (_saveSlot == -1) Debug.LogError("> no save slot set");
 		
 		string inEntries = MGLocalStorage.getString("intKeys");
-		string[] entries = inEntries.Split(new char[]{','});
+		string[] entries = inEntries.Split(new char[]{','}, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < entries.Length; i++) {
 			if (entries[i] != "intKeys" && !_intEntries.Contains(entries[i])) _intEntries.Add(entries[i]);
 		}
@@ -109,7 +109,7 @@ public class MGLocalStorage {
 		if (_saveSlot == -1) Debug.LogError("> no save slot set");
 		
 		string inEntries = MGLocalStorage.getString("stringKeys");
-		string[] entries = inEntries.Split(new char[]{','});
+		string[] entries = inEntries.Split(new char[]{','}, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < entries.Length; i++) {
 			if (entries[i] != "stringKeys" && !_stringEntries.Contains(entries[i])) _stringEntries.Add(entries[i]);
 		}
@@ -203,6 +203,7 @@ public class MGLocalStorage {
 		if (inKey.Contains(":")) inKey = inKey.Replace(":", "");
 
 		if (!_localIntCache.ContainsKey(inKey)) {
+			if (!PlayerPrefs.HasKey(_saveSlot.ToString() + inKey)) return defaultValue;
 			_localIntCache.Add(inKey, PlayerPrefs.GetInt(_saveSlot.ToString() + inKey, defaultValue));
 		}
 
@@ -214,6 +215,7 @@ public class MGLocalStorage {
 		if (inKey.Contains(":")) inKey = inKey.Replace(":", "");
 
 		if (!_localFloatCache.ContainsKey(inKey)) {
+			if (!PlayerPrefs.HasKey(_saveSlot.ToString() + inKey)) return defaultValue;
 			_localFloatCache.Add(inKey, PlayerPrefs.GetFloat(_saveSlot.ToString() + inKey, defaultValue));
 		}
 
@@ -225,6 +227,7 @@ public class MGLocalStorage {
 		if (inKey.Contains(":")) inKey = inKey.Replace(":", "");
 		
 		if (!_localStringCache.ContainsKey(inKey)) {
+			if (!PlayerPrefs.HasKey(_saveSlot.ToString() + inKey)) return defaultVal;
 			_localStringCache.Add(inKey, PlayerPrefs.GetString(_saveSlot.ToString() + inKey, defaultVal));
 		}
 
