@@ -40,4 +40,33 @@ public class ObjectTests
 		Assert.True(child == null);
 		Assert.True(parent == null);
 	}
+
+	// a small atlas: a 32x16 icon, a two-frame "pad" next to a "pad_Off" sprite, a three-frame "pad_Glow"
+	static void Atlas()
+	{
+		StandIn.Reset();
+		MGAtlasLoader.clearExistingData();
+		string xml = "<TextureAtlas imagePath=\"objAtlas.png\"><SubTexture name=\"icon\" x=\"0\" y=\"0\" width=\"32\" height=\"16\"/>";
+		foreach (string name in new[] { "pad_f0001", "pad_f0002", "pad_Off", "pad_Glow_f0001", "pad_Glow_f0002", "pad_Glow_f0003" })
+		{
+			xml += "<SubTexture name=\"" + name + "\" x=\"0\" y=\"16\" width=\"16\" height=\"16\"/>";
+		}
+		Resources.Register("atlas/objAtlasXml", new TextAsset(xml + "</TextureAtlas>"));
+		MGAtlasLoader.loadSheet("atlas/", "objAtlasXml", null, 64, 64);
+	}
+
+	[Fact]
+	public void ScaledObjectsAndSpritesReadBackTheirSize()
+	{
+		Atlas();
+		MGBaseObject obj = new GameObject("scaled").AddComponent<MGBaseObject>();
+		obj.transform.localScale = new Vector3(2f, 3f, 1f);
+		obj.w = 10f;
+		obj.h = 6f;
+		Assert.Equal(new[] { 10f, 6f, 5f, 2f }, new[] { obj.w, obj.h, obj.baseW, obj.baseH });
+
+		obj.initSprite("icon");
+		Assert.Equal(new[] { 64f, 48f, 32f, 24f }, new[] { obj.sprite.w, obj.sprite.h, obj.sprite.w2, obj.sprite.h2 });
+		Assert.Equal(new[] { 64f, 48f, 32f, 16f }, new[] { obj.w, obj.h, obj.baseW, obj.baseH });
+	}
 }

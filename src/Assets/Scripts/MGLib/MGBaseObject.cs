@@ -130,8 +130,8 @@ public class MGBaseObject : MonoBehaviour {
 		}
 	}
 
-	public virtual float w { get { return this._w * this.transform.localScale.x; } set { this._w = value * this.transform.localScale.x; } }
-	public virtual float h { get { return this._h * this.transform.localScale.y; } set { this._h = value * this.transform.localScale.y; } }
+	public virtual float w { get { return this._w * this.transform.localScale.x; } set { this._w = value / this.transform.localScale.x; } }
+	public virtual float h { get { return this._h * this.transform.localScale.y; } set { this._h = value / this.transform.localScale.y; } }
 	public virtual float w2 { get { return this.w * 0.5f; } }
 	public virtual float h2 { get { return this.h * 0.5f; } }
 

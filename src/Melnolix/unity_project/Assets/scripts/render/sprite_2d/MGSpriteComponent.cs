@@ -31,12 +31,12 @@ public class MGSpriteComponent : MonoBehaviour
 	
 	public virtual float w{
 		get { return (_w * transform.localScale.x); }
-		set { _w = value * transform.localScale.x; }
+		set { _w = value / transform.localScale.x; }
 	}
 	
 	public virtual float h{
 		get { return (_h * transform.localScale.y); }
-		set { _h = value * transform.localScale.y; }
+		set { _h = value / transform.localScale.y; }
 	}
 	
 	public virtual float w2{
