@@ -69,4 +69,12 @@ public class ObjectTests
 		Assert.Equal(new[] { 64f, 48f, 32f, 24f }, new[] { obj.sprite.w, obj.sprite.h, obj.sprite.w2, obj.sprite.h2 });
 		Assert.Equal(new[] { 64f, 48f, 32f, 16f }, new[] { obj.w, obj.h, obj.baseW, obj.baseH });
 	}
+
+	[Fact]
+	public void AnimationFramesAreTheSpritesNamedAfterTheBaseName()
+	{
+		Atlas();
+		Assert.Equal(2f, MGAtlasLoader.getSpriteNamed("pad").totalFrames);
+		Assert.Equal(3f, MGAtlasLoader.getSpriteNamed("pad_Glow").totalFrames);
+	}
 }

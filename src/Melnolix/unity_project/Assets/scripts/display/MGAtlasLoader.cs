@@ -17,6 +17,7 @@ public class MGAtlasLoader
 	{
 		templateSprites.Clear();
 		atlasMaterials.Clear();
+		atlasTextures.Clear();
 	}
 
 	public static List<MGSpriteBlueprint> loadSheet(string basePath, string xmlPath, Shader inCustomShader = null, int manualTexWidth = 0, int manualTexHeight = 0){
@@ -244,9 +245,9 @@ public class MGAtlasLoader
 			
 			string spriteName = bprint.spriteName;
 			
-			string[] cTubular = spriteName.Split ('_');
-			if(cTubular.Length>1){ //found delimiter
-				string baseName = cTubular[0];
+			int cDelim = spriteName.LastIndexOf ("_f");
+			if(cDelim>0 && int.TryParse(spriteName.Substring(cDelim + 2), out int cFrame)){ //found frame delimiter
+				string baseName = spriteName.Substring(0, cDelim);
 				if(baseName.Length==inStringMatch.Length){//vs '==' - this is important, as it's possible for atlas spritesheet  to contain names with shared characters but much longer fullnames
 					if(baseName.IndexOf(inStringMatch)>=0){
 						tArray.Add (bprint);
