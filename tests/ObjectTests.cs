@@ -77,4 +77,19 @@ public class ObjectTests
 		Assert.Equal(2f, MGAtlasLoader.getSpriteNamed("pad").totalFrames);
 		Assert.Equal(3f, MGAtlasLoader.getSpriteNamed("pad_Glow").totalFrames);
 	}
+
+	[Fact]
+	public void ReleasedPooledObjectsAreHiddenUntilTakenAgain()
+	{
+		MGObjectContainer container = Container();
+		MGBaseObject obj = container.createObj("pooled");
+		container.poolObject(obj, 3);
+		Assert.Same(obj, container.getAvailablePooledObject<MGBaseObject>(3));
+		Assert.True(obj.gameObject.activeSelf);
+		obj.destruct();
+		Assert.False(obj.gameObject.activeSelf);
+		Assert.Equal(1, container.numAvailableInPool(3));
+		Assert.Same(obj, container.getAvailablePooledObject<MGBaseObject>(3));
+		Assert.True(obj.gameObject.activeSelf);
+	}
 }

@@ -64,6 +64,7 @@ public class MGObjectContainer : MGBaseObject {
         }
         if (!this._pooledObjectsAvailable[poolID].Contains(obj)) {
 			obj.isPooled = true;
+			obj.poolID = poolID;
 			obj.gameObject.SetActive(false);
             this._pooledObjectsAvailable[poolID].Add(obj);
         }
@@ -74,6 +75,7 @@ public class MGObjectContainer : MGBaseObject {
 			if (this._pooledObjectsActive[obj.poolID].Contains(obj)) {
 				this._pooledObjectsActive[obj.poolID].Remove(obj);
 				this._pooledObjectsAvailable[obj.poolID].Add(obj);
+				obj.gameObject.SetActive(false);
 			}
 		}
     }
