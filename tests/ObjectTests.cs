@@ -92,4 +92,24 @@ public class ObjectTests
 		Assert.Same(obj, container.getAvailablePooledObject<MGBaseObject>(3));
 		Assert.True(obj.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void UIAnimationsRunToTheirEndAndRestartAfterRemoval()
+	{
+		MGUIObject obj = Container().createObj<MGUIObject>();
+		obj.addScaleAnimation(Vector3.zero, 0.25f);
+		Assert.True(obj.sx < 0.5f);
+		for (int i = 0; i < 30; i++) StandIn.RunFrame(1f / 60f);
+		Assert.Equal(Vector3.one, obj.transform.localScale);
+		Assert.False(obj.hasActiveAnimations);
+
+		obj.addAnimationStep(new Vector3(100f, 0f, 0f), 1f);
+		for (int i = 0; i < 40; i++) StandIn.RunFrame(1f / 60f);
+		obj.removeAnimation();
+		float stoppedAt = obj.lx;
+		obj.addAnimationStep(Vector3.zero, 1f, 0.5f);
+		Assert.Equal(stoppedAt, obj.lx);
+		for (int i = 0; i < 45; i++) StandIn.RunFrame(1f / 60f);
+		Assert.InRange(obj.lx, 1f, stoppedAt - 1f);
+	}
 }

@@ -99,7 +99,7 @@ public class MGUIObject : MGObjectContainer {
 	                                                  AnimationCurve inCurve = null) {
 		return this.addAnimationStep( null, null,
 		                              null, null,
-		                              scaleChange, null,
+		                              scaleChange, this.transform.localScale,
 		                              null, null,
 		                              inDuration, inOffset, inCurve);
 	}
@@ -196,6 +196,11 @@ public class MGUIObject : MGObjectContainer {
 		if ( this._animationSteps != null && this._animationSteps.Count > 0) {
 			this._animationSteps.Clear();
 		}
+		this._animatinTime = 0;
+		this._lastAnimationStepPosition = null;
+		this._lastAnimationStepRotation = null;
+		this._lastAnimationStepScale = null;
+		this._lastAnimationStepColor = null;
 	}
 
 	/// <summary>
@@ -263,6 +268,7 @@ public class MGUIObject : MGObjectContainer {
 			} 
 
 		} 
+		this._animationSteps.RemoveAll(animationStep => animationStep.currentTime >= animationStep.duration);
 
 	}
 
