@@ -112,4 +112,28 @@ public class ObjectTests
 		for (int i = 0; i < 45; i++) StandIn.RunFrame(1f / 60f);
 		Assert.InRange(obj.lx, 1f, stoppedAt - 1f);
 	}
+
+	[Fact]
+	public void TextFieldsKeepTheirSettingsAcrossRebuilds()
+	{
+		TMPro.TMP_FontAsset font = new TMPro.TMP_FontAsset();
+		MGTextField text = Container().createText("", 20f, MGTextField.hAlign.left, MGTextField.vAlign.top, Color.red, font);
+		text.setString("READY");
+		Assert.Equal(new[] { 20f, 0f }, new[] { text.tmpObj.fontSize, text.tmpObj.lineSpacing });
+		Assert.Equal(TMPro.TextAlignmentOptions.TopLeft, text.tmpObj.alignment);
+		Assert.Equal(Color.red, text.tmpObj.color);
+
+		text.setLineSpacing(15f);
+		text.setTextSize(30f);
+		text.setString("STEADY");
+		Assert.Equal(new[] { 30f, 15f }, new[] { text.tmpObj.fontSize, text.tmpObj.lineSpacing });
+
+		text.build("STEADY", MGTextField.hAlign.right, MGTextField.vAlign.center, 40f, font);
+		Assert.Equal(40f, text.tmpObj.fontSize);
+		Assert.Equal(TMPro.TextAlignmentOptions.MidlineRight, text.tmpObj.alignment);
+
+		text.setString("GO", true);
+		text.setString("STEADY");
+		Assert.Equal("STEADY", text.tmpObj.text);
+	}
 }

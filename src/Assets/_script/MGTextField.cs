@@ -76,7 +76,7 @@ public class MGTextField : MGUIObject
     #region API
     public void build(string inString, hAlign inHAlign, vAlign inVAlign, float inSize, TMP_FontAsset inFont = null, Color? inColor = null, float inFieldWidthLimit = 0)
     {
-        if (_currentString == inString) return;
+        if (_tmPro != null && _currentString == inString && _fontSize == inSize && _hAlign == inHAlign && _vAlign == inVAlign && fontAsset == inFont && color == inColor && fieldWidthLimit == inFieldWidthLimit) return;
         _currentString = inString;
 
         if (_tmContainer == null && _tmParent == null)
@@ -117,6 +117,9 @@ public class MGTextField : MGUIObject
             if (inHAlign == hAlign.left && inVAlign == vAlign.top) { _tmPro.alignment = TextAlignmentOptions.TopLeft; }
             if (inHAlign == hAlign.right && inVAlign == vAlign.center) { _tmPro.alignment = TextAlignmentOptions.MidlineRight; }
             if (inHAlign == hAlign.right && inVAlign == vAlign.top) { _tmPro.alignment = TextAlignmentOptions.TopRight; }
+            if (inHAlign == hAlign.center && inVAlign == vAlign.bottom) { _tmPro.alignment = TextAlignmentOptions.Bottom; }
+            if (inHAlign == hAlign.left && inVAlign == vAlign.bottom) { _tmPro.alignment = TextAlignmentOptions.BottomLeft; }
+            if (inHAlign == hAlign.right && inVAlign == vAlign.bottom) { _tmPro.alignment = TextAlignmentOptions.BottomRight; }
 
         }
         _tmPro.autoSizeTextContainer = true;
@@ -197,6 +200,7 @@ public class MGTextField : MGUIObject
         if (dontRebuild)
         {
             _tmPro.text = inString;
+            _currentString = inString;
         } else
         {
             setString(inString);
@@ -210,6 +214,7 @@ public class MGTextField : MGUIObject
     public void setLineSpacing(float spacingAmount)
     {
         _tmPro.lineSpacing = spacingAmount;
+        lineSpacing = spacingAmount;
     }
 
     public void setTextSize(float inSize)
@@ -217,6 +222,7 @@ public class MGTextField : MGUIObject
         if (_tmPro != null)
         {
             _tmPro.fontSize = inSize;
+            _fontSize = inSize;
 
             _tmParent.ly = 0;
         }
@@ -226,6 +232,7 @@ public class MGTextField : MGUIObject
         if (_tmPro != null)
         {
             _tmPro.font = inFont;
+            fontAsset = inFont;
 
             _tmParent.ly = 0;
         }
