@@ -136,4 +136,21 @@ public class ObjectTests
 		text.setString("STEADY");
 		Assert.Equal("STEADY", text.tmpObj.text);
 	}
+
+	[Fact]
+	public void SliderWithoutSaveKeySpansItsLabelAndMovesItsHandleOnItsBase()
+	{
+		GameFixture.Boot();
+		MGUIScreenBase screen = GameFixture.Screen;
+		MGSliderBar slider = screen.createObj<MGSliderBar>();
+		slider.setParentUIScreen(screen);
+		slider.setup("gRectOutline", "gSkullIcon", 0f, 10f, 2.5f, 1f, false, null, null, null, "MUSIC VOLUME IN EVERY ROOM");
+		Assert.True(slider.sliderLabel.w > slider.sliderBase.w);
+		Assert.True(slider.w > slider.sliderBase.w);
+
+		slider.x = 300f;
+		slider.val = 10f;
+		Assert.Equal(slider.sliderBase.borderRight, slider.sliderHandle.borderRight, 3);
+		slider.save();
+	}
 }

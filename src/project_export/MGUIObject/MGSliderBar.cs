@@ -9,7 +9,7 @@ public class MGSliderBar : MGUIObject
 		{
 			if (this.sliderLabel != null && this.sliderLabel.w > this.sliderBase.w)
 			{
-				return this.sliderLabel.x + this.sliderLabel.w2 - (this.sliderBase.x + this.sliderBase.w2);
+				return this.sliderLabel.x + this.sliderLabel.w2 - (this.sliderBase.x - this.sliderBase.w2);
 			}
 			return this.sliderBase.w;
 		}
@@ -38,7 +38,7 @@ public class MGSliderBar : MGUIObject
 			this._valNormal = ((value - this.min > 0f) ? ((value - this.min) / (this.max - this.min)) : 0f);
 			if (this.sliderHandle != null)
 			{
-				this.sliderHandle.x = -this.sliderBase.w2 + this._valNormal * (this.sliderBase.w - this.sliderHandle.w) + this.sliderHandle.w2;
+				this.sliderHandle.lx = -this.sliderBase.w2 + this._valNormal * (this.sliderBase.w - this.sliderHandle.w) + this.sliderHandle.w2;
 			}
 			if (this.sliderLabel != null)
 			{
@@ -70,13 +70,17 @@ public class MGSliderBar : MGUIObject
 			mgtextField.ly = ((this.sliderBase.h2 > this.sliderHandle.h2) ? this.sliderBase.h2 : this.sliderHandle.h2) + mgtextField.h2 + 10f;
 			this.sliderLabel = mgtextField;
 		}
-		this._uiScreen.setObjectInteraction(this.sliderBase, new Action<MGUIInteraction>(this.sliderDrag), MGUIInteraction.interactionPhase.all, hitExpandHandle, string.Empty, -1);
+		this._uiScreen.setObjectInteraction(this.sliderBase, new Action<MGUIInteraction>(this.sliderDrag), MGUIInteraction.interactionPhase.all, hitExpandBase, string.Empty, -1);
 		this.changeCallback = inChangeCallback;
 		this.saveCallback = inSaveCallback;
 		this.saveKey = inSaveKey;
-		if (inSaveKey != string.Empty)
+		if (!string.IsNullOrEmpty(inSaveKey))
 		{
 			this.val = UserDataManager.PrimaryUser.GetFloat(inSaveKey, defaultVal);
+		}
+		else
+		{
+			this.val = defaultVal;
 		}
 	}
 
@@ -149,7 +153,7 @@ public class MGSliderBar : MGUIObject
 
 	public void save()
 	{
-		if (this.saveKey != string.Empty)
+		if (!string.IsNullOrEmpty(this.saveKey))
 		{
 			UserDataManager.PrimaryUser.SetFloat(this.saveKey, this.val);
 		}
