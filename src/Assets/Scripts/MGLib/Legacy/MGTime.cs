@@ -71,7 +71,7 @@ public class MGTime {
 
 		deltaPUI = deltaTimeUI / 0.016666668f;
 
-		delta25UI = 0.5f * deltaPUI;
+		delta25UI = 0.25f * deltaPUI;
 		if (delta25UI>1) delta25UI = 1;
 
 		timeleft -= deltaTime;

@@ -85,13 +85,13 @@ public class MGSpriteBlueprint
 		float frameYOffset = 0f;
 		if(inFW!=0){
 			float _fw2 = inFW/2f; //width w/o offset center
-			float _fw = (Mathf.Abs(inFX) + (inWidth/2)); //width w/ offset center
+			float _fw = (Mathf.Abs(inFX) + (inWidth/2f)); //width w/ offset center
 			float frameOffsetX = _fw2 - _fw;
 
 			frameXOffset = -frameOffsetX;
 			
 			float _fh2 = inFH/2f; //height w/o offset center
-			float _fh = (Mathf.Abs(inFY) + (inHeight/2)); //height w/ offset center
+			float _fh = (Mathf.Abs(inFY) + (inHeight/2f)); //height w/ offset center
 
 			float frameOffsetY = _fh2 - _fh;
 			frameYOffset = -frameOffsetY;
