@@ -221,6 +221,11 @@ public class ConvertedClass{
 		return false;
 	}
 	
+	// does this "-(type)name..." line declare the method with this very name (not one it is a prefix of)?
+	bool isSignatureOf(string inLine, string inMethodName){
+		return Regex.IsMatch(inLine, @"^[-+]\([^)]*\)\s*" + Regex.Escape(inMethodName) + @"\b");
+	}
+	
 	public string doGlobalReplacements(string inString){
 		inString = inString.Replace("RenderCam","Camera");
 		inString = inString.Replace("@\"","\"");
@@ -437,7 +442,7 @@ public class ConvertedClass{
 				// does this line match with a method we stored?
 				foreach(KeyValuePair<string, data_Method> kp in publicMethods){
 					data_Method md = kp.Value;
-					if(Regex.IsMatch(input, @"^[-+]\([^)]*\)\s*" + Regex.Escape(md.methodName) + @"\b")){
+					if(isSignatureOf(input, md.methodName)){
 						curMethod = md;
 						published = true;
 						break;
@@ -445,7 +450,7 @@ public class ConvertedClass{
 				}
 				foreach(KeyValuePair<string, data_Method> kp in staticMethods){
 					data_Method md = kp.Value;
-					if(Regex.IsMatch(input, @"^[-+]\([^)]*\)\s*" + Regex.Escape(md.methodName) + @"\b")){
+					if(isSignatureOf(input, md.methodName)){
 						curMethod = md;
 						published = true;
 						break;
