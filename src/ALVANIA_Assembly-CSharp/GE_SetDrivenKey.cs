@@ -116,6 +116,7 @@ public class GE_SetDrivenKey : GE_BaseLevelObject
 		else
 		{
 			drawErrorGizmo();
+			return;
 		}
 		if (snapToPositionInEditor && proxyInput != null)
 		{

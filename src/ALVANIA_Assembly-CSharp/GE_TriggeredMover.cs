@@ -158,7 +158,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 						MGSoundManager.instance.stopSound(_hOff_red);
 					}
 					_isSoundOffPlaying_red = false;
-					MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+					_hOn_red = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 					_isSoundOnPlaying_red = true;
 				}
 				if (interactionColor == INTERACTION_COLOR.blue && !_isSoundOnPlaying_blue)
@@ -168,7 +168,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 						MGSoundManager.instance.stopSound(_hOff_blue);
 					}
 					_isSoundOffPlaying_blue = false;
-					MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+					_hOn_blue = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 					_isSoundOnPlaying_blue = true;
 				}
 				if (interactionColor == INTERACTION_COLOR.yellow && !_isSoundOnPlaying_yellow)
@@ -178,7 +178,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 						MGSoundManager.instance.stopSound(_hOff_yellow);
 					}
 					_isSoundOffPlaying_yellow = false;
-					MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+					_hOn_yellow = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 					_isSoundOnPlaying_yellow = true;
 				}
 				if (interactionColor == INTERACTION_COLOR.green && !_isSoundOnPlaying_green)
@@ -188,7 +188,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 						MGSoundManager.instance.stopSound(_hOff_green);
 					}
 					_isSoundOffPlaying_green = false;
-					MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+					_hOn_green = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOn, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 					_isSoundOnPlaying_green = true;
 				}
 			}
@@ -198,7 +198,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 			_movementTimer = Mathf.Clamp(_movementTimer - MGTime.deltaTime, 0f, movementDuration);
 			if (_wasActivatedOnce)
 			{
-				if (UnitySheetsData.Sound.hydraulicOn.files.Length > 0)
+				if (UnitySheetsData.Sound.hydraulicOn.files.Length > 0 && !_isSoundOnPlaying_red && !_isSoundOnPlaying_blue && !_isSoundOnPlaying_yellow && !_isSoundOnPlaying_green)
 				{
 					MGSoundManager.instance.stopSoundByName(UnitySheetsData.Sound.hydraulicOn.files[0]);
 				}
@@ -211,7 +211,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 							MGSoundManager.instance.stopSound(_hOn_red);
 						}
 						_isSoundOnPlaying_red = false;
-						MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+						_hOff_red = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 						_isSoundOffPlaying_red = true;
 					}
 					if (interactionColor == INTERACTION_COLOR.blue && !_isSoundOffPlaying_blue)
@@ -221,7 +221,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 							MGSoundManager.instance.stopSound(_hOn_blue);
 						}
 						_isSoundOnPlaying_blue = false;
-						MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+						_hOff_blue = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 						_isSoundOffPlaying_blue = true;
 					}
 					if (interactionColor == INTERACTION_COLOR.yellow && !_isSoundOffPlaying_yellow)
@@ -231,7 +231,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 							MGSoundManager.instance.stopSound(_hOn_yellow);
 						}
 						_isSoundOnPlaying_yellow = false;
-						MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+						_hOff_yellow = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 						_isSoundOffPlaying_yellow = true;
 					}
 					if (interactionColor == INTERACTION_COLOR.green && !_isSoundOffPlaying_green)
@@ -241,7 +241,7 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 							MGSoundManager.instance.stopSound(_hOn_green);
 						}
 						_isSoundOnPlaying_green = false;
-						MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
+						_hOff_green = MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.hydraulicOff, -1, (0.95f + Random.value * 0.1f) / movementDuration);
 						_isSoundOffPlaying_green = true;
 					}
 				}

@@ -1128,7 +1128,7 @@ public class GE_PlayerBase : GE_BaseLevelObject
 			
 			
 			
-			if(!_decalRotateResting && (lEA.y - _decalRotateTargetY) <= 0.1f && (lEA.x - _decalRotateTargetX) <= 0.1f)
+			if(!_decalRotateResting && Mathf.Abs(Mathf.DeltaAngle(lEA.y, _decalRotateTargetY)) <= 0.1f && Mathf.Abs(Mathf.DeltaAngle(lEA.x, _decalRotateTargetX)) <= 0.1f)
 			{
 				if(UnityEngine.Random.value > 0.5f)
 				{
