@@ -170,6 +170,7 @@ public class MGCoreSystem : MGObjectContainer {
 		if (Application.isMobilePlatform) {
 			_inputPositionDiff.x = 0; _inputPositionDiff.y = 0;
 			if (Input.touchCount > 0) {
+				bool pinchHandled = false;	// both fingers of a pinch may move in one frame: one pinch step a frame
                 for (int i = 0; i < Input.touchCount; i++) {			// fetch new touch objects for checks done here..
                     Touch t = Input.touches[i];
 					if (t.phase == TouchPhase.Began) {
@@ -177,7 +178,8 @@ public class MGCoreSystem : MGObjectContainer {
 						handled = handleDown(t.fingerId, t.position) ? true : handled;
 					}
 					float fingMultiplier = 1f;	// used for handling single fingered pinches, times pinches by the angle between fingers
-					if (Input.touchCount == 2 && t.phase == TouchPhase.Moved) {
+					if (Input.touchCount == 2 && t.phase == TouchPhase.Moved && !pinchHandled) {
+						pinchHandled = true;
 						Touch t1 = Input.GetTouch(0);
 						Touch t2 = Input.GetTouch(1);
 						Vector2 centroid = t1.position + (t2.position - t1.position) * 0.5f;		// centroid - notice rank attached to next point

@@ -62,7 +62,7 @@ public class MGAtlasLoader
 		}
 
 		Texture atlasTex = Resources.Load(basePath+subTexName, typeof(Texture)) as Texture;
-		atlasTex.filterMode = FilterMode.Bilinear;
+		if (atlasTex != null) atlasTex.filterMode = FilterMode.Bilinear;
 		Shader shaderToUse = unlitShader;
 		if (inCustomShader != null) {
 			shaderToUse = inCustomShader;
