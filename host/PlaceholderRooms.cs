@@ -12,6 +12,8 @@ using UnitySheetsDataTypes;
 //   z  0   . . X . .   M    X        spike (GE_Spike, always active, kills every colour)
 //   z -1   r P . . b        P        red pressure plate (floor square; the plate at y -0.45)
 //   z -2   R . . . B        M        red mover (GE_TriggeredMover at x 3, z 0): rises from y -1 to y 0 while red is triggered
+//                                    between x 0 and 2 at z -2 and -1: a red ray barrier (GE_RayNode at x 1): while red is
+//                                    triggered, a wall that red passes and that kills any other colour touching it
 //        x -2 . 0 . 2
 //
 // Two-player playlists (twoP, twoP_show, 2pExperiments) have only red and blue (Y, y, G, g are plain floor); the others all four.
@@ -84,6 +86,17 @@ public static class PlaceholderRooms
 		mover.interactionColor = INTERACTION_COLOR.red;
 		mover.useLocal = true;
 		mover.activatedPosition = new Vector3(3f, 0f, 0f);
+
+		GameObject rayGO = child("redRayNode", room.transform, new Vector3(1f, 0f, -1.5f), LayerMask.NameToLayer("solid"));
+		GameObject rayCollider = child("rayCollider", rayGO.transform, Vector3.zero, LayerMask.NameToLayer("redOnly"));
+		rayCollider.transform.localScale = new Vector3(0.1f, 1f, 2f);
+		rayCollider.AddComponent<BoxCollider>();
+		rayGO.AddComponent<Rigidbody>().isKinematic = true;
+		GE_RayNode rayNode = rayGO.AddComponent<GE_RayNode>();
+		rayNode.interactionColor = INTERACTION_COLOR.red;
+		rayNode.triggerTag = "redRay";
+		rayNode.rayCollider = rayCollider;
+		rayNode.glowWall = child("glowWall", rayGO.transform, Vector3.zero, 0);
 		return room;
 	}
 

@@ -146,7 +146,7 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void RedOnThePlateRaisesTheRedMover()
+	public void RedOnThePlateRaisesTheRedMoverAndTheRayBarrierThatKillsBlue()
 	{
 		Play(1);
 		Transform mover = Live<GE_TriggeredMover>("redMover").transform;
@@ -155,6 +155,9 @@ public class GameplayTests
 		GameFixture.Frames(60);
 		Assert.True(room.IsColorTriggered(INTERACTION_COLOR.red));
 		Assert.Equal(0f, mover.position.y, 2);
+		Walk(1, "Move Horizontal", -1f, 40);
+		Assert.True(Bot(INTERACTION_COLOR.blue).isDead);
+		Assert.Equal(1, engine.blueDeathsInLevel);
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 

@@ -155,7 +155,8 @@ namespace UnityEngine
 	public class Collision
 	{
 		internal Collider m_Collider; internal ContactPoint[] m_Contacts;
-		public GameObject gameObject => m_Collider != null ? m_Collider.gameObject : null;
+		// as in Unity: the hit collider's rigidbody's object, else the collider's
+		public GameObject gameObject => m_Collider == null ? null : m_Collider.attachedRigidbody != null ? m_Collider.attachedRigidbody.gameObject : m_Collider.gameObject;
 		public ContactPoint[] contacts => m_Contacts;
 	}
 

@@ -1363,6 +1363,7 @@ public class GE_PlayerBase : GE_BaseLevelObject
 		registerTriggerType(typeof(GE_SecretPickup), secretPickupCollision);
 		registerTriggerType(typeof(GE_FinalLevelTrigger), finalLevelTriggerCollision);
 		registerTriggerType(typeof(GE_DecalSelector), decalSelectorCollision);
+		registerCollisionType(typeof(GE_RayNode), rayCollision);
 		_lifeTimer += UnityEngine.Random.value * 0.3f;
 		_lightNormalY = lightTransform.localPosition.y;
 		
