@@ -48,6 +48,9 @@ public static class Program
 				Input.SetKey(key, false);
 				break;
 			case "joysticks": ReInput.controllers.joystickCount = int.Parse(a[1]); break;
+			// the platform signs the primary user out or in and reports it
+			case "signout": UserDataManager.primaryUserSignedIn = false; UserDataManager.OnUsersChanged(); break;
+			case "signin": UserDataManager.primaryUserSignedIn = true; UserDataManager.OnUsersChanged(); break;
 			// a system opening a screen: open SCREENCLASS [customInput]
 			case "open": UI_MenuSystem.instance.openUIScreen(typeof(AppMain).Assembly.GetType(a[1]), a.Length > 2 ? a[2] : ""); break;
 			case "look":

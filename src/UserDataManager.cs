@@ -592,10 +592,13 @@ public class UserDataManager : MonoBehaviour
 		Debug.Log("USER DATA SAVED " + success);
 	}
 
+	// the platform's sign-in service is not here: the primary user is signed in until the host signs them out
+	public static bool primaryUserSignedIn = true;
+
 	public static List<int> GetActiveUserIds()
 	{
 		List<int> playing = new List<int>();
-		playing.Add( UserDataManager.primaryUserId );
+		if (primaryUserSignedIn) playing.Add( UserDataManager.primaryUserId );
 		return playing;
 	}
 

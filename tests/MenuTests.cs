@@ -28,6 +28,7 @@ public class MenuTests
 	// a party room through the mode and level select
 	static void PlayPartyRoom()
 	{
+		ReInput.controllers.joystickCount = 1;
 		Key(KeyCode.Return);
 		Choose("PARTY");
 		GameFixture.Frames(220);
@@ -85,6 +86,10 @@ public class MenuTests
 		Assert.Equal("twoP", GameFixture.Screen.customInputVal);
 		GameFixture.Frames(220);
 		Key(KeyCode.Escape);
+		// party needs a controller
+		Choose("PARTY");
+		Is<UI_Screen_ModeSelect>();
+		ReInput.controllers.joystickCount = 1;
 		Choose("PARTY");
 		Assert.Equal("fourP", GameFixture.Screen.customInputVal);
 		GameFixture.Frames(220);
@@ -143,6 +148,7 @@ public class MenuTests
 		GameFixture.Frames(220);
 		Assert.Equal(new[] { "00", "00" }, Texts(GameFixture.Screen.GetComponentsInChildren<UIO_LevelSelectButton>().First(b => b.levelIndex == 0)).Where(t => t == "00"));
 		Key(KeyCode.Escape);
+		ReInput.controllers.joystickCount = 1;
 		Choose("PARTY");
 		GameFixture.Key(KeyCode.Return);
 		GameFixture.Key(KeyCode.Escape);
@@ -266,7 +272,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LostControllerInterruptsPlayUntilItIsBack()
+	public void LostControllerOrSignedOutUserInterruptsPlayUntilTheCauseIsGone()
 	{
 		Boot();
 		ReInput.controllers.joystickCount = 1;
@@ -282,6 +288,18 @@ public class MenuTests
 		Press(0, "ActionX");
 		Is<UI_Screen_Gameplay>();
 		Assert.Equal(1f, Time.timeScale);
+		// the platform signs the user out: the interrupt stays until they sign in again, then (a new user 0) mode select
+		UserDataManager.primaryUserSignedIn = false;
+		UserDataManager.OnUsersChanged();
+		GameFixture.Frames(5);
+		Is<UI_Screen_GameInterrupt>();
+		Assert.Contains("SIGN IN A USER TO CONTINUE", Texts(GameFixture.Screen));
+		Press(0, "ActionX");
+		Is<UI_Screen_GameInterrupt>();
+		UserDataManager.primaryUserSignedIn = true;
+		UserDataManager.OnUsersChanged();
+		Press(0, "ActionX");
+		Is<UI_Screen_ModeSelect>();
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -292,15 +310,21 @@ public class MenuTests
 		Open<UI_Screen_CommandPrompt_Standby>();
 		GameFixture.Frames(240);
 		Is<UI_Screen_CommandPrompt_Connected>();
+		Key(KeyCode.Return);
+		Is<UI_Screen_MainMenu>();
 		Open<UI_Screen_MessageReceived>();
 		GameFixture.Frames(600);
 		Assert.Contains("<color=#FF0000>-05 OMNICREDITS</color>", Texts(GameFixture.Screen));
 		Key(KeyCode.Escape);
 		Is<UI_Screen_MainMenu>();
+		// as on a fresh start, Settings has no screen to go back to
+		UI_Screen_Settings.previousScreen = null;
 		Open<UI_Screen_Credits>();
 		Assert.Contains("Kai Bennett", Texts(GameFixture.Screen));
 		Key(KeyCode.Escape);
 		Is<UI_Screen_Settings>();
+		Key(KeyCode.Escape);
+		Is<UI_Screen_ModeSelect>();
 		Assert.Equal(0, StandIn.exceptionCount);
 	}
 
@@ -310,6 +334,7 @@ public class MenuTests
 	public void ConfirmComesOnlyFromThePrimaryPlayerAndAPressGivesOneAction()
 	{
 		Boot();
+		ReInput.controllers.joystickCount = 1;
 		Key(KeyCode.Return);
 		MoveTo("STORY");
 		Press(1, "ActionX");

@@ -153,7 +153,7 @@ public class UI_Screen_ModeSelect : UI_Screen_DeathSquared_Base
 
 	private void handleParty (MGUIInteraction obj) {
 
-		bool canDoFourPlayers = true; 
+		bool canDoFourPlayers = ReInput.controllers.joystickCount > 0; 
 		
 		previousSelection = "PARTY";
 

@@ -88,7 +88,7 @@ public class UI_Screen_Settings : UI_Screen_DeathSquared_Base
 		MGSoundManager.instance.StopVoice();
 
 		UserDataManager.SaveUserData(UserDataManager.primaryUserId);
-		UI_MenuSystem.instance.openUIScreen(previousScreen.GetType(), prevScreenCustomInputVal);
+		UI_MenuSystem.instance.openUIScreen(previousScreen != null ? previousScreen.GetType() : typeof(UI_Screen_ModeSelect), prevScreenCustomInputVal);
 		prevScreenCustomInputVal = "";
 	}
 

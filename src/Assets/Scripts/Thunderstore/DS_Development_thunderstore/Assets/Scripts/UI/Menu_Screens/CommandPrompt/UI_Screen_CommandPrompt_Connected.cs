@@ -161,14 +161,21 @@ public class UI_Screen_CommandPrompt_Connected : UI_Screen_DeathSquared_Base
         }
         else if (inNewLabel == "end")
         {
-            GE_Engine.instance.OnCutsceneFinished();
+            finish();
         }
+    }
+
+    // a game's cutscene leads into its room; with no game running (Standby's intro) it ends where Standby's back goes
+    void finish()
+    {
+        if (AppMain.instance.currentState == MAINSTATE.game) GE_Engine.instance.OnCutsceneFinished();
+        else UI_MenuSystem.instance.openUIScreen<UI_Screen_MainMenu>("");
     }
 
     protected override void handleX(int userId = -1)
     {
         MGSoundManager.instance.StopVoice();
-        GE_Engine.instance.OnCutsceneFinished();
+        finish();
     }
 
     public override void Update()
