@@ -156,7 +156,7 @@ namespace UnityEngine
 	{
 		internal Collider m_Collider; internal ContactPoint[] m_Contacts;
 		// as in Unity: the hit collider's rigidbody's object, else the collider's
-		public GameObject gameObject => m_Collider == null ? null : m_Collider.attachedRigidbody != null ? m_Collider.attachedRigidbody.gameObject : m_Collider.gameObject;
+		public GameObject gameObject { get { if (m_Collider == null) return null; var rb = m_Collider.attachedRigidbody; return rb != null ? rb.gameObject : m_Collider.gameObject; } }
 		public ContactPoint[] contacts => m_Contacts;
 	}
 
