@@ -11,7 +11,7 @@ public class MGTools {
 		}
 		else {
 			float saveVal = seededList[0];
-			float tempVal = (float)seededList[0];
+			float tempVal = seededList[0];
 			if (tempVal<0) { 
 				tempVal = 0;
 				Debug.LogWarning("getRandomElementFromList() seeded val was < 0");
