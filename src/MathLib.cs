@@ -4,7 +4,7 @@ public class MathLib {
 static public bool maybe { get { return Random.value > .5f;}} 
 static public float rsplit { get { return Random.value - .5f;}} 
 	static public float modFloat(float inFloat, int inMod) {
-		return (int)(inFloat*1000) % (int)(inMod*1000) / (float)1000;
+		return (int)(inFloat*1000) % (inMod*1000) / (float)1000;
 	}
 
 	static public int randomIntFromArray(int[] inArray) {
