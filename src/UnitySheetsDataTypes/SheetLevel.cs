@@ -376,7 +376,7 @@ namespace UnitySheetsDataTypes {
 			}
 			
 			public object Current{
-				get { return t._rows[idx] as object; }
+				get { return t._rows[idx]; }
 			}
 		}
 	}

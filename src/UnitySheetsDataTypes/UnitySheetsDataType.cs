@@ -80,7 +80,7 @@ namespace UnitySheetsDataTypes
 			{
 				get
 				{
-					return (Cutscene) t._rows[idx];
+					return t._rows[idx];
 				}
 			}
 		}
@@ -96,7 +96,7 @@ namespace UnitySheetsDataTypes
 		
 		public Cutscene this[int index]
 		{
-			get { return (Cutscene) _rows[index]; }
+			get { return _rows[index]; }
 		}
 		
 		public Cutscene this[string id]
@@ -106,7 +106,7 @@ namespace UnitySheetsDataTypes
 				for(int i = 0; i < _rows.Length; i++)
 				{
 					if(_rows[i].id == id)
-						return (Cutscene) _rows[i];
+						return _rows[i];
 				}
 				return null;
 			}
@@ -133,70 +133,70 @@ namespace UnitySheetsDataTypes
         {
 			get
 			{
-				return (Cutscene) _rows[0];
+				return _rows[0];
 			}
 		}
 		public Cutscene cutscene_whatsitlike
         {
 			get
 			{
-				return (Cutscene) _rows[1];
+				return _rows[1];
 			}
 		}
 		public Cutscene cutscene_pressthebluebutton
         {
 			get
 			{
-				return (Cutscene) _rows[2];
+				return _rows[2];
 			}
 		}
 		public Cutscene cutscene_makeitpast24
         {
 			get
 			{
-				return (Cutscene) _rows[3];
+				return _rows[3];
 			}
 		}
 		public Cutscene cutscene_level25
         {
 			get
 			{
-				return (Cutscene) _rows[4];
+				return _rows[4];
 			}
 		}
 		public Cutscene cutscene_janitorbots
         {
 			get
 			{
-				return (Cutscene) _rows[5];
+				return _rows[5];
 			}
 		}
 		public Cutscene cutscene_pressingbuttons
         {
 			get
 			{
-				return (Cutscene) _rows[6];
+				return _rows[6];
 			}
 		}
 		public Cutscene cutscene_skiplunch
         {
 			get
 			{
-				return (Cutscene) _rows[7];
+				return _rows[7];
 			}
 		}
 		public Cutscene cutscene_celebrationMode
         {
 			get
 			{
-				return (Cutscene) _rows[8];
+				return _rows[8];
 			}
 		}
 		public Cutscene cutscene_dont_erase_them
         {
 			get
 			{
-				return (Cutscene) _rows[9];
+				return _rows[9];
 			}
 		}
 	}
@@ -273,7 +273,7 @@ namespace UnitySheetsDataTypes
 			{
 				get
 				{
-					return (Email) t._rows[idx];
+					return t._rows[idx];
 				}
 			}
 		}
@@ -289,7 +289,7 @@ namespace UnitySheetsDataTypes
 		
 		public Email this[int index]
 		{
-			get { return (Email) _rows[index]; }
+			get { return _rows[index]; }
 		}
 		
 		public Email this[string id]
@@ -299,7 +299,7 @@ namespace UnitySheetsDataTypes
 				for(int i = 0; i < _rows.Length; i++)
 				{
 					if(_rows[i].id == id)
-						return (Email) _rows[i];
+						return _rows[i];
 				}
 				return null;
 			}
@@ -326,70 +326,70 @@ namespace UnitySheetsDataTypes
         {
 			get
 			{
-				return (Email) _rows[0];
+				return _rows[0];
 			}
 		}
 		public Email email_karaoke
         {
 			get
 			{
-				return (Email) _rows[1];
+				return _rows[1];
 			}
 		}
 		public Email email_volunteers
         {
 			get
 			{
-				return (Email) _rows[2];
+				return _rows[2];
 			}
 		}
 		public Email email_relations
         {
 			get
 			{
-				return (Email) _rows[3];
+				return _rows[3];
 			}
 		}
 		public Email email_picnic
         {
 			get
 			{
-				return (Email) _rows[4];
+				return _rows[4];
 			}
 		}
 		public Email email_kindaFunny
         {
 			get
 			{
-				return (Email) _rows[5];
+				return _rows[5];
 			}
 		}
 		public Email email_destructoid
         {
 			get
 			{
-				return (Email) _rows[6];
+				return _rows[6];
 			}
 		}
 		public Email email_polygon
         {
 			get
 			{
-				return (Email) _rows[7];
+				return _rows[7];
 			}
 		}
 		public Email email_yt
         {
 			get
 			{
-				return (Email) _rows[8];
+				return _rows[8];
 			}
 		}
 		public Email email_journalists
         {
 			get
 			{
-				return (Email) _rows[9];
+				return _rows[9];
 			}
 		}
 	}
@@ -462,7 +462,7 @@ namespace UnitySheetsDataTypes
 			{
 				get
 				{
-					return (IntroCopy) t._rows[idx];
+					return t._rows[idx];
 				}
 			}
 		}
@@ -478,7 +478,7 @@ namespace UnitySheetsDataTypes
 		
 		public IntroCopy this[int index]
 		{
-			get { return (IntroCopy) _rows[index]; }
+			get { return _rows[index]; }
 		}
 		
 		public IntroCopy this[string id]
@@ -488,7 +488,7 @@ namespace UnitySheetsDataTypes
 				for(int i = 0; i < _rows.Length; i++)
 				{
 					if(_rows[i].item == id)
-						return (IntroCopy) _rows[i];
+						return _rows[i];
 				}
 				return null;
 			}
@@ -515,28 +515,28 @@ namespace UnitySheetsDataTypes
         {
 			get
 			{
-				return (IntroCopy) _rows[0];
+				return _rows[0];
 			}
 		}
 		public IntroCopy employee_heading_loadingDetails
         {
 			get
 			{
-				return (IntroCopy) _rows[1];
+				return _rows[1];
 			}
 		}
 		public IntroCopy employeeDetails_data_CommandPrompt
         {
 			get
 			{
-				return (IntroCopy) _rows[2];
+				return _rows[2];
 			}
 		}
 		public IntroCopy employeeDetails_data_ScanningData
         {
 			get
 			{
-				return (IntroCopy) _rows[3];
+				return _rows[3];
 			}
 		}
 	}
