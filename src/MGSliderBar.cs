@@ -65,10 +65,10 @@ public class MGSliderBar : MGUIObject
 		if (inTextLabel != string.Empty)
 		{
 			this.labelString = inTextLabel;
-			MGTextField mgtextField = this.createText(inTextLabel + ": " + this.getValDisplay(this.val), 12f, MGTextField.hAlign.center, MGTextField.vAlign.center, null, null, 0f);
-			mgtextField.transform.SetParent(base.transform);
-			mgtextField.ly = ((this.sliderBase.h2 > this.sliderHandle.h2) ? this.sliderBase.h2 : this.sliderHandle.h2) + mgtextField.h2 + 10f;
-			this.sliderLabel = mgtextField;
+			MGTextField labelField = this.createText(inTextLabel + ": " + this.getValDisplay(this.val), 12f, MGTextField.hAlign.center, MGTextField.vAlign.center, null, null, 0f);
+			labelField.transform.SetParent(base.transform);
+			labelField.ly = ((this.sliderBase.h2 > this.sliderHandle.h2) ? this.sliderBase.h2 : this.sliderHandle.h2) + labelField.h2 + 10f;
+			this.sliderLabel = labelField;
 		}
 		this._uiScreen.setObjectInteraction(this.sliderBase, new Action<MGUIInteraction>(this.sliderDrag), MGUIInteraction.interactionPhase.all, hitExpandBase, string.Empty, -1);
 		this.changeCallback = inChangeCallback;
@@ -117,21 +117,21 @@ public class MGSliderBar : MGUIObject
 	{
 		this.sliderHandle.x = tPosition.x;
 		this.sliderHandle.y = tPosition.y;
-		float num = this.sliderHandle.lx;
-		this.sliderHandle.transform.localPosition = new Vector3((this.sliderBase.transform.right * num).x, (this.sliderBase.transform.right * num).y, this.sliderHandle.transform.localPosition.z);
-		if (num > this.sliderBase.w2 - this.sliderHandleEdgePadding)
+		float handleX = this.sliderHandle.lx;
+		this.sliderHandle.transform.localPosition = new Vector3((this.sliderBase.transform.right * handleX).x, (this.sliderBase.transform.right * handleX).y, this.sliderHandle.transform.localPosition.z);
+		if (handleX > this.sliderBase.w2 - this.sliderHandleEdgePadding)
 		{
-			num = this.sliderBase.w2 - this.sliderHandleEdgePadding;
+			handleX = this.sliderBase.w2 - this.sliderHandleEdgePadding;
 		}
-		if (num < -this.sliderBase.w2 + this.sliderHandleEdgePadding)
+		if (handleX < -this.sliderBase.w2 + this.sliderHandleEdgePadding)
 		{
-			num = -this.sliderBase.w2 + this.sliderHandleEdgePadding;
+			handleX = -this.sliderBase.w2 + this.sliderHandleEdgePadding;
 		}
-		this.sliderHandle.lx = num;
+		this.sliderHandle.lx = handleX;
 		this.sliderHandle.ly = 0f;
-		float num2 = -this.sliderBase.w2 + this.sliderHandleEdgePadding;
-		float num3 = this.sliderBase.w2 - this.sliderHandleEdgePadding;
-		this._valNormal = (this.sliderHandle.lx - num2) / (num3 - num2);
+		float minHandleX = -this.sliderBase.w2 + this.sliderHandleEdgePadding;
+		float maxHandleX = this.sliderBase.w2 - this.sliderHandleEdgePadding;
+		this._valNormal = (this.sliderHandle.lx - minHandleX) / (maxHandleX - minHandleX);
 		if (this._valNormal < 0f)
 		{
 			this._valNormal = 0f;
