@@ -27,29 +27,29 @@ public class MGVerticalPercentageBar : MGBaseObject
 
 	public void setTopColor(Color inColor)
 	{
-		MeshFilter component = this.barTop.GetComponent<MeshFilter>();
-		if (component)
+		MeshFilter meshFilter = this.barTop.GetComponent<MeshFilter>();
+		if (meshFilter)
 		{
-			Color[] colors = component.mesh.colors;
+			Color[] colors = meshFilter.mesh.colors;
 			for (int i = 0; i < colors.Length; i++)
 			{
 				colors[i] = inColor;
 			}
-			component.mesh.colors = colors;
+			meshFilter.mesh.colors = colors;
 		}
 	}
 
 	public void setBottomColor(Color inColor)
 	{
-		MeshFilter component = this.barBottom.GetComponent<MeshFilter>();
-		if (component)
+		MeshFilter meshFilter = this.barBottom.GetComponent<MeshFilter>();
+		if (meshFilter)
 		{
-			Color[] colors = component.mesh.colors;
+			Color[] colors = meshFilter.mesh.colors;
 			for (int i = 0; i < colors.Length; i++)
 			{
 				colors[i] = inColor;
 			}
-			component.mesh.colors = colors;
+			meshFilter.mesh.colors = colors;
 		}
 	}
 
