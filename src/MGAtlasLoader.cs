@@ -35,7 +35,7 @@ public class MGAtlasLoader
 		//what's important - all references to MGSpriteBlueprint objects should be kept in a static list.
 
 		XmlDocument xmlDoc = new XmlDocument();
-		xmlDoc.LoadXml(((System.Object)resourceData).ToString());
+		xmlDoc.LoadXml(resourceData.ToString());
 		XmlNamedNodeMap nodes = xmlDoc.GetElementsByTagName("TextureAtlas")[0].Attributes;
 		texPath = nodes.GetNamedItem("imagePath").Value;//get atlas texture name
 		string subTexName = texPath.Split('.')[0]; 
@@ -198,7 +198,7 @@ public class MGAtlasLoader
 		}
 		
 		XmlDocument xmlDoc = new XmlDocument();
-		xmlDoc.LoadXml(((System.Object)resourceData).ToString());
+		xmlDoc.LoadXml(resourceData.ToString());
 		XmlNamedNodeMap nodes = xmlDoc.GetElementsByTagName("TextureAtlas")[0].Attributes;
 		texPath = nodes.GetNamedItem("imagePath").Value;//get atlas texture name
 		string subTexName = texPath.Split('.')[0]; 
