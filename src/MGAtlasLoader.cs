@@ -90,11 +90,11 @@ public class MGAtlasLoader
 			nodes = subTexNode.Attributes;//working with the subtexture node now
 			string spriteName = nodes.GetNamedItem ("name").Value;
 			
-			string [] tubular = spriteName.Split('/');
+			string [] pathParts = spriteName.Split('/');
 			
-			if(tubular.Length > 1)//this sprite resided in a subdirectory
+			if(pathParts.Length > 1)//this sprite resided in a subdirectory
 			{
-				spriteName = tubular[tubular.Length - 1];
+				spriteName = pathParts[pathParts.Length - 1];
 			}
 			
 			int xPos = int.Parse(nodes.GetNamedItem ("x").Value);
@@ -128,12 +128,12 @@ public class MGAtlasLoader
 		
 		foreach(MGSpriteBlueprint blueprint in tempBlueprints){
 			
-			int numFrames = blueprint.spriteName.IndexOf ("f0001");
-			bool hasAnims = numFrames > 0;
+			int firstFrameTagIndex = blueprint.spriteName.IndexOf ("f0001");
+			bool hasAnims = firstFrameTagIndex > 0;
 			List<MGSpriteBlueprint> spriteAnimComponents = new List<MGSpriteBlueprint> ();
 			if(hasAnims){
-				string [] cTubular = blueprint.spriteName.Split (new string[] { "_f0001" }, System.StringSplitOptions.None); //HEY - BE SURE AND THAT FULL NAME "_f0001" BEHIND THE SOURCE PNG ALREADY. people.
-				string baseName = cTubular[0];
+				string [] nameParts = blueprint.spriteName.Split (new string[] { "_f0001" }, System.StringSplitOptions.None); //HEY - BE SURE AND THAT FULL NAME "_f0001" BEHIND THE SOURCE PNG ALREADY. people.
+				string baseName = nameParts[0];
 				blueprint.spriteName = baseName;//reassign, since it's in future reference naming right at the moment
 				spriteAnimComponents = getSpriteDataArrayFromExistingArrayWithNamesMatching(baseName, tempBlueprints, blueprint);
 				
