@@ -257,7 +257,7 @@ public class MGAtlasLoader
 		}
 		
 		return tArray;
-	} //end "asbwnm"
+	} //end get sprites with names matching
 
 	
 	public static Material getAtlasMaterialNamed(string inName){
