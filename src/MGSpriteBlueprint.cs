@@ -68,8 +68,8 @@ public class MGSpriteBlueprint
 		sw = inSW;
 		sh = inSH;
 		
-		float xNormPositionInTex = (float)inOX / (float)inSW;
-		float yNormPositionInTex = (float)inOY / (float)inSH;
+		float xNormPositionInTex = inOX / (float)inSW;
+		float yNormPositionInTex = inOY / (float)inSH;
 		float normSpriteWidth = (float)inWidth / (float)inSW;
 		float normSpriteHeight = (float)inHeight / (float)inSH;
 		
