@@ -377,27 +377,27 @@ public class GE_Engine : MGCoreSystem{
 
 	public int[] GetPlayerRatings()
 	{
-		int[] deaths;
+		int[] ratings;
 		if( currentGameType == GAMETYPE.twoP )
 		{
-			deaths = new int[2];
+			ratings = new int[2];
 		}
 		else
 		{
-			deaths = new int[4];
+			ratings = new int[4];
 		}
 
 		DLevel level = currentRoom.level;
 
-        deaths[0] = level.GetPlayerRating(redDeathsInLevel);
-        deaths[1] = level.GetPlayerRating(blueDeathsInLevel);
+        ratings[0] = level.GetPlayerRating(redDeathsInLevel);
+        ratings[1] = level.GetPlayerRating(blueDeathsInLevel);
         if (currentGameType == GAMETYPE.fourP)
         {
-            deaths[2] = level.GetPlayerRating(yellowDeathsInLevel);
-            deaths[3] = level.GetPlayerRating(greenDeathsInLevel);
+            ratings[2] = level.GetPlayerRating(yellowDeathsInLevel);
+            ratings[3] = level.GetPlayerRating(greenDeathsInLevel);
         }
 
-        return deaths;
+        return ratings;
 	}
 
     private int GetPlayerRating(int deaths)
