@@ -733,35 +733,35 @@ public class GE_PlayerBase : GE_BaseLevelObject
 		
 		if(_rewiredPlayer != null)
 		{
-			bool buttonPress1 = false;
-			bool buttonPress2 = false;
-			bool buttonPress3 = false;
-			bool buttonPress4 = false;
-			bool buttonPress5 = false;
-			bool buttonPress6 = false;
-			bool buttonPress7 = false;
+			bool trianglePressed = false;
+			bool dpadLeftPressed = false;
+			bool dpadRightPressed = false;
+			bool dpadUpPressed = false;
+			bool dpadDownPressed = false;
+			bool rightTriggerPressed = false;
+			bool leftTriggerPressed = false;
 			
 			bool localControl = _canMove;
 			_controlAwake = true;
-			if(!buttonPress6 && _rewiredPlayer.GetButton("RightTrigger")){
-				buttonPress6 = true;
+			if(!rightTriggerPressed && _rewiredPlayer.GetButton("RightTrigger")){
+				rightTriggerPressed = true;
 			}
-			if(!buttonPress7 && _rewiredPlayer.GetButton("LeftTrigger")){
-				buttonPress7 = true;
+			if(!leftTriggerPressed && _rewiredPlayer.GetButton("LeftTrigger")){
+				leftTriggerPressed = true;
 			}
-			if(_requireLeftTrigger && !buttonPress7)
+			if(_requireLeftTrigger && !leftTriggerPressed)
 			{
 				_controlAwake = false;
 			}
-			if(_blockByLeftTrigger && buttonPress7)
+			if(_blockByLeftTrigger && leftTriggerPressed)
 			{
 				_controlAwake = false;
 			}
-			if(_requireRightTrigger && !buttonPress6)
+			if(_requireRightTrigger && !rightTriggerPressed)
 			{
 				_controlAwake = false;
 			}
-			if(_blockByRightTrigger && buttonPress6)
+			if(_blockByRightTrigger && rightTriggerPressed)
 			{
 				_controlAwake = false;
 			}
@@ -901,7 +901,7 @@ public class GE_PlayerBase : GE_BaseLevelObject
 			
 			if(rb != null && hasEmoteControl)
 			{
-				if(!buttonPress1)
+				if(!trianglePressed)
 				{
 					if(_rewiredPlayer.GetButton("ActionTriangle") && _controlAwake)
 					{
@@ -911,40 +911,40 @@ public class GE_PlayerBase : GE_BaseLevelObject
 						}
 						_tFlip = true;
 						rb.AddTorque(new Vector3(0f, 10f * _tDir, 0f));
-						buttonPress1 = true;
+						trianglePressed = true;
 						activityDetected = true;
 					}
 				}
 
 				bool dPadDetected = false;
-				if(_rewiredPlayer.GetButton("dpadLeft") && _controlAwake && !buttonPress2)
+				if(_rewiredPlayer.GetButton("dpadLeft") && _controlAwake && !dpadLeftPressed)
 				{
 					rb.AddTorque(new Vector3(0f, 0f, 50f));
-					buttonPress2 = true;
+					dpadLeftPressed = true;
 					activityDetected = true;
 					lastDPadTime = Time.time;
 					dPadDetected = true;
 				}
-				if(_rewiredPlayer.GetButton("dpadRight") && _controlAwake && !buttonPress3)
+				if(_rewiredPlayer.GetButton("dpadRight") && _controlAwake && !dpadRightPressed)
 				{
 					rb.AddTorque(new Vector3(0f, 0f, -50f));
-					buttonPress3 = true;
+					dpadRightPressed = true;
 					activityDetected = true;
 					lastDPadTime = Time.time;
 					dPadDetected = true;
 				}
-				if(_rewiredPlayer.GetButton("dpadUp") && _controlAwake && !buttonPress4)
+				if(_rewiredPlayer.GetButton("dpadUp") && _controlAwake && !dpadUpPressed)
 				{
 					rb.AddTorque(new Vector3(50f, 0f, 0f));
-					buttonPress4 = true;
+					dpadUpPressed = true;
 					activityDetected = true;
 					lastDPadTime = Time.time;
 					dPadDetected = true;
 				}
-				if(_rewiredPlayer.GetButton("dpadDown") && _controlAwake && !buttonPress5)
+				if(_rewiredPlayer.GetButton("dpadDown") && _controlAwake && !dpadDownPressed)
 				{
 					rb.AddTorque(new Vector3(-50f, 0f, 0f));
-					buttonPress5 = true;
+					dpadDownPressed = true;
 					activityDetected = true;
 					lastDPadTime = Time.time;
 					dPadDetected = true;
@@ -958,7 +958,7 @@ public class GE_PlayerBase : GE_BaseLevelObject
 				GE_Engine.instance.SetActiveBotForPlayer(this);
 			}
 			
-			if(!buttonPress1){
+			if(!trianglePressed){
 				_tFlip = false;
 			}
 			
