@@ -306,8 +306,8 @@ public class GE_PlayerBase : GE_BaseLevelObject
 	private void decalSelectorCollision(GE_BaseLevelObject thisObj, GE_BaseLevelObject otherObj)
 	{
 		
-		Vector3 vFromTele = new Vector3(otherObj.x, 0f, otherObj.z) - new Vector3(x, 0f, z);
-		float distance = vFromTele.magnitude;
+		Vector3 vFromSelector = new Vector3(otherObj.x, 0f, otherObj.z) - new Vector3(x, 0f, z);
+		float distance = vFromSelector.magnitude;
 		if(distance < otherObj.distanceCheck)
 		{
 			GE_DecalSelector selector = (otherObj as GE_DecalSelector);
