@@ -518,10 +518,9 @@ public class GE_PlayerBase : GE_BaseLevelObject
 
 	private void rayCollision(GE_BaseLevelObject thisObj, GE_BaseLevelObject otherObj, ContactPoint contact)
 	{
-		GE_BaseLevelObject _rayColor = otherObj as GE_BaseLevelObject;
-		if(_rayColor != null)
+		if(otherObj != null)
 		{
-			if(_rayColor.interactionColor != interactionColor)
+			if(otherObj.interactionColor != interactionColor)
 			{
 				die();
 			}
