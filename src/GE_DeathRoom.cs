@@ -280,22 +280,22 @@ public class GE_DeathRoom : MGObjectContainer {
 		float minY = 100000f;
 		foreach (GE_BaseLevelObject lob in _levelObjArray) {
 			if (lob.x > maxX) {
-				maxX = (float)lob.x;
+				maxX = lob.x;
 			}
 			if (lob.x < minX) {
-				minX = (float)lob.x;
+				minX = lob.x;
 			}
 			if (lob.y > maxY) {
-				maxY = (float)lob.y;
+				maxY = lob.y;
 			}
 			if (lob.y < minY) {
-				minY = (float)lob.y;
+				minY = lob.y;
 			}
 			if (lob.z < minZ) {
-				minZ = (float)lob.z;
+				minZ = lob.z;
 			}
 			if (lob.z > maxZ) {
-				maxZ = (float)lob.z;
+				maxZ = lob.z;
 			}
 		}
 		
