@@ -150,7 +150,6 @@ public class GE_FloorSquare : GE_BaseLevelObject
                     goalCircle.gameObject.layer = LayerMask.NameToLayer("groundTrigger");
                     goalCircle.interactionColor = interactionColor;
                     goalCircle.clearMeshOnDestruct = true;
-                    Color colorRef = this.colorRef;
                     MGMeshUtil.setMeshColor(goalCircle.gameObject, colorRef, false, false);
                     goalCircle.transform.parent = base.transform;
                     goalCircle.LPZ();
@@ -165,8 +164,7 @@ public class GE_FloorSquare : GE_BaseLevelObject
                     pressurePlate.gameObject.layer = LayerMask.NameToLayer("groundTrigger");
                     pressurePlate.interactionColor = interactionColor;
                     pressurePlate.clearMeshOnDestruct = true;
-                    Color colorRef2 = this.colorRef;
-                    MGMeshUtil.setMeshColor(pressurePlate.gameObject, colorRef2, false, false);
+                    MGMeshUtil.setMeshColor(pressurePlate.gameObject, colorRef, false, false);
                     pressurePlate.transform.parent = base.transform;
                     pressurePlate.LPZ();
                     pressurePlate.ly = -0.45f;
