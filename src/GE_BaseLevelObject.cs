@@ -124,8 +124,8 @@ public class GE_BaseLevelObject : MGObjectContainer{
 		
 			foreach (MeshRenderer mr in mrArray) {
 				
-				if (DSAssets.instance.getDynamicMaterial(Convert.ToString(mr.sharedMaterial.name + interactionColor))) {
-					mr.sharedMaterial = DSAssets.instance.getDynamicMaterial(Convert.ToString(mr.sharedMaterial.name + interactionColor));
+				if (DSAssets.instance.getDynamicMaterial(mr.sharedMaterial.name + interactionColor)) {
+					mr.sharedMaterial = DSAssets.instance.getDynamicMaterial(mr.sharedMaterial.name + interactionColor);
 				} else {
 					Material mat = new Material(mr.sharedMaterial);
 					mat.SetFloat("_RecolorFactor", 1.25f);
@@ -135,7 +135,7 @@ public class GE_BaseLevelObject : MGObjectContainer{
 					
 					mr.sharedMaterial = mat;
 					
-					DSAssets.instance.addDynamicMaterial(Convert.ToString(mat.name + interactionColor), mat);
+					DSAssets.instance.addDynamicMaterial(mat.name + interactionColor, mat);
 				}
 				
 			}
