@@ -529,12 +529,12 @@ public class MGSoundManager : MonoBehaviour
 				MGSoundObj tempObj = _activeLoops[l];
 				for (int i = tempObj.loopAttachments.Count - 1; i >= 0; i--)
 				{
-					MGBaseObject config = tempObj.loopAttachments[i];
+					MGBaseObject attachment = tempObj.loopAttachments[i];
 
 
-					if (config == null)
+					if (attachment == null)
 					{
-						tempObj.loopAttachments.Remove(config);
+						tempObj.loopAttachments.Remove(attachment);
 					}
 				}
 
