@@ -18,20 +18,20 @@ public class GE_AutoMover : GE_BaseLevelObject
 	public override void Update()
 	{
 		base.Update();
-		bool flag = false;
+		bool shouldMove = false;
 		switch (moveCondition)
 		{
 		case MOVE_CONDITION.alwaysMove:
-			flag = true;
+			shouldMove = true;
 			break;
 		case MOVE_CONDITION.stopIfTriggered:
-			flag = !_isTriggered;
+			shouldMove = !_isTriggered;
 			break;
 		case MOVE_CONDITION.moveIfTriggered:
-			flag = _isTriggered;
+			shouldMove = _isTriggered;
 			break;
 		}
-		if (!flag)
+		if (!shouldMove)
 		{
 			return;
 		}
