@@ -98,11 +98,11 @@ public class GE_AxisMapped : GE_BaseLevelObject
 		{
 			return;
 		}
-		Vector3 one = Vector3.one;
-		BoxCollider component = base.gameObject.GetComponent<BoxCollider>();
-		if (component != null)
+		Vector3 colliderSize = Vector3.one;
+		BoxCollider boxCollider = base.gameObject.GetComponent<BoxCollider>();
+		if (boxCollider != null)
 		{
-			one = component.size;
+			colliderSize = boxCollider.size;
 		}
 		if (linkType == LINKTYPE.position || linkType == LINKTYPE.all)
 		{
@@ -111,87 +111,86 @@ public class GE_AxisMapped : GE_BaseLevelObject
 			{
 				offset = proxy.transform.position - proxyPlayerAnchor.transform.position;
 			}
-			Vector3 size = new Vector3(one.x * base.transform.localScale.x, one.y * base.transform.localScale.y, one.z * base.transform.localScale.z);
+			Vector3 size = new Vector3(colliderSize.x * base.transform.localScale.x, colliderSize.y * base.transform.localScale.y, colliderSize.z * base.transform.localScale.z);
 			Gizmos.DrawWireCube(calculatePosition(base.transform.position, offset), size);
 		}
 	}
 
 	private Vector3 calculatePosition(Vector3 baseOffset, Vector3 inputPosition)
 	{
-		float num = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisPositionMask.x * associatedAmp;
-		float num2 = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisPositionMask.y * associatedAmp;
-		float num3 = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisPositionMask.z * associatedAmp;
+		float offsetX = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisPositionMask.x * associatedAmp;
+		float offsetY = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisPositionMask.y * associatedAmp;
+		float offsetZ = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisPositionMask.z * associatedAmp;
 		if (sinAmp > 0f)
 		{
-			num = Mathf.Sin((num + sinOffset) * sinFreq) * sinAmp * axisPositionMask.x;
-			num2 = Mathf.Sin((num2 + sinOffset) * sinFreq) * sinAmp * axisPositionMask.y;
-			num3 = Mathf.Sin((num3 + sinOffset) * sinFreq) * sinAmp * axisPositionMask.z;
+			offsetX = Mathf.Sin((offsetX + sinOffset) * sinFreq) * sinAmp * axisPositionMask.x;
+			offsetY = Mathf.Sin((offsetY + sinOffset) * sinFreq) * sinAmp * axisPositionMask.y;
+			offsetZ = Mathf.Sin((offsetZ + sinOffset) * sinFreq) * sinAmp * axisPositionMask.z;
 		}
-		num += absolutePositionOffset.x;
-		num2 += absolutePositionOffset.y;
-		num3 += absolutePositionOffset.z;
+		offsetX += absolutePositionOffset.x;
+		offsetY += absolutePositionOffset.y;
+		offsetZ += absolutePositionOffset.z;
 		if (useLimits)
 		{
-			if (num < limitMin.x)
+			if (offsetX < limitMin.x)
 			{
-				num = limitMin.x;
+				offsetX = limitMin.x;
 			}
-			if (num2 < limitMin.y)
+			if (offsetY < limitMin.y)
 			{
-				num2 = limitMin.y;
+				offsetY = limitMin.y;
 			}
-			if (num3 < limitMin.z)
+			if (offsetZ < limitMin.z)
 			{
-				num3 = limitMin.z;
+				offsetZ = limitMin.z;
 			}
-			if (num > limitMax.x)
+			if (offsetX > limitMax.x)
 			{
-				num = limitMax.x;
+				offsetX = limitMax.x;
 			}
-			if (num2 > limitMax.y)
+			if (offsetY > limitMax.y)
 			{
-				num2 = limitMax.y;
+				offsetY = limitMax.y;
 			}
-			if (num3 > limitMax.z)
+			if (offsetZ > limitMax.z)
 			{
-				num3 = limitMax.z;
+				offsetZ = limitMax.z;
 			}
 		}
-		Vector3 b = new Vector3(num, num2, num3);
-		return baseOffset + b;
+		return baseOffset + new Vector3(offsetX, offsetY, offsetZ);
 	}
 
 	public override void Update()
 	{
 		if (_linkedPlayer != null)
 		{
-			Vector3 vector = _linkedPlayer.transform.position + axisPositionOffset;
+			Vector3 inputPosition = _linkedPlayer.transform.position + axisPositionOffset;
 			if (useOffsetPosFromDriver)
 			{
-				vector -= _initialDriverPosition;
+				inputPosition -= _initialDriverPosition;
 			}
 			if (linkType == LINKTYPE.rotation || linkType == LINKTYPE.all)
 			{
-				float num = (vector.x * driverPositionInput.x + vector.y * driverPositionInput.y + vector.z * driverPositionInput.z) * axisRotationMask.x * associatedAmp;
-				float num2 = (vector.x * driverPositionInput.x + vector.y * driverPositionInput.y + vector.z * driverPositionInput.z) * axisRotationMask.y * associatedAmp;
-				float num3 = (vector.x * driverPositionInput.x + vector.y * driverPositionInput.y + vector.z * driverPositionInput.z) * axisRotationMask.z * associatedAmp;
+				float angleX = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisRotationMask.x * associatedAmp;
+				float angleY = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisRotationMask.y * associatedAmp;
+				float angleZ = (inputPosition.x * driverPositionInput.x + inputPosition.y * driverPositionInput.y + inputPosition.z * driverPositionInput.z) * axisRotationMask.z * associatedAmp;
 				if (sinAmp > 0f && useRotationSine)
 				{
-					num = Mathf.Sin((num + sinOffset) * sinFreq) * sinAmp * axisRotationMask.x;
-					num2 = Mathf.Sin((num2 + sinOffset) * sinFreq) * sinAmp * axisRotationMask.y;
-					num3 = Mathf.Sin((num3 + sinOffset) * sinFreq) * sinAmp * axisRotationMask.z;
+					angleX = Mathf.Sin((angleX + sinOffset) * sinFreq) * sinAmp * axisRotationMask.x;
+					angleY = Mathf.Sin((angleY + sinOffset) * sinFreq) * sinAmp * axisRotationMask.y;
+					angleZ = Mathf.Sin((angleZ + sinOffset) * sinFreq) * sinAmp * axisRotationMask.z;
 				}
-				base.transform.localRotation = Quaternion.Euler(new Vector3(num + _startRotation.eulerAngles.x, num2 + _startRotation.eulerAngles.y, num3 + _startRotation.eulerAngles.z));
+				base.transform.localRotation = Quaternion.Euler(new Vector3(angleX + _startRotation.eulerAngles.x, angleY + _startRotation.eulerAngles.y, angleZ + _startRotation.eulerAngles.z));
 			}
 			if (linkType == LINKTYPE.position || linkType == LINKTYPE.all)
 			{
 				if (useLocalPosition)
 				{
-					base.transform.localPosition = calculatePosition(_startPosition, vector);
+					base.transform.localPosition = calculatePosition(_startPosition, inputPosition);
 				}
 				else
 				{
-					base.transform.position = calculatePosition(_startPosition, vector);
+					base.transform.position = calculatePosition(_startPosition, inputPosition);
 				}
 			}
 		}
