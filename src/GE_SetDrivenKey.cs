@@ -64,30 +64,30 @@ public class GE_SetDrivenKey : GE_BaseLevelObject
 	{
 		if (readX)
 		{
-			float num = Mathf.Clamp((driver.position.x - sa.x) / (sb.x - sa.x), 0f, 1f);
+			float progressX = Mathf.Clamp((driver.position.x - sa.x) / (sb.x - sa.x), 0f, 1f);
 			if (animationCurve != null)
 			{
-				num = animationCurve.Evaluate(num);
+				progressX = animationCurve.Evaluate(progressX);
 			}
-			base.transform.position = new Vector3(drivePositionX ? (ta.x + (tb.x - ta.x) * num) : base.transform.position.x, drivePositionY ? (ta.y + (tb.y - ta.y) * num) : base.transform.position.y, drivePositionZ ? (ta.z + (tb.z - ta.z) * num) : base.transform.position.z);
+			base.transform.position = new Vector3(drivePositionX ? (ta.x + (tb.x - ta.x) * progressX) : base.transform.position.x, drivePositionY ? (ta.y + (tb.y - ta.y) * progressX) : base.transform.position.y, drivePositionZ ? (ta.z + (tb.z - ta.z) * progressX) : base.transform.position.z);
 		}
 		if (readY)
 		{
-			float num2 = Mathf.Clamp((driver.position.y - sa.y) / (sb.y - sa.y), 0f, 1f);
+			float progressY = Mathf.Clamp((driver.position.y - sa.y) / (sb.y - sa.y), 0f, 1f);
 			if (animationCurve != null)
 			{
-				num2 = animationCurve.Evaluate(num2);
+				progressY = animationCurve.Evaluate(progressY);
 			}
-			base.transform.position = new Vector3(drivePositionX ? (ta.x + (tb.x - ta.x) * num2) : base.transform.position.x, drivePositionY ? (ta.y + (tb.y - ta.y) * num2) : base.transform.position.y, drivePositionZ ? (ta.z + (tb.z - ta.z) * num2) : base.transform.position.z);
+			base.transform.position = new Vector3(drivePositionX ? (ta.x + (tb.x - ta.x) * progressY) : base.transform.position.x, drivePositionY ? (ta.y + (tb.y - ta.y) * progressY) : base.transform.position.y, drivePositionZ ? (ta.z + (tb.z - ta.z) * progressY) : base.transform.position.z);
 		}
 		if (readZ)
 		{
-			float num3 = Mathf.Clamp((driver.position.z - sa.z) / (sb.z - sa.z), 0f, 1f);
+			float progressZ = Mathf.Clamp((driver.position.z - sa.z) / (sb.z - sa.z), 0f, 1f);
 			if (animationCurve != null)
 			{
-				num3 = animationCurve.Evaluate(num3);
+				progressZ = animationCurve.Evaluate(progressZ);
 			}
-			base.transform.position = new Vector3(drivePositionX ? (ta.x + (tb.x - ta.x) * num3) : base.transform.position.x, drivePositionY ? (ta.y + (tb.y - ta.y) * num3) : base.transform.position.y, drivePositionZ ? (ta.z + (tb.z - ta.z) * num3) : base.transform.position.z);
+			base.transform.position = new Vector3(drivePositionX ? (ta.x + (tb.x - ta.x) * progressZ) : base.transform.position.x, drivePositionY ? (ta.y + (tb.y - ta.y) * progressZ) : base.transform.position.y, drivePositionZ ? (ta.z + (tb.z - ta.z) * progressZ) : base.transform.position.z);
 		}
 	}
 
