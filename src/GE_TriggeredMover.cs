@@ -247,25 +247,25 @@ public class GE_TriggeredMover : GE_BaseLevelObject
 				}
 			}
 		}
-		float num = (movementDuration > 0f) ? (_movementTimer / movementDuration) : (_activated ? 1f : 0f);
+		float progress = (movementDuration > 0f) ? (_movementTimer / movementDuration) : (_activated ? 1f : 0f);
 		if (useCurve)
 		{
-			num = motionCurve.Evaluate(num);
+			progress = motionCurve.Evaluate(progress);
 		}
 		if (usePosition)
 		{
 			if (useLocal)
 			{
-				base.transform.localPosition = _startingLocalPosition + (activatedPosition + (useOffsetActivatedLocalPosition ? new Vector3(0f, 1f, 0f) : Vector3.zero) - _startingLocalPosition) * num;
+				base.transform.localPosition = _startingLocalPosition + (activatedPosition + (useOffsetActivatedLocalPosition ? new Vector3(0f, 1f, 0f) : Vector3.zero) - _startingLocalPosition) * progress;
 			}
 			else
 			{
-				base.transform.position = _startingPosition + (activatedPosition - _startingPosition) * num;
+				base.transform.position = _startingPosition + (activatedPosition - _startingPosition) * progress;
 			}
 		}
 		if (useRotation)
 		{
-			base.transform.rotation = Quaternion.Lerp(Quaternion.Euler(_startingRotation), Quaternion.Euler(activatedRotation), num);
+			base.transform.rotation = Quaternion.Lerp(Quaternion.Euler(_startingRotation), Quaternion.Euler(activatedRotation), progress);
 		}
 		if (sendMessageOnFinish && _activated && _movementTimer == movementDuration)
 		{
