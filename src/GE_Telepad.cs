@@ -35,7 +35,7 @@ public class GE_Telepad : GE_BaseLevelObject {
 		if ( linkedTelepad != null && inObj != null) {
 			inObj.lastTeleporterInContact = linkedTelepad;
 			inObj.transform.position = new Vector3(linkedTelepad.transform.position.x, linkedTelepad.transform.position.y+0.5f, linkedTelepad.transform.position.z);
-			MGSoundManager.instance.playSoundByName((DSound)UnitySheetsData.Sound.teleport, -1, 1.0f);
+			MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.teleport, -1, 1.0f);
 			AudioTriggerManager.Instance.teleport.TryPlay();
 		}
 	}
