@@ -22,7 +22,6 @@ public class GE_PressurePlate : GE_BaseLevelObject
         {
             materialSwap(pressurePlateModel);
         }
-        Color colorRef = this.colorRef;
         MGMeshUtil.setMeshColor(gameObject, colorRef, false, false);
     }
     private void OnDrawGizmos()
