@@ -25,7 +25,7 @@ public class GE_GoalCircle : GE_BaseLevelObject
         base.roomLink();
         if (prePlaced)
         {
-            GE_GoalCircle goalCircle = createObj<GE_GoalCircle>(DSAssets.LevelObjectPrefabs.goalCircle, default(Vector3?));
+            GE_GoalCircle goalCircle = createObj<GE_GoalCircle>(DSAssets.LevelObjectPrefabs.goalCircle);
             goalCircle.interactionColor = interactionColor;
             goalCircle.LPZ();
             _finalGeo = goalCircle;
