@@ -44,9 +44,9 @@ public class GE_PushBlock : GE_BaseLevelObject {
 		_finalGeo.transform.localRotation = Quaternion.identity;
 
 		if(expandedRadialBumper) {
-			SphereCollider box = base.gameObject.GetComponent<SphereCollider>();
-			if(box!=null) {
-				box.radius = 0.55f;
+			SphereCollider sphereCollider = base.gameObject.GetComponent<SphereCollider>();
+			if(sphereCollider!=null) {
+				sphereCollider.radius = 0.55f;
 			}
 		}
 	}
