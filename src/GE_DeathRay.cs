@@ -70,15 +70,15 @@ public class GE_DeathRay : GE_BaseLevelObject
 
 	void buildModel()
 	{
-		Transform model1 = DSAssets.LevelObjectPrefabs.horizontalBeamer;
+		Transform modelPrefab = DSAssets.LevelObjectPrefabs.horizontalBeamer;
 		if (beamerType == BEAMER_TYPE.vertical)
-			model1 = DSAssets.LevelObjectPrefabs.verticalBeamer;
+			modelPrefab = DSAssets.LevelObjectPrefabs.verticalBeamer;
 
 		if (beamerType == BEAMER_TYPE.hat)
-			model1 = DSAssets.LevelObjectPrefabs.hatBeamer;
+			modelPrefab = DSAssets.LevelObjectPrefabs.hatBeamer;
 
 
-		GE_BeamerModel m = (parentRoom.createObj<GE_BeamerModel>(model1));
+		GE_BeamerModel m = (parentRoom.createObj<GE_BeamerModel>(modelPrefab));
 		m.gameObject.layer = LayerMask.NameToLayer("rayBlocker");
 		m.transform.parent = transform;
 		m.transform.rotation = transform.rotation;
@@ -236,18 +236,18 @@ public class GE_DeathRay : GE_BaseLevelObject
 							if (beamerType != BEAMER_TYPE.hat)
 							{
 								Debug.DrawLine(ray.origin, ray.origin + ray.direction*1000,Color.red);
-								RaycastHit hit1;
-								if (Physics.SphereCast(ray, shieldCheckRadius, out hit1, 1000f, mask))
+								RaycastHit shieldHit;
+								if (Physics.SphereCast(ray, shieldCheckRadius, out shieldHit, 1000f, mask))
 								{
-									GE_PlayerBase player2 = MGTools.findComponentInParentHeirarchy<GE_PlayerBase>(hit1.collider.gameObject, parentRoom.gameObject);
-									if (player2 != null && player2.interactionColor == interactionColor )
+									GE_PlayerBase shieldPlayer = MGTools.findComponentInParentHeirarchy<GE_PlayerBase>(shieldHit.collider.gameObject, parentRoom.gameObject);
+									if (shieldPlayer != null && shieldPlayer.interactionColor == interactionColor )
 									{
-									    float d2 = (hit1.point - rayExit.transform.position).sqrMagnitude;
+									    float d2 = (shieldHit.point - rayExit.transform.position).sqrMagnitude;
 										float d1 = (hit.point - rayExit.transform.position).sqrMagnitude;
 
 										if (d2 < d1)
 										{
-											target = hit1.point;
+											target = shieldHit.point;
 											isProtected = true;
 										}
 									}
