@@ -146,9 +146,9 @@ public class GE_DeathRay : GE_BaseLevelObject
 			}
 			
             _deactivationBuffer-=MGTime.deltaTime;
-            bool isWinState = (parentRoom != null && parentRoom.roomState == ROOM_STATE.normal);
+            bool isRoomNormal = (parentRoom != null && parentRoom.roomState == ROOM_STATE.normal);
 
-            if ((_isTriggered || alwaysOn || _deactivationBuffer > 0f) && _activeTimer > 0.5f && isWinState)
+            if ((_isTriggered || alwaysOn || _deactivationBuffer > 0f) && _activeTimer > 0.5f && isRoomNormal)
             {
                     if (_isTriggered)
                         _deactivationBuffer = 0.2f;
