@@ -92,7 +92,7 @@ public class UIO_SelectorStackItem : MGUIObject
 
     public virtual void buildItem()
     {
-        currentCycleIndex = (int)defaultSetting;
+        currentCycleIndex = defaultSetting;
 
         string stringFieldString = "";
         if (labelArray.Length > 0)
@@ -342,7 +342,7 @@ public class UIO_SelectorStackItem : MGUIObject
             UserDataManager.PrimaryUser.SetInt(parentID + "_" + selectionID, currentCycleIndex);
         }
 
-        MGSoundManager.instance.playSoundByName((DSound)UnitySheetsData.Sound.ui_scroll);
+        MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.ui_scroll);
 
         if(dataID != "")
         {

@@ -41,7 +41,7 @@ public class UI_Screen_CommandPrompt_Standby : UI_Screen_DeathSquared_Base
         square.s = 1000000;
         square.z = 1000;
 
-        _headingText = createText((string)(DIntroCopy)UnitySheetsData.IntroCopy.heading_omnicorp_os_title, DSAssets.FS_H2, MGTextField.hAlign.left, MGTextField.vAlign.center, DSColors.UIMediumGrey, DSAssets.FontLink.BlenderMedium);
+        _headingText = createText((string)UnitySheetsData.IntroCopy.heading_omnicorp_os_title, DSAssets.FS_H2, MGTextField.hAlign.left, MGTextField.vAlign.center, DSColors.UIMediumGrey, DSAssets.FontLink.BlenderMedium);
         _headingText.x = MGUIScreenBase.leftBorder + MGUIScreenBase.leftPadding;
         _headingText.y = _screenTitleBar.y - MGUIScreenBase.GetScaled(130);
 

@@ -54,7 +54,7 @@ public class UI_Screen_Landing : UI_Screen_DeathSquared_Base
 
 		RebuildButtonPrompt();
 
-		botStack = (Transform)UnityEngine.Object.Instantiate(DSAssets.UIPrefabs.UIBotStack);
+		botStack = UnityEngine.Object.Instantiate(DSAssets.UIPrefabs.UIBotStack);
 		botStack.SetParent(base.transform);
 
 		UI_MenuSystem.instance.ToggleUIPlayersVisible(false);

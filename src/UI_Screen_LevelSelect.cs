@@ -38,8 +38,8 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 
 		_logController = true;
 
-		contentContainer = (MGUIObject)createObj<MGUIObject>("Content");
-		loadingContainer = (MGUIObject)createObj<MGUIObject>("Loading");
+		contentContainer = createObj<MGUIObject>("Content");
+		loadingContainer = createObj<MGUIObject>("Loading");
 
 		if(_btnContainer != null)
 		{
@@ -56,11 +56,11 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 
 		if(customInputVal.Contains("4") || customInputVal.Contains("four"))
 		{
-			_gameType = global::GAMETYPE.fourP;
+			_gameType = GAMETYPE.fourP;
 		}
 		else
 		{
-			_gameType = global::GAMETYPE.twoP;
+			_gameType = GAMETYPE.twoP;
 		}
 		levels = DLevel.GetLevelPlaylist(customInputVal);
 
@@ -98,7 +98,7 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 		txtIconR2.addPositionOffsetAnimation(new UnityEngine.Vector3(DSAssets.DSAnimationValues.G_HorizontalOffset_B, 0, 0), DSAssets.DSAnimationValues.LS_FieldDuration, 0, DSAssets.DSCurves.easeOutLong);
 		txtIconR2.transform.SetParent(contentContainer.transform);
 
-		_maskFrame = (MGUIObject)createObj<MGUIObject>(DSAssets.UIPrefabs.MaskingPlane);
+		_maskFrame = createObj<MGUIObject>(DSAssets.UIPrefabs.MaskingPlane);
 
 		_maskFrame.s = 2100;
 		_maskFrame.sx = 5000;
@@ -107,7 +107,7 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 		_maskFrame.z = -200f;
 		_maskFrame.y = 635f;
 
-		_maskFrameBottom = (MGUIObject)createObj<MGUIObject>(DSAssets.UIPrefabs.MaskingPlane);
+		_maskFrameBottom = createObj<MGUIObject>(DSAssets.UIPrefabs.MaskingPlane);
 
 		_maskFrameBottom.s = 2100;
 		_maskFrameBottom.sx = 5000;
@@ -132,7 +132,7 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 
 		loadingText.setString(string.Empty);
 
-		loadingTextCaret = (MGUIObject)createObj<MGUIObject>(DSAssets.UIPrefabs.GeoSquare);
+		loadingTextCaret = createObj<MGUIObject>(DSAssets.UIPrefabs.GeoSquare);
 		loadingTextCaret.transform.SetParent(loadingContainer.transform);
 		loadingTextCaret.setColor(DSColors.UIYellow);
 
@@ -221,7 +221,7 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 
 			if(unlocked)
 			{
-				setObjectInteraction(lvlBtn, (System.Action<MGUIInteraction>)selectLevel, MGUIInteraction.interactionPhase.up, 1.1f, string.Empty, i);
+				setObjectInteraction(lvlBtn, selectLevel, MGUIInteraction.interactionPhase.up, 1.1f, string.Empty, i);
 			}
 
 			if(_currentControllerObj == null)
@@ -404,7 +404,7 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 			if(dir.y < 0)
 			{
 				Debug.Log("UNLOCKED LEVELS");
-				MGSoundManager.instance.playSoundByName((DSound)UnitySheetsData.Sound.death, -1);
+				MGSoundManager.instance.playSoundByName(UnitySheetsData.Sound.death, -1);
 				UserDataManager.PrimaryUser.SetInt("UnlockAllLevels", 1);
 				closeScreen();
 				openScreen();

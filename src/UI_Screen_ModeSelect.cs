@@ -60,11 +60,11 @@ public class UI_Screen_ModeSelect : UI_Screen_DeathSquared_Base
 		_options.fontSizeOverride = DSAssets.FS_G4;
 		_options.fontOverride = DSAssets.FontLink.BlenderHeavy;
 		
-		_twoP = (UIO_SelectorStackItem)_options.addToSelectionList(story, "story", new string[]{string.Empty}, UIO_SelectorStackItem.StackItemType.Button, handleStory);
+		_twoP = _options.addToSelectionList(story, "story", new string[]{string.Empty}, UIO_SelectorStackItem.StackItemType.Button, handleStory);
 
 		if(ReInput.controllers.joystickCount == 0) {
 			
-			_fourP = (UIO_SelectorStackItem)_options.addToSelectionList(democracy, "party", new string[]{"CONTROLLERS REQUIRED", string.Empty}, UIO_SelectorStackItem.StackItemType.Button, handleParty);
+			_fourP = _options.addToSelectionList(democracy, "party", new string[]{"CONTROLLERS REQUIRED", string.Empty}, UIO_SelectorStackItem.StackItemType.Button, handleParty);
 
 			_options.getItemByName(democracy).showTextRollover = true;
 			_options.getItemByName(democracy).showArrow = false;
@@ -74,7 +74,7 @@ public class UI_Screen_ModeSelect : UI_Screen_DeathSquared_Base
 
 		}
 		else {
-			_fourP = (UIO_SelectorStackItem)_options.addToSelectionList(democracy, "party", new string[]{string.Empty}, UIO_SelectorStackItem.StackItemType.Button, handleParty);
+			_fourP = _options.addToSelectionList(democracy, "party", new string[]{string.Empty}, UIO_SelectorStackItem.StackItemType.Button, handleParty);
 
 		}
 
