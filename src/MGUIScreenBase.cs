@@ -189,12 +189,12 @@ public partial class MGUIScreenBase : MGCoreSystem
 
 	public static void calculateViewPortScale()
 	{
-		float num = 1536f;
+		float referenceHeight = 1536f;
 		if (Screen.height > Screen.width)
 		{
-			num = 1536f;
+			referenceHeight = 1536f;
 		}
-		MGUIScreenBase._viewPortScale = (float)Screen.height / num;
+		MGUIScreenBase._viewPortScale = (float)Screen.height / referenceHeight;
 	}
 
 	public MGUIInteraction setObjectInteraction(MGUIObject obj, Action<MGUIInteraction> inMethod, MGUIInteraction.interactionPhase inTriggerPhase = MGUIInteraction.interactionPhase.all, float bcExpand = 1f, string stringVal = "", int intVal = -1)
@@ -409,13 +409,13 @@ public partial class MGUIScreenBase : MGCoreSystem
 
 	protected void fadeUpNewItems(Color? targetColor, float inDuration, float offsetBase = 0f, float offsetBetween = 0.01f)
 	{
-		float num = 0f;
+		float offset = 0f;
 		foreach (MGUIObject mguiobject in this.newObjects)
 		{
 			if (mguiobject != null && !mguiobject.hasActiveAnimations)
 			{
-				mguiobject.fadeUp((targetColor != null) ? targetColor.Value : mguiobject.currentColor, inDuration, new float?(offsetBase + num), null);
-				num += offsetBetween;
+				mguiobject.fadeUp((targetColor != null) ? targetColor.Value : mguiobject.currentColor, inDuration, new float?(offsetBase + offset), null);
+				offset += offsetBetween;
 			}
 		}
 	}
@@ -620,35 +620,35 @@ public partial class MGUIScreenBase : MGCoreSystem
 		{
 			return;
 		}
-		Vector3 vector = worldCamera.WorldToScreenPoint(worldPosition);
-		Vector3 vector2 = new Vector3(vector.x / MGUIScreenBase._viewPortScale - MGUIScreenBase.rightBorder, vector.y / MGUIScreenBase._viewPortScale - MGUIScreenBase.topBorder, vector.z) + inOffset;
-		bool flag = true;
+		Vector3 screenPoint = worldCamera.WorldToScreenPoint(worldPosition);
+		Vector3 uiPos = new Vector3(screenPoint.x / MGUIScreenBase._viewPortScale - MGUIScreenBase.rightBorder, screenPoint.y / MGUIScreenBase._viewPortScale - MGUIScreenBase.topBorder, screenPoint.z) + inOffset;
+		bool inCenter = true;
 		if (keepInframe)
 		{
-			if (vector2.x < MGUIScreenBase.leftBorder + screenObj.w)
+			if (uiPos.x < MGUIScreenBase.leftBorder + screenObj.w)
 			{
-				vector2.x = MGUIScreenBase.leftBorder + screenObj.w;
-				flag = false;
+				uiPos.x = MGUIScreenBase.leftBorder + screenObj.w;
+				inCenter = false;
 			}
-			if (vector2.x > MGUIScreenBase.rightBorder - screenObj.w)
+			if (uiPos.x > MGUIScreenBase.rightBorder - screenObj.w)
 			{
-				vector2.x = MGUIScreenBase.rightBorder - screenObj.w;
-				flag = false;
+				uiPos.x = MGUIScreenBase.rightBorder - screenObj.w;
+				inCenter = false;
 			}
-			if (vector2.y < MGUIScreenBase.bottomBorder + screenObj.h)
+			if (uiPos.y < MGUIScreenBase.bottomBorder + screenObj.h)
 			{
-				vector2.y = MGUIScreenBase.bottomBorder + screenObj.h;
-				flag = false;
+				uiPos.y = MGUIScreenBase.bottomBorder + screenObj.h;
+				inCenter = false;
 			}
-			if (vector2.y > MGUIScreenBase.topBorder - screenObj.h)
+			if (uiPos.y > MGUIScreenBase.topBorder - screenObj.h)
 			{
-				vector2.y = MGUIScreenBase.topBorder - screenObj.h;
-				flag = false;
+				uiPos.y = MGUIScreenBase.topBorder - screenObj.h;
+				inCenter = false;
 			}
 		}
 		if (hideIfInCenter)
 		{
-			if (flag)
+			if (inCenter)
 			{
 				screenObj.transform.localScale = new Vector3(screenObj.transform.localScale.x * 0.9f, screenObj.transform.localScale.y * 0.9f, screenObj.transform.localScale.z * 0.9f);
 				if (screenObj.transform.localScale.x < 0.05f)
@@ -664,7 +664,7 @@ public partial class MGUIScreenBase : MGCoreSystem
 		}
 		if (hideIfOutOfCenter)
 		{
-			if (!flag)
+			if (!inCenter)
 			{
 				screenObj.transform.localScale = new Vector3(screenObj.transform.localScale.x * 0.9f, screenObj.transform.localScale.y * 0.9f, screenObj.transform.localScale.z * 0.9f);
 				if (screenObj.transform.localScale.x < 0.05f)
@@ -678,7 +678,7 @@ public partial class MGUIScreenBase : MGCoreSystem
 				screenObj.gameObject.SetActive(true);
 			}
 		}
-		screenObj.transform.position = new Vector3(vector2.x, vector2.y, -95f + vector2.x * 0.01f);
+		screenObj.transform.position = new Vector3(uiPos.x, uiPos.y, -95f + uiPos.x * 0.01f);
 	}
 
 	protected virtual void updateOutro()
