@@ -54,16 +54,16 @@ public class UIO_LevelSelectButton : MGUIObject
                 _stripe.z = 290;
             }
         }
-        bool time = inLevel.playlist != "twoP" && inLevel.playlist != "fourP";
+        bool isVaultLevel = inLevel.playlist != "twoP" && inLevel.playlist != "fourP";
         //Number
-        if (!time)
+        if (!isVaultLevel)
         {
             _levelNumberField = createText(number, DSAssets.FS_H0, MGTextField.hAlign.left, MGTextField.vAlign.center, DSColors.UIDarkerGrey, DSAssets.instance.fontLink.BlenderHeavy);
             _levelNumberField.addPositionOffsetAnimation(new Vector3(DSAssets.DSAnimationValues.G_HorizontalOffset_B, 0, 0), DSAssets.DSAnimationValues.LS_FieldDuration, 0, DSAssets.DSCurves.easeOutLong);
         }
         MGUIObject _stripeObj2 = createObj<MGUIObject>("_stripeObj");
         _stripeObj2.LPZ();
-        if (time)
+        if (isVaultLevel)
 		{
             _titleField = createText(inTitle.ToUpper(), DSAssets.FS_H3, MGTextField.hAlign.left, MGTextField.vAlign.center, DSColors.UIDarkerGrey, DSAssets.instance.fontLink.BlenderMedium, 0);
             _titleField.lx = MGUIScreenBase.leftBorder + MGUIScreenBase.leftPadding + MGUIScreenBase.GetScaled(660);
@@ -118,7 +118,7 @@ public class UIO_LevelSelectButton : MGUIObject
         //Not Unlocked
         if (!unlocked)
         {
-            if (!time)
+            if (!isVaultLevel)
             {
                 _levelNumberField.setColor(DSColors.UIMediumGrey);
             }
