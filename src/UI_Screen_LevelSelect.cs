@@ -182,9 +182,9 @@ public class UI_Screen_LevelSelect : UI_Screen_DeathSquared_Base
 			if(!reachedLastUnlockedLevel)
 			{
 				
-				bool p = GE_Settings.getLevelTime(level.prefabName, UserDataManager.primaryUserId) > 0;
+				bool levelPassed = GE_Settings.getLevelTime(level.prefabName, UserDataManager.primaryUserId) > 0;
 
-				if(!p)
+				if(!levelPassed)
 				{
 					reachedLastUnlockedLevel = true;
 				}
