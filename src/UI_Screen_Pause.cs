@@ -71,9 +71,9 @@ public class UI_Screen_Pause : UI_Screen_DeathSquared_Base
 		// Level number
 		
 		int levelNumPrettier = GE_Engine.instance.roomNum + 1;
-		string s = levelNumPrettier > 9 ? levelNumPrettier.ToString() : "0" + levelNumPrettier.ToString();
+		string levelNumber = levelNumPrettier > 9 ? levelNumPrettier.ToString() : "0" + levelNumPrettier.ToString();
 		
-		MGTextField levelPrettyNum = createText(s, DSAssets.FS_G4, MGTextField.hAlign.left, MGTextField.vAlign.center, DSColors.UIDarkerGrey);
+		MGTextField levelPrettyNum = createText(levelNumber, DSAssets.FS_G4, MGTextField.hAlign.left, MGTextField.vAlign.center, DSColors.UIDarkerGrey);
 		levelPrettyNum.x = MGUIScreenBase.leftBorder + MGUIScreenBase.GetGridLine(1);
 		levelPrettyNum.y = _screenTitle.y - _screenTitle.h - MGUIScreenBase.GetScaled(-10) - levelPrettyNum.h2;
 		levelPrettyNum.addPositionOffsetAnimation( new Vector3(DSAssets.DSAnimationValues.G_HorizontalOffset_B, 0,0), DSAssets.DSAnimationValues.G_EaseDuration_C, 0, DSAssets.DSCurves.easeOutLong);
@@ -164,11 +164,11 @@ public class UI_Screen_Pause : UI_Screen_DeathSquared_Base
 
 	private void handleExit(MGUIInteraction obj) {
 		MGTime.Unpause();
-		string s = GE_Engine.CurrentLevelList;
+		string levelList = GE_Engine.CurrentLevelList;
 		
 		Type screenTypeToReturnTo = typeof(UI_Screen_LevelSelect);
 		
-		if(s == "twoP" && GE_Engine.instance.roomNum == 0 && GE_Settings.getLevelTime(GE_Engine.instance.currentRoom.name, UserDataManager.primaryUserId) <= 0)
+		if(levelList == "twoP" && GE_Engine.instance.roomNum == 0 && GE_Settings.getLevelTime(GE_Engine.instance.currentRoom.name, UserDataManager.primaryUserId) <= 0)
 			screenTypeToReturnTo = typeof(UI_Screen_ModeSelect);
 		else
 			screenTypeToReturnTo = typeof(UI_Screen_LevelSelect);
@@ -176,7 +176,7 @@ public class UI_Screen_Pause : UI_Screen_DeathSquared_Base
         MGSoundManager.instance.StopVoice();
 		UserDataManager.SaveUserData(GE_Settings.GetPlayingUsers(GE_Engine.CurrentGameType).ToArray());
 
-		AppMain.instance.setState(MAINSTATE.menu, screenTypeToReturnTo, s);
+		AppMain.instance.setState(MAINSTATE.menu, screenTypeToReturnTo, levelList);
 	}
 	
 	private void handleResume(MGUIInteraction obj = null) {
